@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+
+namespace MysticLightLibrary.Command
+{
+    /// <summary>
+    /// Builds the 78-byte lighting packet for protocol V4, with nine LEDs per strip.
+    /// </summary>
+    class CommandProtocolVer4 : NuvotonCmdBase
+    {
+        /// <summary>
+        /// The length adds up as 12 upper-fan, 11 lower-fan, 54 LED and 1 reserved byte, giving 78.
+        /// </summary>
+        private const int commandlen = 78;
+        private const byte Header = 0x71;
+        //将 4个字节 全置为 00
+        private const byte CORSAIR_Opt2 = 0x00;
+        /// <summary>
+        /// This value is copied into both fan blocks, at offsets 10 and 21.
+        /// </summary>
+        public byte CORSAIR_Opt1 = 0x00;
+
+        public override int LEDCount => 9;
+
+        public override NuvotonVer GetVersion()
+        {
+            return NuvotonVer.V4;
+        }
+
+        public override byte[] GetLEDCommands()
+        {
+            // A new array is made on each call from the current fields.
+            return BuildCommandDates();
+        }
+
+        byte[] BuildCommandDates()
+        {
+            // The sequence is the wire layout, so every entry's index is its offset.
+            return new byte[]
+            {
+                //上风扇
+                Header,0x01,
+                TOP_UP_Color1[0], TOP_UP_Color1[1], TOP_UP_Color1[2],
+                Speed, Brightness,
+                TOP_UP_Color2[0], TOP_UP_Color2[1], TOP_UP_Color2[2],
+                CORSAIR_Opt1, CORSAIR_Opt2,
+                //下风扇
+                0x01,
+                TOP_DOWN_Color1[0], TOP_DOWN_Color1[1], TOP_DOWN_Color1[2],
+                Speed, Brightness,
+                TOP_DOWN_Color2[0], TOP_DOWN_Color2[1], TOP_DOWN_Color2[2],
+                CORSAIR_Opt1, CORSAIR_Opt2,
+                //上LEDs
+                TOP_UP_ColorList[0].R, TOP_UP_ColorList[0].G, TOP_UP_ColorList[0].B,
+                TOP_UP_ColorList[1].R, TOP_UP_ColorList[1].G, TOP_UP_ColorList[1].B,
+                TOP_UP_ColorList[2].R, TOP_UP_ColorList[2].G, TOP_UP_ColorList[2].B,
+                TOP_UP_ColorList[3].R, TOP_UP_ColorList[3].G, TOP_UP_ColorList[3].B,
+                TOP_UP_ColorList[4].R, TOP_UP_ColorList[4].G, TOP_UP_ColorList[4].B,
+                TOP_UP_ColorList[5].R, TOP_UP_ColorList[5].G, TOP_UP_ColorList[5].B,
+                TOP_UP_ColorList[6].R, TOP_UP_ColorList[6].G, TOP_UP_ColorList[6].B,
+                TOP_UP_ColorList[7].R, TOP_UP_ColorList[7].G, TOP_UP_ColorList[7].B,
+                TOP_UP_ColorList[8].R, TOP_UP_ColorList[8].G, TOP_UP_ColorList[8].B,
+                //下LEDs
+                TOP_DOWN_ColorList[0].R, TOP_DOWN_ColorList[0].G, TOP_DOWN_ColorList[0].B,
+                TOP_DOWN_ColorList[1].R, TOP_DOWN_ColorList[1].G, TOP_DOWN_ColorList[1].B,
+                TOP_DOWN_ColorList[2].R, TOP_DOWN_ColorList[2].G, TOP_DOWN_ColorList[2].B,
+                TOP_DOWN_ColorList[3].R, TOP_DOWN_ColorList[3].G, TOP_DOWN_ColorList[3].B,
+                TOP_DOWN_ColorList[4].R, TOP_DOWN_ColorList[4].G, TOP_DOWN_ColorList[4].B,
+                TOP_DOWN_ColorList[5].R, TOP_DOWN_ColorList[5].G, TOP_DOWN_ColorList[5].B,
+                TOP_DOWN_ColorList[6].R, TOP_DOWN_ColorList[6].G, TOP_DOWN_ColorList[6].B,
+                TOP_DOWN_ColorList[7].R, TOP_DOWN_ColorList[7].G, TOP_DOWN_ColorList[7].B,
+                TOP_DOWN_ColorList[8].R, TOP_DOWN_ColorList[8].G, TOP_DOWN_ColorList[8].B,
+                //保留
+                0x00
+            };
+        }
+
+
+        #region Command Params.
+        /// <summary>
+        /// Each array needs at least three bytes for indices 0 to 2.
+        /// </summary>
+        byte[] TOP_UP_Color1 = new byte[3];
+        byte[] TOP_UP_Color2 = new byte[3];
+        byte[] TOP_DOWN_Color1 = new byte[3];
+        byte[] TOP_DOWN_Color2 = new byte[3];
+        public byte Speed = 0x01;
+        public byte Brightness = 0x64;
+
+        /// <summary>
+        /// At least nine entries are needed, because indices 0 to 8 are read.
+        /// </summary>
+        public List<LEDColor> TOP_UP_ColorList = new List<LEDColor>
+        {
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 }
+        };
+        public List<LEDColor> TOP_DOWN_ColorList = new List<LEDColor>
+        {
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 },
+            new LEDColor(){R = 0xff,G = 0x00,B = 0x00 }
+        };
+
+        /// <summary>
+        /// Being a struct, an element must be replaced whole to change its colour.
+        /// </summary>
+        public struct LEDColor
+        {
+            public byte R { get; set; }
+            public byte G { get; set; }
+            public byte B { get; set; }
+        }
+        #endregion
+    }
+}
