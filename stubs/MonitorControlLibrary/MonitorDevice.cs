@@ -5,7 +5,7 @@ namespace MonitorControlLibrary
     {
         public int id;
         public int model;
-        public string uartVersion;
+        public int uartVersion;
         public string EDIDStr;
 
         public enum SupportModels
