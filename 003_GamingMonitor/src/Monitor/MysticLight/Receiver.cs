@@ -110,13 +110,13 @@ namespace GamingMonitor.Monitor.MysticLight
         /// </summary>
         private Dictionary<LEDMode, MysticLightLibrary.LEDMsg.CmdMode> ModeDictionary = new Dictionary<LEDMode, MysticLightLibrary.LEDMsg.CmdMode>()
         {
-            { LEDMode.Close , MysticLightLibrary.LEDMsg.CmdMode.Close },
+            { LEDMode.Close , MysticLightLibrary.LEDMsg.CmdMode.Disable },
             { LEDMode.Static , MysticLightLibrary.LEDMsg.CmdMode.Static },                        //  1
-            { LEDMode.GamingEcho , MysticLightLibrary.LEDMsg.CmdMode.GamingEcho },                //  2
+            { LEDMode.GamingEcho , MysticLightLibrary.LEDMsg.CmdMode.Audio },                //  2
             { LEDMode.Marquee , MysticLightLibrary.LEDMsg.CmdMode.Marquee },                      //  3
             { LEDMode.WaterDrop , MysticLightLibrary.LEDMsg.CmdMode.WaterDrop },                  //  4
-            { LEDMode.Rainbow , MysticLightLibrary.LEDMsg.CmdMode.Rainbow },                      //  5
-            { LEDMode.Lighting , MysticLightLibrary.LEDMsg.CmdMode.Lighting },                    //  6 
+            { LEDMode.Rainbow , MysticLightLibrary.LEDMsg.CmdMode.Rainblow },                      //  5
+            { LEDMode.Lighting , MysticLightLibrary.LEDMsg.CmdMode.Lightning },                    //  6 
             { LEDMode.Breathing , MysticLightLibrary.LEDMsg.CmdMode.Breathing },                  //  7
             { LEDMode.Flashing , MysticLightLibrary.LEDMsg.CmdMode.Flashing },                    //  8
             { LEDMode.Random , MysticLightLibrary.LEDMsg.CmdMode.Random },                        //  9 
@@ -125,13 +125,13 @@ namespace GamingMonitor.Monitor.MysticLight
 
         private Dictionary<MysticLightLibrary.LEDMsg.CmdMode, LEDMode> CmdDictionary = new Dictionary<MysticLightLibrary.LEDMsg.CmdMode, LEDMode>()
         {
-            { MysticLightLibrary.LEDMsg.CmdMode.Close , LEDMode.Close },
+            { MysticLightLibrary.LEDMsg.CmdMode.Disable , LEDMode.Close },
             { MysticLightLibrary.LEDMsg.CmdMode.Static , LEDMode.Static },                  //  1
-            { MysticLightLibrary.LEDMsg.CmdMode.GamingEcho , LEDMode.GamingEcho },          //  2
+            { MysticLightLibrary.LEDMsg.CmdMode.Audio , LEDMode.GamingEcho },          //  2
             { MysticLightLibrary.LEDMsg.CmdMode.Marquee , LEDMode.Marquee },                //  3
             { MysticLightLibrary.LEDMsg.CmdMode.WaterDrop , LEDMode.WaterDrop },            //  4
-            { MysticLightLibrary.LEDMsg.CmdMode.Rainbow , LEDMode.Rainbow },                //  5
-            { MysticLightLibrary.LEDMsg.CmdMode.Lighting , LEDMode.Lighting },              //  6 
+            { MysticLightLibrary.LEDMsg.CmdMode.Rainblow , LEDMode.Rainbow },                //  5
+            { MysticLightLibrary.LEDMsg.CmdMode.Lightning , LEDMode.Lighting },              //  6 
             { MysticLightLibrary.LEDMsg.CmdMode.Breathing , LEDMode.Breathing },            //  7
             { MysticLightLibrary.LEDMsg.CmdMode.Flashing , LEDMode.Flashing },              //  8
             { MysticLightLibrary.LEDMsg.CmdMode.Random , LEDMode.Random },                  //  9 

@@ -1,0 +1,8 @@
+namespace MysticLightLibrary.Interface
+{
+    public enum SwitchState
+    {
+        Previous = 0,
+        Next = 1
+    }
+}
