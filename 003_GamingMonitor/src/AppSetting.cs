@@ -1,5 +1,3 @@
-using GamingMonitor.MonitorList;
-using MonitorControlLibrary.MonitorInfo;
 using System;
 
 namespace GamingMonitor

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows;
 
 using GamingMonitor.Monitor.MonitorFunctionsByModel;
-using GamingMonitor.Tool.Model;
 
 namespace GamingMonitor
 {

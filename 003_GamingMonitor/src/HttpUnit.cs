@@ -69,7 +69,7 @@ namespace GamingMonitor
                         nvc.Add("b", Base64Encode(bar_code));
                         try
                         {
-                            webClient.UploadValuesAsync(new Uri("https://register.vendor.example/ap_register/mnt_check/"), nvc);
+                            webClient.UploadValuesAsync(new Uri(Properties.Settings.Default.RegisterServer + "/ap_register/mnt_check/"), nvc);
                         }
                         catch (WebException)
                         {
@@ -165,7 +165,7 @@ namespace GamingMonitor
 
                     try
                     {
-                        webClient.DownloadStringAsync(new Uri("https://register.vendor.example/ap_register/mnt/" + bar_code + "?b=" + AppSetting.GetFirstBootTime()));
+                        webClient.DownloadStringAsync(new Uri(Properties.Settings.Default.RegisterServer + "/ap_register/mnt/" + bar_code + "?b=" + AppSetting.GetFirstBootTime()));
                     }
                     catch (WebException)
                     {

@@ -1,7 +1,3 @@
-using GamingMonitor.Features.NightVision;
-using GamingMonitor.Features.OneKey;
-using GamingMonitor.Features.Profile;
-using GamingMonitor.Features.ScreenAssistance;
 using GamingMonitor.Helper;
 using GamingMonitor.Interface;
 using GamingMonitor.Monitor;
@@ -9,7 +5,7 @@ using GamingMonitor.Monitor.FunctionKey;
 using GamingMonitor.Monitor.FunctionKey.Model;
 using GamingMonitor.Monitor.MonitorFunctionsByModel;
 using GamingMonitor.MutilLanguage;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -3,13 +3,15 @@ namespace GamingMonitor
     using GamingMonitor.Helper;
     using GamingMonitor.Interface;
     using GamingMonitor.Message;
+    using MsgSender = GamingMonitor.Message.MsgSender;
     using GamingMonitor.Monitor;
+    using GamingMonitor.Monitor.DeviceDetector;
     using GamingMonitor.Monitor.Display;
     using GamingMonitor.Monitor.FunctionKey;
     using GamingMonitor.Monitor.MysticLight;
     using GamingMonitor.Monitor.Remote;
     using GamingMonitor.Monitor.Remote.FileExchander;
-    using GamingMonitor.Monitor.Remote.Package;
+    using static GamingMonitor.Monitor.Remote.Package;
     using GamingMonitor.Monitor.SteelSeries;
     using GamingMonitor.MutilLanguage;
     using GamingMonitor.TabPage;
@@ -441,14 +443,14 @@ namespace GamingMonitor
         {
             switch (fwUpdater.GetCurUpdateType())
             {
-                case UpdateType.EDID:
+                case UpdateType.UpdateEDID:
                     UpdateFailedText = LanguageProvider.FindString(LanguageProvider.ResourceType.EDIDUpadteFailed);
                     break;
-                case UpdateType.BOTH:
-                case UpdateType.ALL:
+                case UpdateType.UpdateFWAndEDIDWithoutBackup:
+                case UpdateType.UpdateFWAndEDIDWithBackupColor:
                     UpdateFailedText = LanguageProvider.FindString(LanguageProvider.ResourceType.FirmwareAndEDIDUpdateFailed);
                     break;
-                case UpdateType.FW:
+                case UpdateType.UpdateFWWithBackupEDIDAndColor:
                     UpdateFailedText = LanguageProvider.FindString(LanguageProvider.ResourceType.FirmwareUpdateFailed);
                     break;
                 default:
@@ -467,7 +469,7 @@ namespace GamingMonitor
         }
 
         /// <summary>
-        /// Each completed stage (firmware, DCU or EDID) adds one to ProgressValue. All_Done picks
+        /// Each completed stage (firmware, DCU or EDID) adds one to ProgressValue. Done picks
         /// the success text by the current update type and raises OnUpdateFWDone. It then hides the
         /// bar and restores the button, the same reset the failure path does.
         /// </summary>
@@ -475,22 +477,22 @@ namespace GamingMonitor
         {
             switch (status)
             {
-                case UpdatingStatus.Completed_FW:
+                case UpdatingStatus.DisableISP:
                 case UpdatingStatus.Completed_DCU:
-                case UpdatingStatus.Completed_EDID:
+                case UpdatingStatus.EDIDUpdate:
                     ProgressValue += 1;
                     break;
-                case UpdatingStatus.All_Done:
+                case UpdatingStatus.Done:
                     switch (fwUpdater.GetCurUpdateType())
                     {
-                        case UpdateType.EDID:
+                        case UpdateType.UpdateEDID:
                             UpdateSucceedText = LanguageProvider.FindString(LanguageProvider.ResourceType.EDIDUpdateSucceed);
                             break;
-                        case UpdateType.BOTH:
-                        case UpdateType.ALL:
+                        case UpdateType.UpdateFWAndEDIDWithoutBackup:
+                        case UpdateType.UpdateFWAndEDIDWithBackupColor:
                             UpdateSucceedText = LanguageProvider.FindString(LanguageProvider.ResourceType.FirmwareAndEDIDUpdateSucceed);
                             break;
-                        case UpdateType.FW:
+                        case UpdateType.UpdateFWWithBackupEDIDAndColor:
                             UpdateSucceedText = LanguageProvider.FindString(LanguageProvider.ResourceType.FirmwareUpdateSucceed);
                             break;
                         default:
@@ -938,7 +940,7 @@ namespace GamingMonitor
         }
 
         /// <summary>
-        /// The reply depends on how the switch was started. Normal sends ServerDeviceChangeDone.
+        /// The reply depends on how the switch was started. Local sends ServerDeviceChangeDone.
         /// Remote sends RemoteServerDeviceChangeDone and then clears the select status. Any other
         /// status sends nothing.
         /// </summary>
@@ -951,7 +953,7 @@ namespace GamingMonitor
 
             ChangeRemoteCheckStatus(GamingMonitor.Monitor.Remote.Unit.RemoteStatus.Check);
 
-            if (devCoordinator.GetDeviceSelectStatus() == DeviceCoordinator.DeviceSelectStatus.Normal)
+            if (devCoordinator.GetDeviceSelectStatus() == DeviceCoordinator.DeviceSelectStatus.Local)
             {
                 SendMessageToClient(ConnectType.ServerDeviceChangeDone, CommandType.SETSYS_POWER, "");
                 System.Console.WriteLine("LoadProfileDone ServerDeviceChangeDone");
@@ -1442,12 +1444,12 @@ namespace GamingMonitor
 
         /// <summary>
         /// Turns firmware-transfer messages into one-step moves of the progress bar. Only a wParam
-        /// equal to Completed_FW is handled. lParam goes to GetFWSize, and pValue holds the
+        /// equal to MSG_UPDATING_STATUS is handled. lParam goes to GetFWSize, and pValue holds the
         /// whole-number progress recorded the last time the bar moved.
         /// </summary>
         public void ReceiveFWUpdatingMsg(int wParam, int lParam)
         {
-            if (wParam == (int)UpdatingStatus.Completed_FW)
+            if (wParam == FWUpdaterDll.MsgSender.MSG_UPDATING_STATUS)
             {
                 double progress = fwUpdater.GetFWSize(lParam);
                 System.Console.WriteLine(progress);
@@ -1501,31 +1503,31 @@ namespace GamingMonitor
             DeviceUpdateFunction fun = fwUpdater.CheckSupportFunction((MonitorControlLibrary.MonitorDevice.SupportModels)devCoordinator.GetCurrentModel());
             switch (fun)
             {
-                case DeviceUpdateFunction.EDID_AREA:
+                case DeviceUpdateFunction.SupportFirmwareUpdateButNotSupportBackup:
                     if (!string.IsNullOrEmpty(FWFileText) && !string.IsNullOrEmpty(EDIDFilesText))
                     {
-                        return UpdateType.BOTH;
+                        return UpdateType.UpdateFWAndEDIDWithoutBackup;
                     }
                     break;
-                case DeviceUpdateFunction.MULTI_FW_AREA:
+                case DeviceUpdateFunction.SupportFirmwareUpdateAndBackup:
                     if (!string.IsNullOrEmpty(FWFileText) && !string.IsNullOrEmpty(EDIDFilesText))
                     {
-                        return UpdateType.ALL;
+                        return UpdateType.UpdateFWAndEDIDWithBackupColor;
                     }
                     else if (!string.IsNullOrEmpty(FWFileText) && string.IsNullOrEmpty(EDIDFilesText))
                     {
-                        return UpdateType.FW;
+                        return UpdateType.UpdateFWWithBackupEDIDAndColor;
                     }
                     else if (string.IsNullOrEmpty(FWFileText) && !string.IsNullOrEmpty(EDIDFilesText))
                     {
-                        return UpdateType.EDID;
+                        return UpdateType.UpdateEDID;
                     }
                     break;
                 default:
                     break;
             }
 
-            return UpdateType.NONE;
+            return UpdateType.None;
         }
 
         public void CheckReadyToUpdate()
@@ -1534,10 +1536,10 @@ namespace GamingMonitor
             // Ready exactly when selectUpdateFunction returns something other than NONE. An
             // EDID_AREA device therefore stays not ready until both file texts are filled.
             UpdateType type = selectUpdateFunction();
-            if (type == UpdateType.FW ||
-                type == UpdateType.ALL ||
-                type == UpdateType.BOTH ||
-                type == UpdateType.EDID)
+            if (type == UpdateType.UpdateFWWithBackupEDIDAndColor ||
+                type == UpdateType.UpdateFWAndEDIDWithBackupColor ||
+                type == UpdateType.UpdateFWAndEDIDWithoutBackup ||
+                type == UpdateType.UpdateEDID)
             {
                 IsReadyToUpdate = true;
             }

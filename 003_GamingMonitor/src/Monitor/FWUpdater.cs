@@ -230,8 +230,8 @@ namespace GamingMonitor.Monitor
             // Infinity or NaN rather than an exception.
             switch (curUpdateType)
             {
-                case UpdateType.FW:
-                case UpdateType.FW_EDID:
+                case UpdateType.UpdateFWWithBackupEDIDAndColor:
+                case UpdateType.UpdateFWAndEDIDWithoutBackup:
                     return (double)value / (double)fwDevUint.GetFWSize() * 97;
                 default:
                     return (double)value / (double)fwDevUint.GetFWSize() * 98;

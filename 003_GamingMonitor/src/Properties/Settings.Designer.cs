@@ -8,5 +8,18 @@ namespace GamingMonitor.Properties {
                 return defaultInstance;
             }
         }
+
+        /// <summary>
+        /// Address of the product registration server that HttpUnit calls; point it at this
+        /// machine in CreatorOSD.exe.config for a run or test.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://register.vendor.example")]
+        public string RegisterServer {
+            get {
+                return ((string)(this["RegisterServer"]));
+            }
+        }
     }
 }

@@ -90,12 +90,12 @@ namespace GamingMonitor.TabPage
 
         public ProfileInfo GetProfileInfo(PageFactory.ModeType type, string name)
         {
-            return PageFactory.GetModeTemplate(type, name, devCoordinator.GetCurrentModel());
+            return PageFactory.GetModeTemplate(type, name, (MonitorControlLibrary.MonitorDevice.SupportModels)devCoordinator.GetCurrentModel());
         }
 
         public ProfileInfo GetProfileInfo(PageFactory.CreatorModeType type, string name)
         {
-            return PageFactory.GetDefaultModeTemplate(type, name, devCoordinator.GetCurrentModel());
+            return PageFactory.GetDefaultModeTemplate(type, name, (MonitorControlLibrary.MonitorDevice.SupportModels)devCoordinator.GetCurrentModel());
         }
     }
 }

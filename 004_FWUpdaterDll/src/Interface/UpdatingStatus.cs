@@ -12,6 +12,7 @@ namespace FWUpdaterDll.Interface
         ScalerErase,
         ScalerProgram,
         Done,
-        EDIDUpdate
+        EDIDUpdate,
+        Completed_DCU
     }
 }

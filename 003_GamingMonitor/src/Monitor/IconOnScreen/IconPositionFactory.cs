@@ -1,4 +1,4 @@
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 using System.Collections.Generic;
 using System.Linq;
 

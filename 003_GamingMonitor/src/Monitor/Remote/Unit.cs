@@ -1,12 +1,10 @@
-using GamingMonitor.Dragon;
 using GamingMonitor.Helper;
-using GamingMonitor.Light;
 using GamingMonitor.Message;
 using GamingMonitor.Monitor.MysticLight;
 using GamingMonitor.Monitor.Remote.TCP;
 using GamingMonitor.Monitor.Remote.UDP;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -864,7 +862,7 @@ namespace GamingMonitor.Monitor.Remote
 			{
 				lock (receivequeuelock)
 				{
-					receiveQueue.Enqueue(data);
+					receiveQueue.Enqueue((byte[])data.Clone());
 				}
 			}
 			catch (Exception)

@@ -1,8 +1,7 @@
 using Microsoft.Win32.TaskScheduler;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 using GamingMonitor.Monitor;
 using GamingMonitor.Monitor.MonitorFunctionsByModel;
-using GamingMonitor.DDCCIHotkey;
 using GamingMonitor.MutilLanguage;
 using GamingMonitor.SettingPage.TaskScheduler;
 using GamingMonitor.TabPage.Profile;

@@ -7,7 +7,7 @@ using GamingMonitor.MutilLanguage;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -51,8 +51,8 @@ namespace GamingMonitor.TabPage.Profile
             // Expected commands are the profile's get commands plus the global ones. Only those
             // present in the reply are updated and enabled; the rest keep their value and Enabled
             // state.
-            List<BaseCmd> baseCmds = source.BuildGetCommand(deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
-            baseCmds.AddRange(source.Global.GetCmds(deviceCoordinator.GetCurrentModel()));
+            List<BaseCmd> baseCmds = source.BuildGetCommand((MonitorDevice.SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
+            baseCmds.AddRange(source.Global.GetCmds((MonitorDevice.SupportModels)deviceCoordinator.GetCurrentModel()));
 
             foreach (BaseCmd basecmd in baseCmds)
             {

@@ -1,6 +1,5 @@
 using GamingMonitor.Monitor;
 using GamingMonitor.TabPage.Profile.Info;
-using GamingMonitor.TabPage.Profile.Util;
 using SecondScreenLibrary;
 using SecondScreenLibrary.SplitWindowAction;
 using System;

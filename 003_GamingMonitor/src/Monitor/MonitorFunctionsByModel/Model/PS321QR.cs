@@ -11,11 +11,10 @@ using GamingMonitor.SettingPage;
 using GamingMonitor.SettingPage.Control;
 using GamingMonitor.TabPage.Control.Custom;
 using GamingMonitor.TabPage.Control.Standard;
-using GamingMonitor.TabPage.PageFactory;
+using static GamingMonitor.TabPage.PageFactory;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -197,7 +196,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.Model
         /// <summary>
         /// Micro-key handling is delegated to a PS341WU instance, not to this class.
         /// </summary>
-        private BaseFunction _microkeyfunction = new PS341WU();
+        private BaseFunction _microkeyfunction = new FunctionItems.MicroKey.PS341WU();
         public override List<string> Common_MicroKey_InputSourceList { get { return _common_microkey_inputsourcelist; } }
         /// <summary>
         /// Same order as InputSourceList, so an index into one selects the same source in the
@@ -218,17 +217,17 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.Model
         /// The command list names the same four commands that PositionInfoList gives positions for,
         /// so the two must be changed together.
         /// </summary>
-        private SupportPosInfo _iconpositioninfo = new SupportPosInfo(zoominsupportValue: 0, supportcommandList: new List<CommandType>() { CommandType.VCP_ModeSetting_Options1, CommandType.VCP_ModeSetting_Options4,
+        private SupportPosInfo _iconpositioninfo = new SupportPosInfo(_version: 0, _posType: new List<CommandType>() { CommandType.VCP_ModeSetting_Options1, CommandType.VCP_ModeSetting_Options4,
                                                                                                                                         CommandType.VCP_ModeSetting_Options5, CommandType.VCP_CommonSetting_InputSource});
         public override List<PositionInfo> PositionInfoList { get { return _positioninfolist; } }
         /// <summary>
         /// One entry per command in IconPositionInfo's supported list; the x/y values are the
         /// default icon positions for this model.
         /// </summary>
-        private List<PositionInfo> _positioninfolist = new List<PositionInfo>() { new PositionInfo(commandType: CommandType.VCP_ModeSetting_Options1, xposition: 207, yposition: 76),
-                                                                                       new PositionInfo(commandType: CommandType.VCP_ModeSetting_Options4, xposition: 65, yposition: 38),
-                                                                                       new PositionInfo(commandType: CommandType.VCP_ModeSetting_Options5, xposition: 960, yposition: 1080),
-                                                                                       new PositionInfo(commandType: CommandType.VCP_CommonSetting_InputSource, xposition: 67, yposition: 38)};
+        private List<PositionInfo> _positioninfolist = new List<PositionInfo>() { new PositionInfo(_type: CommandType.VCP_ModeSetting_Options1, _mx: 207, _my: 76),
+                                                                                       new PositionInfo(_type: CommandType.VCP_ModeSetting_Options4, _mx: 65, _my: 38),
+                                                                                       new PositionInfo(_type: CommandType.VCP_ModeSetting_Options5, _mx: 960, _my: 1080),
+                                                                                       new PositionInfo(_type: CommandType.VCP_CommonSetting_InputSource, _mx: 67, _my: 38)};
         public override int ScreenAssistanceMiddlePosX { get { return _screenassistancemiddleposx; } }
         /// <summary>
         /// Evaluates to 105.

@@ -4,10 +4,10 @@ using GamingMonitor.Monitor.IconOnScreen;
 using GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems;
 using GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.Commands.Model.PS321URV;
 using GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavior.Model.PS321URV;
-using GamingMonitor.TabPage.PageFactory;
+using static GamingMonitor.TabPage.PageFactory;
 using GamingMonitor.TabPage.Profile;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 
 namespace GamingMonitor.Monitor.MonitorFunctionsByModel.Model
 {

@@ -9,7 +9,7 @@ using GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems;
 using GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.Commands;
 using GamingMonitor.Monitor.FunctionKey.Model;
 using GamingMonitor.Monitor.IconOnScreen;
-using GamingMonitor.TabPage.PageFactory;
+using static GamingMonitor.TabPage.PageFactory;
 using GamingMonitor.TabPage.Profile;
 using MonitorControlLibrary;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using GamingMonitor.Interface;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 using System.Collections.Generic;
 
 namespace GamingMonitor.TabPage.Control.OSDBehavior

@@ -3,7 +3,7 @@ using GamingMonitor.Interface;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 
 namespace GamingMonitor.TabPage.Control.OSDBehavior
 {

@@ -1,5 +1,5 @@
 using GamingMonitor.Monitor.FunctionKey.Model;
-using MicroKeyUnit;
+using static GamingMonitor.MicroKeyUnit;
 using System.Collections.Generic;
 
 namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.MicroKey

@@ -2,7 +2,7 @@ using GamingMonitor.Interface;
 using GamingMonitor.Monitor.MonitorFunctionsByModel;
 using GamingMonitor.TabPage.Control.OSDBehavior.Model.MonitorType;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 
 namespace GamingMonitor.TabPage.Control.OSDBehavior.Model
 {

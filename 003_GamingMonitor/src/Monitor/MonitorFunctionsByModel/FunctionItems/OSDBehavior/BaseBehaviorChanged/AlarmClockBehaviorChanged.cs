@@ -1,9 +1,8 @@
 using GamingMonitor.Interface;
-using GamingMonitor.Monitor.Control;
 using GamingMonitor.TabPage.Control.OSDBehavior;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 using System.Collections.Generic;
 
 namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavior.BaseBehaviorChanged

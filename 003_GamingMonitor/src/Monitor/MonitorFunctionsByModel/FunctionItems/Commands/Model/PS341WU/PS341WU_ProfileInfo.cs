@@ -1,6 +1,6 @@
-using GamingMonitor.TabPage.PageFactory;
+using static GamingMonitor.TabPage.PageFactory;
 using GamingMonitor.TabPage.Profile;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 
 namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.Commands.Model.PS341WU
 {

@@ -1,6 +1,6 @@
 using GamingMonitor.Interface;
 using GamingMonitor.TabPage.Control;
-using GamingMonitor.App;
+using static GamingMonitor.App;
 using GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavior;
 using GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavior.BaseBehaviorChanged;
 using MonitorControlLibrary;

@@ -4,7 +4,7 @@ using GamingMonitor.TabPage.Control.OSDBehavior;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
-using MonitorControlLibrary.MonitorDevice;
+using static MonitorControlLibrary.MonitorDevice;
 
 namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavior.Model.PS321URV
 {
