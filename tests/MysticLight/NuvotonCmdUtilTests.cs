@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using MysticLightLibrary;
 using MysticLightLibrary.Command;
@@ -7,6 +8,26 @@ namespace Tests.MysticLight
 {
     public class NuvotonCmdUtilTests
     {
+        // NuvotonCmdUtil fills its registry from every assembly loaded at its first use. Under Mono the WPF
+        // assemblies that other tests load here cannot list their types, so its tests run in a fresh domain.
+        // xunit's failures can't cross domains, so a failure comes back as its text.
+        static void InOwnDomain(CrossAppDomainDelegate test)
+        {
+            AppDomain domain = AppDomain.CreateDomain("MysticLight", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData("test", test);
+                domain.DoCallBack(RunTest);
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        static void RunTest()
+        {
+            try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("test"))(); }
+            catch (Exception e) { throw new Exception(e.ToString()); }
+        }
+
         // The default packet: header 0x71, two fan blocks (speed 1, brightness 0x64), nine red LEDs per strip, reserved 0.
         static byte[] DefaultPacket(byte firstFanColour)
         {
@@ -16,31 +37,30 @@ namespace Tests.MysticLight
             return fans.Concat(leds).Concat(new byte[] { 0 }).ToArray();
         }
 
-        [Theory]
-        [InlineData(1, 9, 0x00)]
-        [InlineData(2, 7, 0xff)]
-        [InlineData(3, 9, 0x00)]
-        [InlineData(4, 9, 0x00)]
-        public void EachVersionGivesItsBuilderAnd78BytePacket(int version, int ledCount, byte firstFanColour)
+        [Fact]
+        public void EachVersionGivesItsBuilderAnd78BytePacket() => InOwnDomain(() =>
         {
-            NuvotonCmdBase builder = NuvotonCmdUtil.GetNuvCommand(version);
+            foreach (var (version, ledCount, firstFanColour) in new[] { (1, 9, 0x00), (2, 7, 0xff), (3, 9, 0x00), (4, 9, 0x00) })
+            {
+                NuvotonCmdBase builder = NuvotonCmdUtil.GetNuvCommand(version);
 
-            Assert.Equal((NuvotonVer)version, builder.GetVersion());
-            Assert.Equal(ledCount, builder.LEDCount);
-            Assert.Equal(DefaultPacket(firstFanColour), builder.GetLEDCommands());
-        }
+                Assert.Equal((NuvotonVer)version, builder.GetVersion());
+                Assert.Equal(ledCount, builder.LEDCount);
+                Assert.Equal(DefaultPacket((byte)firstFanColour), builder.GetLEDCommands());
+            }
+        });
 
         [Fact]
-        public void UnknownVersionGivesNullAndVersionIsTakenAsAByte()
+        public void UnknownVersionGivesNullAndVersionIsTakenAsAByte() => InOwnDomain(() =>
         {
             Assert.Null(NuvotonCmdUtil.GetNuvCommand(0));
             Assert.Null(NuvotonCmdUtil.GetNuvCommand((int)NuvotonVer.Default));
             Assert.Null(NuvotonCmdUtil.GetNuvCommand(255));
             Assert.Same(NuvotonCmdUtil.GetNuvCommand(3), NuvotonCmdUtil.GetNuvCommand(259));
-        }
+        });
 
         [Fact]
-        public void GetTypeParsesCaseSensitiveNamesAndNumbers()
+        public void GetTypeParsesCaseSensitiveNamesAndNumbers() => InOwnDomain(() =>
         {
             Assert.Equal(NuvotonVer.V3, NuvotonCmdUtil.GetType("V3"));
             Assert.Equal(NuvotonVer.other_version, NuvotonCmdUtil.GetType("other_version"));
@@ -48,7 +68,7 @@ namespace Tests.MysticLight
             Assert.Equal(NuvotonVer.None, NuvotonCmdUtil.GetType("v3"));
             Assert.Equal(NuvotonVer.None, NuvotonCmdUtil.GetType("V9"));
             Assert.Equal(NuvotonVer.None, NuvotonCmdUtil.GetType(null));
-        }
+        });
 
         [Fact]
         public void PacketPlacesFieldsAtTheirOffsetsInANewArrayEachCall()
