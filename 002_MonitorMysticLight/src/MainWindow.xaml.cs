@@ -9,11 +9,10 @@ using System.Windows.Shapes;
 using MonitorMysticLight.StaticPanels;
 using MysticLightLibrary;
 using MysticLightLibrary.Command;
-using MonitorMysticLight.MultiLanguage;
+using GamingMonitor.MutilLanguage;
 using System.Windows.Interop;
 using MonitorMysticLight.Helper;
 using Microsoft.Win32;
-using MysticLightLibrary.NativeStruct;
 using NotifyIcon = System.Windows.Forms.NotifyIcon;
 using MouseButtons = System.Windows.Forms.MouseButtons;
 using MouseEventHandler = System.Windows.Forms.MouseEventHandler;
@@ -98,6 +97,8 @@ namespace MonitorMysticLight
             // added earlier.
             hwndSrc = PresentationSource.FromVisual(this) as HwndSource;
             hwndSrc.AddHook(WndProc);
+            // WM_WTSSESSION_CHANGE comes only to a window registered for it.
+            Win32Api.WTSRegisterSessionNotification(hwndSrc.Handle, 0);
         }
 
         private void Window_Closed(object sender, EventArgs e)
@@ -303,6 +304,16 @@ namespace MonitorMysticLight
         }
 
         #endregion led mode selection
+
+        private void ColorMenu_Opened(object sender, RoutedEventArgs e)
+        {
+            // Subscribes again what ContextMenu_Closed removes.
+            System.Windows.Controls.ContextMenu contextMenu = sender as System.Windows.Controls.ContextMenu;
+            contextMenu.Closed += ContextMenu_Closed;
+            ((ColorPicker)contextMenu.Items.OfType<Border>().Single().Child).OnChageColor += PickerChangeColor;
+            IsColorMenuClosed = false;
+            viewmodel.IsColorMenuClosed = IsColorMenuClosed;
+        }
 
         private void ContextMenu_Closed(object sender, RoutedEventArgs e)
         {
