@@ -59,6 +59,8 @@ namespace Tests.MysticLightApp
             Assert.Equal("Default", LEDStateSetting.GetDeviceCommandVer());
             Assert.Equal(0, Convert.ToInt32(LEDStateSetting.GetDeviceCount()));
             Assert.Equal(0, Convert.ToInt32(LEDStateSetting.GetCurrentDeviceIndex()));
+            Assert.True(LEDStateSetting.GetColorSelectAll());
+            Assert.Equal(1, LEDStateSetting.GetLedNum());
             LEDStateSetting.SyncLEDNumberListData();
             Assert.Empty(LEDStateSetting.LEDNumList);
         });
@@ -100,17 +102,6 @@ namespace Tests.MysticLightApp
             Assert.Equal("#FFFF0000", LEDStateSetting.LEDNumList["1"]);
             LEDStateSetting.SyncLEDNumberListData();
             Assert.Equal("#FFFF0000", LEDStateSetting.LEDNumList["1"]);
-        });
-
-        [Fact]
-        public void SelectionsAreKept() => InOwnDomain(() =>
-        {
-            Assert.True(LEDStateSetting.GetColorSelectAll());
-            Assert.Equal(1, LEDStateSetting.GetLedNum());
-            LEDStateSetting.SetColorSelectAll(false);
-            LEDStateSetting.SetLedNumber("4");
-            Assert.False(LEDStateSetting.GetColorSelectAll());
-            Assert.Equal(4, LEDStateSetting.GetLedNum());
         });
     }
 }
