@@ -242,14 +242,17 @@ namespace FWUpdaterDll
             // table.
             byte UpdtaeSetting = CheckUpdateSetting(model);
             ret = deviceControl.UpdateFW(hwnd, FWFilePtr, index, type, portEDIDInfoList, UpdtaeSetting);
-            // Only the two failure statuses raise OnUpdateFWFailed. Any other status that is not
-            // Success returns false without raising the event.
+            // Fail raises OnUpdateFWFailed and FailCanReUpdate raises OnReUpdateFW. Any other
+            // status that is not Success returns false without raising an event.
             switch (ret)
             {
-                case UpdatedStatus.EDIDUpdatedFailed:
-                case UpdatedStatus.FWUpdatedFailed:
+                case UpdatedStatus.Fail:
                     if (OnUpdateFWFailed != null)
                         OnUpdateFWFailed();
+                    return false;
+                case UpdatedStatus.FailCanReUpdate:
+                    if (OnReUpdateFW != null)
+                        OnReUpdateFW();
                     return false;
                 case UpdatedStatus.Success:
                     return true;

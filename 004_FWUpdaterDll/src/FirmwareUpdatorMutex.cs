@@ -6,7 +6,7 @@ namespace FWUpdaterDll
     /// Process-wide lock built on a named system mutex, so only one holder across processes runs at
     /// a time.
     /// </summary>
-    class FirmwareUpdatorMutex
+    public class FirmwareUpdatorMutex
     {
         public static Mutex mutex = null;
         private const string mutexName = "PELRAVELMonitorMacroKeyDetectorRunningFlag";

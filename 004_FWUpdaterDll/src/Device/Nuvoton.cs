@@ -15,13 +15,13 @@ namespace FWUpdaterDll.Device
 #pragma warning disable
         private delegate int _Initial(int index);
         [DllImport("kernel32.dll", EntryPoint = "LoadLibrary")]
-        private static extern int LoadLibrary([MarshalAs(UnmanagedType.LPStr)] string lpLibFileName);
+        private static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPStr)] string lpLibFileName);
 
         [DllImport("kernel32.dll", EntryPoint = "GetProcAddress")]
-        private static extern IntPtr GetProcAddress(int hModule, [MarshalAs(UnmanagedType.LPStr)] string lpProcName);
+        private static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.LPStr)] string lpProcName);
 
         [DllImport("kernel32.dll", EntryPoint = "FreeLibrary")]
-        private static extern bool FreeLibrary(int hModule);
+        private static extern bool FreeLibrary(IntPtr hModule);
 
         private delegate int _Release(int index);
         private delegate int _SetID(int index, int id);
@@ -43,9 +43,9 @@ namespace FWUpdaterDll.Device
         private delegate IntPtr OpenFWFile(string path, ref byte modelIndex);
 
         /// <summary>
-        /// The module handle is kept as an int, so FreeLibrary receives the handle as loaded here.
+        /// The module handle is kept as an IntPtr, so FreeLibrary receives the handle as loaded here.
         /// </summary>
-        private int hModule = 0;
+        private IntPtr hModule = IntPtr.Zero;
         /// <summary>
         /// Reused as scratch space for each looked-up export address while binding, not as a window
         /// handle.
@@ -102,7 +102,7 @@ namespace FWUpdaterDll.Device
                     {
                         // A library that is already loaded makes Init return false instead of
                         // loading it a second time.
-                        if (hModule != 0)
+                        if (hModule != IntPtr.Zero)
                             return false;
 
 
@@ -110,7 +110,7 @@ namespace FWUpdaterDll.Device
                         System.Threading.Thread.Sleep(1000);
                         hModule = LoadLibrary("MSIISPDll.dll");
 
-                        if (hModule == 0)
+                        if (hModule == IntPtr.Zero)
                             return false;
 
 
@@ -225,7 +225,7 @@ namespace FWUpdaterDll.Device
                 }
                 // Reached only when every attempt threw. The module handle may still be set from a
                 // partial load, so the result depends on the last export looked up.
-                if (hModule == 0 || hwnd == IntPtr.Zero)
+                if (hModule == IntPtr.Zero || hwnd == IntPtr.Zero)
                     return false;
                 return true;
             }
@@ -479,7 +479,7 @@ namespace FWUpdaterDll.Device
             {
                 bool released = FreeLibrary(hModule);
                 if (released)
-                    hModule = 0;
+                    hModule = IntPtr.Zero;
                 System.Console.WriteLine("Release Dll Done");
                 return released;
             }
