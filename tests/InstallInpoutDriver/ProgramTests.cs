@@ -11,7 +11,17 @@ namespace Tests.InstallInpoutDriver
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "inpout-" + Guid.NewGuid().ToString("N"));
 
-        public ProgramTests() { Directory.CreateDirectory(dir); }
+        // The program closes processes by name machine-wide, so test runs on one machine take turns.
+        readonly FileStream turn;
+
+        public ProgramTests()
+        {
+            turn = new FileStream(Path.Combine(Path.GetTempPath(), "inpout-tests.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            while (true)
+                try { turn.Lock(0, 1); break; }
+                catch (IOException) { Thread.Sleep(200); }
+            Directory.CreateDirectory(dir);
+        }
 
         // A process whose name is one of the suite's: a copy of sleep under that name.
         Process StartNamed(string name)
@@ -66,6 +76,7 @@ namespace Tests.InstallInpoutDriver
                     try { p.Kill(); } catch { }
             Thread.Sleep(100);
             try { Directory.Delete(dir, true); } catch { }
+            turn.Dispose();
         }
     }
 }

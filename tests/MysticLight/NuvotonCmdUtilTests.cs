@@ -8,25 +8,6 @@ namespace Tests.MysticLight
 {
     public class NuvotonCmdUtilTests
     {
-        // NuvotonCmdUtil fills its registry from every assembly loaded at its first use. Under Mono the WPF
-        // assemblies that other tests load here cannot list their types, so its tests run in a fresh domain.
-        // xunit's failures can't cross domains, so a failure comes back as its text.
-        static void InOwnDomain(CrossAppDomainDelegate test)
-        {
-            AppDomain domain = AppDomain.CreateDomain("MysticLight", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.SetData("test", test);
-                domain.DoCallBack(RunTest);
-            }
-            finally { AppDomain.Unload(domain); }
-        }
-
-        static void RunTest()
-        {
-            try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("test"))(); }
-            catch (Exception e) { throw new Exception(e.ToString()); }
-        }
 
         // The default packet: header 0x71, two fan blocks (speed 1, brightness 0x64), nine red LEDs per strip, reserved 0.
         static byte[] DefaultPacket(byte firstFanColour)
@@ -38,7 +19,7 @@ namespace Tests.MysticLight
         }
 
         [Fact]
-        public void EachVersionGivesItsBuilderAnd78BytePacket() => InOwnDomain(() =>
+        public void EachVersionGivesItsBuilderAnd78BytePacket()
         {
             foreach (var (version, ledCount, firstFanColour) in new[] { (1, 9, 0x00), (2, 7, 0xff), (3, 9, 0x00), (4, 9, 0x00) })
             {
@@ -48,19 +29,19 @@ namespace Tests.MysticLight
                 Assert.Equal(ledCount, builder.LEDCount);
                 Assert.Equal(DefaultPacket((byte)firstFanColour), builder.GetLEDCommands());
             }
-        });
+        }
 
         [Fact]
-        public void UnknownVersionGivesNullAndVersionIsTakenAsAByte() => InOwnDomain(() =>
+        public void UnknownVersionGivesNullAndVersionIsTakenAsAByte()
         {
             Assert.Null(NuvotonCmdUtil.GetNuvCommand(0));
             Assert.Null(NuvotonCmdUtil.GetNuvCommand((int)NuvotonVer.Default));
             Assert.Null(NuvotonCmdUtil.GetNuvCommand(255));
             Assert.Same(NuvotonCmdUtil.GetNuvCommand(3), NuvotonCmdUtil.GetNuvCommand(259));
-        });
+        }
 
         [Fact]
-        public void GetTypeParsesCaseSensitiveNamesAndNumbers() => InOwnDomain(() =>
+        public void GetTypeParsesCaseSensitiveNamesAndNumbers()
         {
             Assert.Equal(NuvotonVer.V3, NuvotonCmdUtil.GetType("V3"));
             Assert.Equal(NuvotonVer.other_version, NuvotonCmdUtil.GetType("other_version"));
@@ -68,7 +49,7 @@ namespace Tests.MysticLight
             Assert.Equal(NuvotonVer.None, NuvotonCmdUtil.GetType("v3"));
             Assert.Equal(NuvotonVer.None, NuvotonCmdUtil.GetType("V9"));
             Assert.Equal(NuvotonVer.None, NuvotonCmdUtil.GetType(null));
-        });
+        }
 
         [Fact]
         public void PacketPlacesFieldsAtTheirOffsetsInANewArrayEachCall()

@@ -9,33 +9,14 @@ namespace Tests.MysticLightApp
 {
     // The lighting window's state in the registry (Mono keeps it in a file store), as the window,
     // the lighting controller and the OSD program share it.
-    public class LEDStateSettingTests
+    public class LEDStateSettingTests : IDisposable
     {
         const string Path = @"Software\PELRAVEL\CreatorMysticLight";
 
-        // The LED counts come from the library's table of command builders, built from the
-        // assemblies loaded at its first use; under Mono the WPF assemblies that tests load can't
-        // list their types. So each test runs in a fresh domain that builds the table before the
-        // window's assembly is loaded, from a clean key. A failure comes back as its text.
-        static void InOwnDomain(CrossAppDomainDelegate test)
-        {
-            AppDomain domain = AppDomain.CreateDomain("CreatorMysticLight", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.SetData("test", test);
-                domain.DoCallBack(RunTest);
-            }
-            finally { AppDomain.Unload(domain); }
-        }
+        // Each test starts from a clean key and leaves none.
+        public LEDStateSettingTests() { Registry.CurrentUser.DeleteSubKeyTree(Path, false); }
 
-        static void RunTest()
-        {
-            MysticLightLibrary.Command.NuvotonCmdUtil.GetNuvCommand(0);
-            Registry.CurrentUser.DeleteSubKeyTree(Path, false);
-            try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("test"))(); }
-            catch (Exception e) { throw new Exception(e.ToString()); }
-            finally { Registry.CurrentUser.DeleteSubKeyTree(Path, false); }
-        }
+        public void Dispose() { Registry.CurrentUser.DeleteSubKeyTree(Path, false); }
 
         static void ControllerFinds(string ver)
         {
@@ -44,17 +25,17 @@ namespace Tests.MysticLightApp
         }
 
         [Fact]
-        public void ModeIsStoredWhereTheOSDProgramReadsIt() => InOwnDomain(() =>
+        public void ModeIsStoredWhereTheOSDProgramReadsIt()
         {
             Assert.Equal((int)LEDMsg.CmdMode.Static, LEDStateSetting.GetMode());
             LEDStateSetting.SetMode((int)LEDMsg.CmdMode.Rainblow);
             using (var key = Registry.CurrentUser.OpenSubKey(Path))
                 Assert.Equal(5, Convert.ToInt32(key.GetValue("LEDMode")));
             Assert.Equal((int)LEDMsg.CmdMode.Rainblow, LEDStateSetting.GetMode());
-        });
+        }
 
         [Fact]
-        public void BeforeTheControllerWritesThereIsNoDevice() => InOwnDomain(() =>
+        public void BeforeTheControllerWritesThereIsNoDevice()
         {
             Assert.Equal("Default", LEDStateSetting.GetDeviceCommandVer());
             Assert.Equal(0, Convert.ToInt32(LEDStateSetting.GetDeviceCount()));
@@ -63,19 +44,19 @@ namespace Tests.MysticLightApp
             Assert.Equal(1, LEDStateSetting.GetLedNum());
             LEDStateSetting.SyncLEDNumberListData();
             Assert.Empty(LEDStateSetting.LEDNumList);
-        });
+        }
 
         [Fact]
-        public void ColourListHasOneDefaultEntryPerLEDOfTheDevice() => InOwnDomain(() =>
+        public void ColourListHasOneDefaultEntryPerLEDOfTheDevice()
         {
             ControllerFinds("V2");
             LEDStateSetting.SyncLEDNumberListData();
             Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "7" }, LEDStateSetting.LEDNumList.Keys.ToArray());
             Assert.All(LEDStateSetting.LEDNumList.Values, c => Assert.Equal("#FFFF0000", c));
-        });
+        }
 
         [Fact]
-        public void SavedColoursComeBackForTheirDeviceVersionOnly() => InOwnDomain(() =>
+        public void SavedColoursComeBackForTheirDeviceVersionOnly()
         {
             ControllerFinds("V1");
             LEDStateSetting.SyncLEDNumberListData();
@@ -89,10 +70,10 @@ namespace Tests.MysticLightApp
             ControllerFinds("V3");
             LEDStateSetting.SyncLEDNumberListData();
             Assert.Equal("#FFFF0000", LEDStateSetting.LEDNumList["3"]);
-        });
+        }
 
         [Fact]
-        public void RestoreDefaultColourDropsTheSavedColours() => InOwnDomain(() =>
+        public void RestoreDefaultColourDropsTheSavedColours()
         {
             ControllerFinds("V1");
             LEDStateSetting.SyncLEDNumberListData();
@@ -102,6 +83,6 @@ namespace Tests.MysticLightApp
             Assert.Equal("#FFFF0000", LEDStateSetting.LEDNumList["1"]);
             LEDStateSetting.SyncLEDNumberListData();
             Assert.Equal("#FFFF0000", LEDStateSetting.LEDNumList["1"]);
-        });
+        }
     }
 }
