@@ -1,5 +1,5 @@
 namespace MonitorMicroKeyDetector {
-    using MonitorMicroKeyDetector.MacroKeyMutex;
+    using FWUpdaterDll;
     using System;
     using System.Runtime.CompilerServices;
     using System.Threading;
@@ -130,7 +130,7 @@ namespace MonitorMicroKeyDetector {
                 }
                 finally
                 {
-                    MacroKeyMutex.MacroKeyMutex.Release();
+                    FirmwareUpdatorMutex.Release();
                     this.trdDetecter = null;
                 }
             }
@@ -149,7 +149,7 @@ namespace MonitorMicroKeyDetector {
         {
             try
             {
-                MacroKeyMutex.MacroKeyMutex.Acquire();
+                FirmwareUpdatorMutex.Acquire();
                 while (IsTrdRunning)
                 {                    
                     // The sleep comes first, so the first poll runs one second after the thread
@@ -195,7 +195,7 @@ namespace MonitorMicroKeyDetector {
             }
             finally
             {
-                MacroKeyMutex.MacroKeyMutex.Release();
+                FirmwareUpdatorMutex.Release();
             }
         }
 

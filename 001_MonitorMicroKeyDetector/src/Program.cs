@@ -30,7 +30,7 @@ namespace MonitorMicroKeyDetector
             {
                 // For the Send branch, args[1] must be an integer; Convert.ToInt32 throws
                 // otherwise.
-                if (MsgSender.FindWindow(null, MsgSender.GamingMonitorName) == IntPtr.Zero)
+                if (MsgSender.FindWindow(null, MsgSender.CreatorMonitorName) == IntPtr.Zero)
                 {
                     using (Process p = new Process())
                     {
