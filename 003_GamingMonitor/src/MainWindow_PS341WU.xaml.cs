@@ -32,6 +32,7 @@ namespace GamingMonitor
         private SettingControl settingControl;
         private PopupWindow pinWindow;
         private object monitorData;
+        private bool statusLoaded;
 
         /// <summary>
         /// The view model comes after InitializeComponent: building the model table looks up this
@@ -124,9 +125,8 @@ namespace GamingMonitor
             MainPanel.Visibility = Visibility.Visible;
         }
 
-        private void ShowSelectedTab()
+        private void ShowTab(TabInfo tab)
         {
-            TabInfo tab = viewModel.TabCollection.FirstOrDefault(t => t.TabSelected);
             if (tab != null)
             {
                 viewModel.CurCtrl = viewModel.GetTabContent(tab.Info.FileName, monitorData);
@@ -142,7 +142,8 @@ namespace GamingMonitor
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 monitorData = sender;
-                ShowSelectedTab();
+                statusLoaded = true;
+                ShowTab(viewModel.TabCollection.FirstOrDefault(t => t.TabSelected));
                 if (settingControl == null)
                 {
                     settingControl = new SettingControl();
@@ -196,9 +197,10 @@ namespace GamingMonitor
 
         private void TabList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            if (TabList.SelectedItem != null)
+            // Pages open once the monitor's status has been read.
+            if (statusLoaded)
             {
-                ShowSelectedTab();
+                ShowTab(TabList.SelectedItem as TabInfo);
             }
         }
 

@@ -56,6 +56,7 @@ namespace GamingMonitor.SettingPage
             {
                 viewModel.SendCMD(cmd.CmdType, Convert.ToInt32(choice.Tag));
             }
+            viewModel.UpdateBehavior(cmd.CmdType, Convert.ToInt32(choice.Tag));
         }
 
         private void Setting_Changed(object sender, EventArgs e)
@@ -65,6 +66,7 @@ namespace GamingMonitor.SettingPage
             if (value >= 0)
             {
                 viewModel.SendCMD(((BaseCmd)control.Tag).CmdType, value);
+                viewModel.UpdateBehavior(((BaseCmd)control.Tag).CmdType, value);
             }
         }
 

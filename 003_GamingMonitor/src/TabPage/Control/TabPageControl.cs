@@ -64,11 +64,13 @@ namespace GamingMonitor.TabPage.Control
                 {
                     ProfileConverter.GetInstance().Convert(status, vm.CurProfile);
                 }
+                vm.Init_UpdateBehaviors();
                 OnLoadProfileDone?.Invoke(null, null);
             }
             else
             {
                 ProfileConverter.GetInstance().UpdateSourceProfile(vm.CurProfile);
+                vm.Init_UpdateBehaviors();
                 isLoading = true;
                 vm.ApplyProfileSetting();
             }
@@ -137,7 +139,10 @@ namespace GamingMonitor.TabPage.Control
             {
                 return;
             }
-            vm.SendCMD(((BaseCmd)control.Tag).CmdType, value);
+            BaseCmd cmd = (BaseCmd)control.Tag;
+            vm.SendCMD(cmd.CmdType, value);
+            // Settings that depend on this one are enabled or disabled by the model's rules.
+            vm.UpdateBehavior(cmd.CmdType, value);
             OnChangeProfile?.Invoke(null, null);
         }
 
