@@ -259,6 +259,22 @@ namespace GamingMonitor
             viewModel.LaunchMysticLight();
         }
 
+        /// <summary>
+        /// The supported check reads each screen's highest rate, which the optimize step sets.
+        /// </summary>
+        private void OptimizeRefreshRate_Click(object sender, RoutedEventArgs e)
+        {
+            if (viewModel.CheckOptimizeSupported())
+            {
+                viewModel.SetOptimizeRefreshRate();
+            }
+        }
+
+        private void RestoreRefreshRate_Click(object sender, RoutedEventArgs e)
+        {
+            viewModel.RestoreRefreshRate();
+        }
+
         private void Firmware_Click(object sender, RoutedEventArgs e)
         {
             if (viewModel.IsFWUpdateSupport())
