@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using GamingMonitor;
 using GamingMonitor.TabPage;
 using GamingMonitor.TabPage.Profile;
@@ -21,9 +22,17 @@ namespace Tests.GamingMonitor
         readonly ProfileEditor editor = ProfileEditor.GetInstance();
         readonly ProfileManager manager = new ProfileManager();
 
+        // The profile folder is machine-wide, so test runs on one machine take turns.
+        readonly FileStream turn;
+
         public ProfileEditorTests()
         {
-            Dispose();
+            turn = new FileStream(Path.Combine(Path.GetTempPath(), "profile-tests.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            while (true)
+                try { turn.Lock(0, 1); break; }
+                catch (IOException) { Thread.Sleep(200); }
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
             editor.CurrentModel = (int)SupportModels.PS341WU;
             editor.LoadProfiles();
         }
@@ -32,6 +41,7 @@ namespace Tests.GamingMonitor
         {
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
+            turn.Dispose();
         }
 
         static TabInfo Custom(string name, PageFactory.CreatorModeType type, int brightness, params string[] apps)
