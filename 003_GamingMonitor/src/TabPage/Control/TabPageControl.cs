@@ -64,6 +64,8 @@ namespace GamingMonitor.TabPage.Control
                 {
                     ProfileConverter.GetInstance().Convert(status, vm.CurProfile);
                 }
+                // The list may be older than the last custom tab's settings: read them again.
+                vm.CheckMonitorStatus();
                 vm.Init_UpdateBehaviors();
                 OnLoadProfileDone?.Invoke(null, null);
             }
