@@ -19,8 +19,6 @@ namespace Tests.GamingMonitor
     public class ProfileEditorTests : IDisposable
     {
         readonly string folder = Path.Combine(AppSetting.SettingFolder, "Profile");
-        readonly ProfileEditor editor = ProfileEditor.GetInstance();
-        readonly ProfileManager manager = new ProfileManager();
 
         // The profile folder is machine-wide, so test runs on one machine take turns.
         readonly FileStream turn;
@@ -33,8 +31,8 @@ namespace Tests.GamingMonitor
                 catch (IOException) { Thread.Sleep(200); }
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
-            editor.CurrentModel = (int)SupportModels.PS341WU;
-            editor.LoadProfiles();
+            ProfileEditor.GetInstance().CurrentModel = (int)SupportModels.PS341WU;
+            ProfileEditor.GetInstance().LoadProfiles();
         }
 
         public void Dispose()
@@ -44,29 +42,13 @@ namespace Tests.GamingMonitor
             turn.Dispose();
         }
 
-        static TabInfo Custom(string name, PageFactory.CreatorModeType type, int brightness, params string[] apps)
-        {
-            ProfileInfo info = new ProfileInfo(type, SupportModels.PS341WU) { FileName = name };
-            info.Image.Brightness.CmdValue = brightness;
-            info.PIPPBP.PIPEnabled = false;
-            foreach (string app in apps)
-                info.LinkAppList.Add(new LinkAppInfo(app) { FileName = name, Index = info.LinkAppList.Count + 1 });
-            return new TabInfo(false, PageFactory.PageType.Custom, info, "0");
-        }
-
-        void SaveTabs(params TabInfo[] tabs)
-        {
-            manager.SetProfiles(new ObservableCollection<TabInfo>(tabs));
-            editor.Save();
-        }
-
         [Fact]
         public void SavedProfilesComeBackAfterANewLoad()
         {
             TabInfo standard = new TabInfo(true, PageFactory.PageType.Standard, new ProfileInfo(PageFactory.CreatorModeType.User, SupportModels.PS341WU) { FileName = "Standard" }, "0");
-            SaveTabs(standard, Custom("Game", PageFactory.CreatorModeType.sRGB, 70, @"C:\Games\a.exe", @"C:\Games\b.exe"), Custom("Photo", PageFactory.CreatorModeType.AdobeRGB, 30));
+            Tabs.SaveTabs(standard, Tabs.Custom("Game", PageFactory.CreatorModeType.sRGB, 70, @"C:\Games\a.exe", @"C:\Games\b.exe"), Tabs.Custom("Photo", PageFactory.CreatorModeType.AdobeRGB, 30));
 
-            ProfileInfo[] loaded = editor.LoadProfiles();
+            ProfileInfo[] loaded = ProfileEditor.GetInstance().LoadProfiles();
 
             Assert.Equal(new[] { "Game", "Photo" }, loaded.Select(x => x.FileName));
             Assert.Equal(PageFactory.CreatorModeType.sRGB, loaded[0].CreatorModeType);
@@ -76,39 +58,60 @@ namespace Tests.GamingMonitor
             Assert.Equal(new string[] { null, "Game", "Game" }, loaded[0].LinkAppList.Select(x => x.FileName));
             Assert.Equal(new[] { "AddBtn" }, loaded[1].LinkAppList.Select(x => x.Path));
             // The standard tab is no custom profile, and none is kept for it.
-            Assert.Null(editor.LoadStandardProfile());
+            Assert.Null(ProfileEditor.GetInstance().LoadStandardProfile());
         }
 
         [Fact]
         public void DeletedProfileStaysDeleted()
         {
-            TabInfo game = Custom("Game", PageFactory.CreatorModeType.sRGB, 70);
-            SaveTabs(game, Custom("Photo", PageFactory.CreatorModeType.AdobeRGB, 30));
-            SaveTabs(game);
+            TabInfo game = Tabs.Custom("Game", PageFactory.CreatorModeType.sRGB, 70);
+            Tabs.SaveTabs(game, Tabs.Custom("Photo", PageFactory.CreatorModeType.AdobeRGB, 30));
+            Tabs.SaveTabs(game);
 
-            Assert.Equal(new[] { "Game" }, editor.LoadProfiles().Select(x => x.FileName));
+            Assert.Equal(new[] { "Game" }, ProfileEditor.GetInstance().LoadProfiles().Select(x => x.FileName));
         }
 
         [Fact]
         public void WithNoSavedFilesNoProfileIsLoaded()
         {
             // No standard profile sends PageUnit to the model's default template.
-            Assert.Null(editor.LoadStandardProfile());
-            Assert.Empty(editor.LoadProfiles());
+            Assert.Null(ProfileEditor.GetInstance().LoadStandardProfile());
+            Assert.Empty(ProfileEditor.GetInstance().LoadProfiles());
         }
 
         [Fact]
         public void ActionListsComeBackFromTheirFiles()
         {
-            manager.SetActionListFiles(new List<int> { 2, 0, 1 });
-            manager.SetActionFiles(new ObservableCollection<SecondScreenLibrary.SplitWindowAction.ActionInfo>
+            ProfileManager.GetInstance().SetActionListFiles(new List<int> { 2, 0, 1 });
+            ProfileManager.GetInstance().SetActionFiles(new ObservableCollection<SecondScreenLibrary.SplitWindowAction.ActionInfo>
             {
                 new SecondScreenLibrary.SplitWindowAction.ActionInfo(),
                 new SecondScreenLibrary.SplitWindowAction.ActionInfo()
             });
 
-            Assert.Equal(new List<int> { 2, 0, 1 }, manager.LoadActionList());
-            Assert.Equal(2, manager.LoadActionFile().Count);
+            Assert.Equal(new List<int> { 2, 0, 1 }, ProfileManager.GetInstance().LoadActionList());
+            Assert.Equal(2, ProfileManager.GetInstance().LoadActionFile().Count);
+        }
+
+        // The profile classes stay out of the test class's own members: a test assembly that lists
+        // them loads the WPF program before the lighting table is built (see TestSetup).
+        static class Tabs
+        {
+            internal static TabInfo Custom(string name, PageFactory.CreatorModeType type, int brightness, params string[] apps)
+            {
+                ProfileInfo info = new ProfileInfo(type, SupportModels.PS341WU) { FileName = name };
+                info.Image.Brightness.CmdValue = brightness;
+                info.PIPPBP.PIPEnabled = false;
+                foreach (string app in apps)
+                    info.LinkAppList.Add(new LinkAppInfo(app) { FileName = name, Index = info.LinkAppList.Count + 1 });
+                return new TabInfo(false, PageFactory.PageType.Custom, info, "0");
+            }
+
+            internal static void SaveTabs(params TabInfo[] tabs)
+            {
+                ProfileManager.GetInstance().SetProfiles(new ObservableCollection<TabInfo>(tabs));
+                ProfileEditor.GetInstance().Save();
+            }
         }
     }
 }
