@@ -1,19 +1,18 @@
-using System;
-using System.Runtime.CompilerServices;
+using MysticLightLibrary.Command;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
-namespace System.Runtime.CompilerServices
-{
-    [AttributeUsage(AttributeTargets.Method)]
-    sealed class ModuleInitializerAttribute : Attribute { }
-}
+[assembly: Xunit.TestFramework("Tests.TestSetup", "Tests")]
 
 namespace Tests
 {
-    static class TestSetup
+    // The lighting library builds its table of command builders from the types of every loaded assembly at its
+    // first use; under Mono the WPF programs' assemblies can't list their types, so it is built before any test runs.
+    public class TestSetup : XunitTestFramework
     {
-        // The lighting library builds its table of command builders from the types of every loaded assembly at its
-        // first use; under Mono the WPF programs' assemblies can't list their types, so it is built before they load.
-        [ModuleInitializer]
-        internal static void BuildLightingTable() => MysticLightLibrary.Command.NuvotonCmdUtil.GetNuvCommand(0);
+        public TestSetup(IMessageSink messageSink) : base(messageSink)
+        {
+            NuvotonCmdUtil.GetNuvCommand(0);
+        }
     }
 }
