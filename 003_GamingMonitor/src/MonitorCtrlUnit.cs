@@ -1,5 +1,7 @@
 using GamingMonitor.Monitor.IconOnScreen;
+using GamingMonitor.Monitor.MonitorFunctionsByModel;
 using GamingMonitor.Monitor.Remote;
+using GamingMonitor.SettingPage;
 using GamingMonitor.TabPage;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
@@ -611,6 +613,71 @@ namespace GamingMonitor
             {
                 handler(sender, null);
             }
+        }
+        #endregion
+
+        #region hotkeys
+        /// <summary>
+        /// Mode switch and screen assistance go to the page as events, a creator profile key
+        /// selects that custom profile. The other keys act on the OSD command the model's hotkey
+        /// table gives them: brightness steps by 10 within 0..100, input source moves to the next
+        /// input, and the alarm clock is started (1) or ended (0).
+        /// </summary>
+        public void SendHotkeyFunction(HotkeyUnit.HotkeyFunction function)
+        {
+            switch (function)
+            {
+                case HotkeyUnit.HotkeyFunction.ProModeSwitch:
+                    Raise(OnHotkeySwitchMode, null);
+                    return;
+                case HotkeyUnit.HotkeyFunction.ScreenAssistance:
+                    Raise(OnHotkeyCrosshair, null);
+                    return;
+                case HotkeyUnit.HotkeyFunction.CreatorProfile1:
+                case HotkeyUnit.HotkeyFunction.CreatorProfile2:
+                case HotkeyUnit.HotkeyFunction.CreatorProfile3:
+                case HotkeyUnit.HotkeyFunction.CreatorProfile4:
+                case HotkeyUnit.HotkeyFunction.CreatorProfile5:
+                    int tab = function - HotkeyUnit.HotkeyFunction.CreatorProfile1 + 1;
+                    if (tab < profiles.Count)
+                    {
+                        SwitchProfile(profiles[tab].Info.FileName);
+                    }
+                    return;
+            }
+
+            BaseMonitorFunctions functions = MonitorFunctionsUtil.GetModelFunctions(deviceCoordinator.GetCurrentModel());
+            BaseHotkeySetting setting = functions == null ? null : functions.HotKeyFunctionList.Find(x => x.HotkeyID == (int)function);
+            if (setting == null)
+            {
+                return;
+            }
+
+            int index = GetMonitorIndex();
+            int value;
+            monitorUnit.GetValue(index, setting.OSDFunction, out value);
+            switch (function)
+            {
+                case HotkeyUnit.HotkeyFunction.AddBrightness:
+                    value = Math.Min(value + 10, 100);
+                    break;
+                case HotkeyUnit.HotkeyFunction.SubtractBrightness:
+                    value = Math.Max(value - 10, 0);
+                    break;
+                case HotkeyUnit.HotkeyFunction.InputSource:
+                    value = functions.InputSourceList.Count == 0 ? 0 : (value + 1) % functions.InputSourceList.Count;
+                    break;
+                case HotkeyUnit.HotkeyFunction.StartAlarmClock:
+                    value = 1;
+                    break;
+                default:
+                    value = 0;
+                    break;
+            }
+
+            CMDs cmds = new CMDs();
+            cmds.SetCMDs(new BaseCmd { CmdType = setting.OSDFunction, CmdValue = value });
+            SendCMD(cmds, index);
         }
         #endregion
 
