@@ -70,6 +70,7 @@ namespace GamingMonitor
         private bool isQueueRunning = true;
         private bool isRunning = true;
         private bool isSending;
+        private bool sendStatus;
 
         private PageInitStatus initStatus = PageInitStatus.Init;
         private ControlSource controlSource = ControlSource.Local;
@@ -366,7 +367,7 @@ namespace GamingMonitor
         {
             lock (queueLock)
             {
-                return isSending || jobQueue.Count > 0;
+                return sendStatus || isSending || jobQueue.Count > 0;
             }
         }
 
@@ -374,7 +375,7 @@ namespace GamingMonitor
         {
             lock (queueLock)
             {
-                isSending = isSent;
+                sendStatus = isSent;
             }
         }
 

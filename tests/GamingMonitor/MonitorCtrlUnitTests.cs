@@ -1,9 +1,13 @@
 using GamingMonitor;
+using GamingMonitor.TabPage;
+using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using MonitorControlLibrary;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -138,6 +142,33 @@ namespace Tests.GamingMonitor
             WaitFor(h => unit.OnApplySettingDone += h, h => unit.OnApplySettingDone -= h,
                 () => unit.SendSettingCMD(SimulatedMonitors.Batch(eco), proMode, 1));
             Assert.Equal(5, SimulatedMonitors.GetStatus(CommandType.ProMode, 1)[0].CmdValue);
+        }
+        [Fact]
+        public void ProfileNamesAppLinksAndIconPositionsFollowTheProfiles()
+        {
+            ProfileInfo mine = new ProfileInfo(PageFactory.CreatorModeType.User, MonitorDevice.SupportModels.PS341WU) { FileName = "Mine" };
+            ProfileInfo other = new ProfileInfo(PageFactory.CreatorModeType.User, MonitorDevice.SupportModels.PS341WU) { FileName = "Mine" };
+            unit.InitProfileCollection(new ObservableCollection<TabInfo> { new TabInfo(true, PageFactory.PageType.Custom, mine, "0") });
+            Assert.False(unit.CheckProfileNameExist(mine));
+            Assert.True(unit.CheckProfileNameExist(other));
+            Assert.True(unit.CheckDefaultProfileNameExist("srgb"));
+            Assert.False(unit.CheckDefaultProfileNameExist("Mine"));
+
+            // An app links to one profile only: an imported profile loses the apps already linked.
+            unit.AddAppLink(@"C:\Games\a.exe", "Mine");
+            ObservableCollection<LinkAppInfo> imported = unit.ModifyAppList(new ObservableCollection<LinkAppInfo>
+                { new LinkAppInfo("AddBtn"), new LinkAppInfo(@"C:\GAMES\A.EXE"), new LinkAppInfo(@"C:\Games\b.exe") }, "Imported");
+            Assert.Equal(new[] { "AddBtn", @"C:\Games\b.exe" }, imported.Select(x => x.Path));
+            Assert.Equal("Imported", imported[1].FileName);
+            Assert.Equal(2, imported[1].Index);
+            unit.RemoveAppLink(@"C:\Games\a.exe");
+            Assert.False(unit.CheckAppExist(@"C:\Games\a.exe"));
+
+            unit.SetIconPosX(mine, CommandType.FPSCounterLocation, 120);
+            unit.ChangeNameWithPosData(mine, "Renamed");
+            mine.FileName = "Renamed";
+            Assert.Equal(120, unit.GetIconPosX(mine, CommandType.FPSCounterLocation));
+            Assert.Equal(0, unit.GetIconPosY(mine, CommandType.FPSCounterLocation));
         }
     }
 
