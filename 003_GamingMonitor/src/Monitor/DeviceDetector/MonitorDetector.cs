@@ -1,12 +1,9 @@
-using MonitorControlLibrary.Helper;
-using System;
-
 namespace GamingMonitor.Monitor.DeviceDetector
 {
     /// <summary>
     /// Tells whether a supported monitor is attached: once at start, then whenever a device
-    /// change turns the answer over. A supported monitor is a screen whose monitor name holds one
-    /// of the library's model names. Device changes are ignored while the session is away.
+    /// change turns the answer over. It asks the chip SDK, which opens the attached monitors.
+    /// Device changes are ignored while the session is away.
     /// </summary>
     public class MonitorDetector
     {
@@ -68,21 +65,12 @@ namespace GamingMonitor.Monitor.DeviceDetector
 
         private static bool IsMonitorAttached()
         {
-            try
-            {
-                foreach (string monitorName in DisplayUtil.Query().Values)
-                {
-                    foreach (string model in MonitorHelper.MonitorModel)
-                    {
-                        if (monitorName.ToUpperInvariant().IndexOf(model.ToUpperInvariant()) >= 0)
-                            return true;
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-            return false;
+            IChip chip = ChipUtiilty.CreateChipInstance();
+            if (chip == null)
+                return false;
+            bool isAttached = chip.InitStatus;
+            chip.Release();
+            return isAttached;
         }
     }
 }
