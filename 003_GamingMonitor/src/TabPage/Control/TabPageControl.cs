@@ -2,6 +2,7 @@ using GamingMonitor.Interface;
 using GamingMonitor.TabPage.Profile;
 using GamingMonitor.TabPage.Profile.Info;
 using Microsoft.Win32;
+using MonitorControlLibrary;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -48,6 +49,9 @@ namespace GamingMonitor.TabPage.Control
             vm.Init();
             vm.OnMarcokeyUpdateUI += vm_OnMarcokeyUpdateUI;
             vm.OnApplySettingDone += vm_OnApplySettingDone;
+            vm.OnRemote += vm_OnRemote;
+            vm.OnHotkeySwitchMode += vm_OnHotkeySwitchMode;
+            vm.OnHotkeyCrosshair += vm_OnHotkeyCrosshair;
             ((FrameworkElement)Content).DataContext = vm;
         }
 
@@ -93,6 +97,40 @@ namespace GamingMonitor.TabPage.Control
         private void vm_OnMarcokeyUpdateUI(object sender, EventArgs e)
         {
             OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// A setting from the phone, raised on the remote connection's thread. It is applied to
+        /// this page's profile and sent on the remote path, which answers the phone when it is
+        /// sent; a setting the profile holds disabled is not sent.
+        /// </summary>
+        private void vm_OnRemote(int Cmd, int value)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                CommandType type = (CommandType)Cmd;
+                BaseCmd cmd = vm.CurProfile.BuildAllCMD(vm.GetCurentModel(), vm.CurrentUartVersion).Find(x => x.CmdType == type);
+                if (cmd == null || !cmd.Enabled)
+                {
+                    return;
+                }
+                vm.ChangeProfileValue(type, value);
+                vm.UpdateBehavior(type, value);
+                OnChangeProfile?.Invoke(null, null);
+            }));
+        }
+
+        /// <summary>
+        /// The mode switch hotkey; sender is the next mode's index.
+        /// </summary>
+        private void vm_OnHotkeySwitchMode(object sender, EventArgs e)
+        {
+            SwitchMode((PageFactory.CreatorModeType)(int)sender);
+        }
+
+        private void vm_OnHotkeyCrosshair(object sender, EventArgs e)
+        {
+            Crosshair_Click(null, null);
         }
 
         public void Close()
@@ -161,8 +199,26 @@ namespace GamingMonitor.TabPage.Control
             {
                 return;
             }
-            vm.CurProfile.CreatorModeType = (PageFactory.CreatorModeType)((ComboBox)sender).SelectedItem;
+            SwitchMode((PageFactory.CreatorModeType)((ComboBox)sender).SelectedItem);
+        }
+
+        /// <summary>
+        /// CurMode is the mode the switch hotkey steps on from.
+        /// </summary>
+        private void SwitchMode(PageFactory.CreatorModeType mode)
+        {
+            vm.CurProfile.CreatorModeType = mode;
+            vm.CurProfile.CurMode.CmdValue = (int)mode;
             vm.SetMode();
+            OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// Screen assistance on or off, as the profile has it now.
+        /// </summary>
+        protected void Crosshair_Click(object sender, RoutedEventArgs e)
+        {
+            vm.ChangeCrosshair();
             OnChangeProfile?.Invoke(null, null);
         }
 
@@ -191,6 +247,55 @@ namespace GamingMonitor.TabPage.Control
         protected void Delete_Click(object sender, RoutedEventArgs e)
         {
             OnDelect?.Invoke(vm.CurProfile.FileName, null);
+        }
+
+        /// <summary>
+        /// Tag is the text box with the new name. The standard profile's and the creator modes'
+        /// names, and those of the other profiles, are not taken; the icon positions and the linked
+        /// applications kept under the old name follow the profile.
+        /// </summary>
+        protected void Rename_Click(object sender, RoutedEventArgs e)
+        {
+            TextBox nameBox = (TextBox)((FrameworkElement)sender).Tag;
+            string newName = nameBox.Text.Trim();
+            string oldName = vm.CurProfile.FileName;
+            bool isTaken = newName.Length == 0 || vm.CheckDefaultProfileNameExist(newName);
+            if (!isTaken)
+            {
+                vm.CurProfile.FileName = newName;
+                isTaken = vm.CheckProfileNameExist();
+                vm.CurProfile.FileName = oldName;
+            }
+            if (isTaken || newName == oldName)
+            {
+                nameBox.Text = oldName;
+                return;
+            }
+            vm.ChangeNameWithPos(newName);
+            vm.ReNameAppLink(newName, oldName);
+            vm.CurProfile.FileName = newName;
+            OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// Each profile of a file saved as ProfileEditor saves them becomes a new tab, unless its
+        /// name is taken.
+        /// </summary>
+        protected void Import_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog() { Filter = "Profile (*.txt)|*.txt" };
+            WindowViewModel window = Window.GetWindow(this).DataContext as WindowViewModel;
+            if (dialog.ShowDialog() != true || window == null)
+            {
+                return;
+            }
+            foreach (ProfileInfo info in ProfileEditor.GetInstance().ImportProfiles(dialog.FileName))
+            {
+                if (!vm.CheckDefaultProfileNameExist(info.FileName) && !MonitorCtrlUnit.GetInstance().CheckProfileNameExist(info))
+                {
+                    window.AddTabItem(info, true);
+                }
+            }
         }
 
         protected void AddAppLink_Click(object sender, RoutedEventArgs e)

@@ -72,6 +72,15 @@ namespace GamingMonitor.TabPage.Profile
             return profiles.ToArray();
         }
 
+        /// <summary>
+        /// The profiles of a file in the format of Profiles.txt, for the page's import; they join
+        /// the saved profiles once added as tabs.
+        /// </summary>
+        public ProfileInfo[] ImportProfiles(string path)
+        {
+            return ReadProfiles(path).ToArray();
+        }
+
         public void UpdateProfiles(List<ProfileInfo> infos)
         {
             profiles = infos;
