@@ -222,6 +222,41 @@ namespace GamingMonitor.TabPage.Control
             OnChangeProfile?.Invoke(null, null);
         }
 
+        /// <summary>
+        /// OFF ends the game timer; timer 1 to 4 starts with its minutes and seconds, a 0:00 one
+        /// raised to one second.
+        /// </summary>
+        protected void GameTimer_Changed(object sender, EventArgs e)
+        {
+            int index = ((ComboBox)sender).SelectedIndex;
+            if (index > 0)
+            {
+                vm.CheckMinizeAlarmClock();
+                vm.SetGameTimer(index);
+                vm.SetSelectedGameTimer(index);
+                vm.StartGameTimer();
+            }
+            else if (index == 0)
+            {
+                vm.CloseGameTimer();
+            }
+            OnChangeProfile?.Invoke(null, null);
+        }
+
+        protected void RefreshRate_Click(object sender, RoutedEventArgs e)
+        {
+            vm.SetFPSCounter(!vm.CheckFPSCounterValue());
+            OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// A value the binding keeps in the profile only, sent when its function starts next.
+        /// </summary>
+        protected void Profile_Changed(object sender, EventArgs e)
+        {
+            OnChangeProfile?.Invoke(null, null);
+        }
+
         protected void PIPPBP_Changed(object sender, EventArgs e)
         {
             int index = ((ComboBox)sender).SelectedIndex;
