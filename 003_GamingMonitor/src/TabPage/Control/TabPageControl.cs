@@ -52,6 +52,7 @@ namespace GamingMonitor.TabPage.Control
             vm.OnRemote += vm_OnRemote;
             vm.OnHotkeySwitchMode += vm_OnHotkeySwitchMode;
             vm.OnHotkeyCrosshair += vm_OnHotkeyCrosshair;
+            vm.OnCheckMonitorStatus += vm_OnCheckMonitorStatus;
             ((FrameworkElement)Content).DataContext = vm;
         }
 
@@ -97,6 +98,19 @@ namespace GamingMonitor.TabPage.Control
         private void vm_OnMarcokeyUpdateUI(object sender, EventArgs e)
         {
             OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// The monitor's status is read, raised on the command queue's thread: a change the page
+        /// queued goes out after it, once.
+        /// </summary>
+        private void vm_OnCheckMonitorStatus(object sender, EventArgs e)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                vm.CheckSendingCmdStatus();
+                vm.ClearCMD();
+            }));
         }
 
         /// <summary>
@@ -189,7 +203,28 @@ namespace GamingMonitor.TabPage.Control
         protected void ColorTemperature_Changed(object sender, EventArgs e)
         {
             vm.SetColorTemperauter(((ComboBox)sender).SelectedIndex);
-            vm.SendCommands();
+            OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// The custom colour temperature's red, green and blue, as the sliders keep them in the
+        /// profile.
+        /// </summary>
+        protected void CustomColor_Changed(object sender, EventArgs e)
+        {
+            vm.SetColorValue(vm.CurProfile.Image.ColorR.CmdValue, vm.CurProfile.Image.ColorG.CmdValue, vm.CurProfile.Image.ColorB.CmdValue);
+            OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
+        /// Tag names the command: Saturation_RGB or Saturation_CMY from the saturation sliders,
+        /// Hue_RGB or Hue_CMY from the hue sliders.
+        /// </summary>
+        protected void SaturationHue_Changed(object sender, EventArgs e)
+        {
+            CommandType type = (CommandType)Enum.Parse(typeof(CommandType), (string)((FrameworkElement)sender).Tag);
+            bool isSaturation = type == CommandType.Saturation_RGB || type == CommandType.Saturation_CMY;
+            vm.SetSatuarationHueColor(type, isSaturation ? vm.SaturationColor : vm.HueColor);
             OnChangeProfile?.Invoke(null, null);
         }
 
