@@ -249,6 +249,16 @@ namespace GamingMonitor.TabPage.Control
         }
 
         /// <summary>
+        /// The screen assistance style the button's item names; it shows from the next start.
+        /// </summary>
+        protected void CrosshairStyle_Click(object sender, RoutedEventArgs e)
+        {
+            vm.SetCrosshair(((BaseRadioBtn)((FrameworkElement)sender).DataContext).Tag);
+            vm.UpdateUI_Crosshair();
+            OnChangeProfile?.Invoke(null, null);
+        }
+
+        /// <summary>
         /// Screen assistance on or off, as the profile has it now.
         /// </summary>
         protected void Crosshair_Click(object sender, RoutedEventArgs e)
@@ -305,6 +315,16 @@ namespace GamingMonitor.TabPage.Control
                 vm.ClosePIPPBP();
             }
             OnChangeProfile?.Invoke(null, null);
+        }
+
+        protected void DisplaySwitch_Click(object sender, RoutedEventArgs e)
+        {
+            vm.SetDisplaySwitch();
+        }
+
+        protected void AudioSwitch_Click(object sender, RoutedEventArgs e)
+        {
+            vm.SetAudioSwitch();
         }
 
         protected void RestoreDefault_Click(object sender, RoutedEventArgs e)
