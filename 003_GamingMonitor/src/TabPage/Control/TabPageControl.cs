@@ -53,6 +53,10 @@ namespace GamingMonitor.TabPage.Control
             vm.OnHotkeySwitchMode += vm_OnHotkeySwitchMode;
             vm.OnHotkeyCrosshair += vm_OnHotkeyCrosshair;
             vm.OnCheckMonitorStatus += vm_OnCheckMonitorStatus;
+            vm.OnOneSettingDone += vm_OnOneSettingDone;
+            vm.OnAfterCheckingCommandSetting += vm_OnAfterCheckingSetting;
+            vm.OnAfterCheckingProfileSetting += vm_OnAfterCheckingSetting;
+            vm.OnCheckFreeSycnStatus += vm_OnCheckFreeSycnStatus;
             ((FrameworkElement)Content).DataContext = vm;
         }
 
@@ -83,13 +87,32 @@ namespace GamingMonitor.TabPage.Control
             }
         }
 
+        /// <summary>
+        /// The page hands on to the window what the monitor reports of its commands.
+        /// </summary>
         private void vm_OnApplySettingDone(object sender, EventArgs e)
         {
+            OnApplySetting?.Invoke(null, null);
             if (isLoading)
             {
                 isLoading = false;
                 OnLoadProfileDone?.Invoke(null, null);
             }
+        }
+
+        private void vm_OnOneSettingDone(object sender, EventArgs e)
+        {
+            OnSettingDone?.Invoke(sender, null);
+        }
+
+        private void vm_OnAfterCheckingSetting(object sender, EventArgs e)
+        {
+            OnAfterCheckCommandDone?.Invoke(null, null);
+        }
+
+        private void vm_OnCheckFreeSycnStatus(object sender, EventArgs e)
+        {
+            OnFreeSyncChange?.Invoke(sender, null);
         }
 
         /// <summary>
@@ -106,6 +129,7 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         private void vm_OnCheckMonitorStatus(object sender, EventArgs e)
         {
+            OnCheckMonitor?.Invoke(null, null);
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 vm.CheckSendingCmdStatus();
