@@ -1,6 +1,7 @@
 namespace MonitorMicroKeyDetector
 {
     using System;
+    using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using System.Threading;
     using MonitorMicroKeyDetector.Helper;
@@ -16,6 +17,9 @@ namespace MonitorMicroKeyDetector
         private const int WTS_CONSOLE_CONNECT = 0x1;
         private const int WTS_CONSOLE_DISCONNECT = 0x2;
 
+        [DllImport("wtsapi32.dll")]
+        private static extern bool WTSRegisterSessionNotification(IntPtr hWnd, int dwFlags);
+
         #region Initial
         public MicrokeyDetector()
         {
@@ -28,6 +32,8 @@ namespace MonitorMicroKeyDetector
             // Reading Handle creates the window here, so device notifications can reach DefWndProc
             // before the detectors start.
             MonitorDeviceHelper.RegisterHidNotification(this.Handle);
+            // Session changes reach DefWndProc only for a registered window.
+            WTSRegisterSessionNotification(this.Handle, 0);
             this.devCoordinator = DeviceCoordinator.GetInstance();
             this.devCoordinator.OnInitialDone += devCoordinator_OnInitialDone;
             this.devCoordinator.OnGetModelFail += devCoordinator_OnGetModelFail;
