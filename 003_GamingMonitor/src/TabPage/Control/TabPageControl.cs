@@ -57,6 +57,7 @@ namespace GamingMonitor.TabPage.Control
             vm.OnAfterCheckingCommandSetting += vm_OnAfterCheckingSetting;
             vm.OnAfterCheckingProfileSetting += vm_OnAfterCheckingSetting;
             vm.OnCheckFreeSycnStatus += vm_OnCheckFreeSycnStatus;
+            vm.OnDeviceDetect += vm_OnDeviceDetect;
             ((FrameworkElement)Content).DataContext = vm;
         }
 
@@ -113,6 +114,14 @@ namespace GamingMonitor.TabPage.Control
         private void vm_OnCheckFreeSycnStatus(object sender, EventArgs e)
         {
             OnFreeSyncChange?.Invoke(sender, null);
+        }
+
+        /// <summary>
+        /// With no monitor attached the page's controls have nothing to send to.
+        /// </summary>
+        private void vm_OnDeviceDetect(bool isDetected)
+        {
+            Dispatcher.BeginInvoke(new Action(() => IsEnabled = isDetected));
         }
 
         /// <summary>
