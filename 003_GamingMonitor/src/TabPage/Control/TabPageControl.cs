@@ -345,7 +345,10 @@ namespace GamingMonitor.TabPage.Control
             }
             else
             {
+                // ClosePIPPBP sends what it queues at once: it is not to go out again after a
+                // later status read.
                 vm.ClosePIPPBP();
+                vm.ClearCMD();
             }
             OnChangeProfile?.Invoke(null, null);
         }
