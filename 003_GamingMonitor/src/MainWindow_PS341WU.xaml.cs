@@ -1,3 +1,4 @@
+using GamingMonitor.Monitor.Remote.FileExchander;
 using GamingMonitor.PopupPage;
 using GamingMonitor.SettingPage;
 using GamingMonitor.TabPage;
@@ -48,7 +49,19 @@ namespace GamingMonitor
             viewModel.OnDeleteProfile += viewModel_OnDeleteProfile;
             viewModel.ShowPinCodeEvent += viewModel_ShowPinCodeEvent;
             viewModel.OnMicroKeyPressedEvent += viewModel_OnMicroKeyPressedEvent;
+            viewModel.OnStartDeviceDetect += viewModel_OnStartDeviceDetect;
+            viewModel.OnGetModelFail += viewModel_OnGetModelFail;
+            viewModel.OnDeviceChanged += viewModel_OnDeviceChanged;
+            viewModel.OnDisplaySetting += viewModel_OnDisplaySetting;
+            viewModel.OnUpdateFWDone += viewModel.RefreshDll;
+            viewModel.OnApplySetting += (sender, e) => viewModel.ChangeSettingStatus(true);
+            viewModel.OnSettingDone += (sender, e) => viewModel.ChangeSettingStatus(false);
+            viewModel.OnOneKeyProfileSwitch += viewModel_OnOneKeyProfileSwitch;
+            viewModel.OnEditFunction += viewModel_OnEditFunction;
+            microKeyUnit.OnChangeControlMonitor += microKeyUnit_OnChangeControlMonitor;
+            NamedPipeClient.GetInstance().OnReceiveMessage += (sender, e) => viewModel.CheckAppLinkStatus();
             viewModel.Init();
+            viewModel.ChangeLayoutByCulture();
             microKeyUnit.Start();
             GamingMonitor.Message.MsgSender.LaunchWinDetector();
         }
@@ -143,7 +156,13 @@ namespace GamingMonitor
             {
                 monitorData = sender;
                 statusLoaded = true;
-                ShowTab(viewModel.TabCollection.FirstOrDefault(t => t.TabSelected));
+                TabInfo selected = viewModel.TabCollection.FirstOrDefault(t => t.TabSelected);
+                ShowTab(selected);
+                if (selected != null)
+                {
+                    viewModel.SetPreProfile(selected.Info.FileName);
+                }
+                viewModel.OptimizeVisibe = viewModel.IsSupportedMonitor() && viewModel.CheckCurrentModelHasDPPort() ? Visibility.Visible : Visibility.Collapsed;
                 if (settingControl == null)
                 {
                     settingControl = new SettingControl();
@@ -192,6 +211,84 @@ namespace GamingMonitor
             if ((MicroKeyUnit.FuncActive)sender == MicroKeyUnit.FuncActive.Foreground)
             {
                 Dispatcher.BeginInvoke(new Action(ShowMainWindow));
+            }
+        }
+
+        private void viewModel_OnStartDeviceDetect(object sender, EventArgs e)
+        {
+            ShowStatus("No monitor detected");
+        }
+
+        private void viewModel_OnGetModelFail(object sender, EventArgs e)
+        {
+            ShowStatus("No supported monitor found");
+        }
+
+        /// <summary>
+        /// sender is true when a monitor was attached, false when it was removed.
+        /// </summary>
+        private void viewModel_OnDeviceChanged(object sender, EventArgs e)
+        {
+            ShowStatus((bool)sender ? "Monitor connected" : "Monitor removed");
+        }
+
+        /// <summary>
+        /// sender is true when the refresh rate was set or restored, false when a screen refused.
+        /// </summary>
+        private void viewModel_OnDisplaySetting(object sender, EventArgs e)
+        {
+            ShowStatus((bool)sender ? "Refresh rate changed" : "Refresh rate could not be changed");
+        }
+
+        private void ShowStatus(string text)
+        {
+            Dispatcher.BeginInvoke(new Action(() => StatusText.Text = text));
+        }
+
+        /// <summary>
+        /// A linked app or a hotkey selected another profile: its tab opens.
+        /// </summary>
+        private void viewModel_OnOneKeyProfileSwitch()
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                TabList.SelectedItem = viewModel.TabCollection.FirstOrDefault(t => t.TabSelected);
+            }));
+        }
+
+        /// <summary>
+        /// The micro key's function is edited on the profile page.
+        /// </summary>
+        private void viewModel_OnEditFunction(MicroKeyUnit.FuncActive func)
+        {
+            Dispatcher.BeginInvoke(new Action(ShowMainPanel));
+        }
+
+        /// <summary>
+        /// The key of a monitor other than the selected one was pressed: that monitor (the
+        /// library's index) becomes the selected one.
+        /// </summary>
+        private void microKeyUnit_OnChangeControlMonitor(int index)
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                int position = DeviceCoordinator.GetInstance().GetMonitorDeviceList().FindIndex(m => m.id == index);
+                if (position >= 0)
+                {
+                    viewModel.SelectMonitor(position - viewModel.CurSelectedMonitor);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// The tab the user picks is the profile to go back to when no linked app runs.
+        /// </summary>
+        private void TabList_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            TabInfo tab = TabList.SelectedItem as TabInfo;
+            if (tab != null)
+            {
+                viewModel.SetPreProfile(tab.Info.FileName);
             }
         }
 
@@ -257,6 +354,24 @@ namespace GamingMonitor
         private void MysticLight_Click(object sender, RoutedEventArgs e)
         {
             viewModel.LaunchMysticLight();
+        }
+
+        private void SteelSeries_Click(object sender, RoutedEventArgs e)
+        {
+            if (viewModel.CheckSteelSeriesInstalled())
+            {
+                viewModel.LaunchSteelSeries();
+            }
+        }
+
+        private void TrueColor_Click(object sender, RoutedEventArgs e)
+        {
+            viewModel.LaunchTrueColor();
+        }
+
+        private void PrivacyPolicy_Click(object sender, RoutedEventArgs e)
+        {
+            viewModel.OpenPolicyFile();
         }
 
         /// <summary>

@@ -42,6 +42,27 @@ namespace GamingMonitor.SettingPage
             MicroKeyBox.ItemsSource = microKeyUnit.GetFunctionKetList();
             MicroKeyBox.SelectedValuePath = "FuncID";
             MicroKeyBox.SelectedValue = (int)microKeyUnit.GetModelMicroKeyFun();
+            LoadMicroKeyValueList();
+        }
+
+        /// <summary>
+        /// The choices of the micro key's function (a profile, an input source...) come from the
+        /// handler of that function; a function without choices leaves the list empty. The unit
+        /// keeps a choice by its name, a crosshair by its number.
+        /// </summary>
+        private void LoadMicroKeyValueList()
+        {
+            MicroKeyValueBox.ItemsSource = microKeyUnit.GetKeySubValueList((MonitorDevice.SupportModels)viewModel.CurrentModel);
+            string value = microKeyUnit.GetMicroKeySubValue();
+            int number;
+            if (microKeyUnit.GetModelMicroKeyFun() == MicroKeyUnit.FuncActive.Crosshair && int.TryParse(value, out number))
+            {
+                MicroKeyValueBox.SelectedIndex = number;
+            }
+            else
+            {
+                MicroKeyValueBox.SelectedItem = value;
+            }
         }
 
         private void Choice_Click(object sender, RoutedEventArgs e)
@@ -80,6 +101,24 @@ namespace GamingMonitor.SettingPage
             if (MicroKeyBox.SelectedValue != null)
             {
                 microKeyUnit.ChangeOneKeyFunction((MonitorDevice.SupportModels)viewModel.CurrentModel, (MicroKeyUnit.FuncActive)MicroKeyBox.SelectedValue);
+                LoadMicroKeyValueList();
+            }
+        }
+
+        private void MicroKeyValue_Changed(object sender, EventArgs e)
+        {
+            if (MicroKeyValueBox.SelectedItem != null)
+            {
+                string value = microKeyUnit.GetModelMicroKeyFun() == MicroKeyUnit.FuncActive.Crosshair ? MicroKeyValueBox.SelectedIndex.ToString() : (string)MicroKeyValueBox.SelectedItem;
+                microKeyUnit.ChangeOneKeyFunValue((MonitorDevice.SupportModels)viewModel.CurrentModel, value);
+            }
+        }
+
+        private void EditMicroKey_Click(object sender, RoutedEventArgs e)
+        {
+            if (MicroKeyBox.SelectedValue != null)
+            {
+                microKeyUnit.SwitchToFunctionPage((MicroKeyUnit.FuncActive)MicroKeyBox.SelectedValue);
             }
         }
 
