@@ -148,20 +148,24 @@ namespace GamingMonitor
 
         /// <summary>
         /// The first status read of the monitor is done: its page opens, and what waited for the
-        /// monitor's model starts (the settings view, the micro key's setting, a -key start).
+        /// monitor's model starts (the settings view, the micro key's setting, a -key start, the
+        /// monitor selection and refresh-rate buttons). The first time, the open tab is the
+        /// profile that the app links go back to.
         /// </summary>
         private void viewModel_OnInitGetMonitorStatusDone(object sender, EventArgs e)
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 monitorData = sender;
-                statusLoaded = true;
                 TabInfo selected = viewModel.TabCollection.FirstOrDefault(t => t.TabSelected);
-                ShowTab(selected);
-                if (selected != null)
+                if (!statusLoaded && selected != null)
                 {
                     viewModel.SetPreProfile(selected.Info.FileName);
                 }
+                statusLoaded = true;
+                ShowTab(selected);
+                // The monitor selection shows only with two monitors or more.
+                PreviousMonitorButton.Visibility = NextMonitorButton.Visibility = viewModel.SupportMonitors() ? Visibility.Visible : Visibility.Collapsed;
                 viewModel.OptimizeVisibe = viewModel.IsSupportedMonitor() && viewModel.CheckCurrentModelHasDPPort() ? Visibility.Visible : Visibility.Collapsed;
                 if (settingControl == null)
                 {
