@@ -53,7 +53,8 @@ namespace GamingMonitor
             viewModel.OnGetModelFail += viewModel_OnGetModelFail;
             viewModel.OnDeviceChanged += viewModel_OnDeviceChanged;
             viewModel.OnDisplaySetting += viewModel_OnDisplaySetting;
-            viewModel.OnUpdateFWDone += viewModel.RefreshDll;
+            viewModel.OnUpdateFWDone += () => ShowStatus(viewModel.UpdateSucceedText);
+            viewModel.OnUpdateFWFailed += () => ShowStatus(viewModel.UpdateFailedText);
             viewModel.OnApplySetting += (sender, e) => viewModel.ChangeSettingStatus(true);
             viewModel.OnSettingDone += (sender, e) => viewModel.ChangeSettingStatus(false);
             viewModel.OnOneKeyProfileSwitch += viewModel_OnOneKeyProfileSwitch;
@@ -358,6 +359,14 @@ namespace GamingMonitor
         private void MysticLight_Click(object sender, RoutedEventArgs e)
         {
             viewModel.LaunchMysticLight();
+        }
+
+        /// <summary>
+        /// Initializes the monitor library again, which lists the monitors anew.
+        /// </summary>
+        private void DetectMonitors_Click(object sender, RoutedEventArgs e)
+        {
+            viewModel.RefreshDll();
         }
 
         private void SteelSeries_Click(object sender, RoutedEventArgs e)
