@@ -1021,7 +1021,10 @@ namespace GamingMonitor
             }
         }
 
-        private void SwitchProfile(string name)
+        /// <summary>
+        /// Selects the profile's tab; the window opens it.
+        /// </summary>
+        public void SwitchProfile(string name)
         {
             TabInfo tab = profiles.FirstOrDefault(x => x.Info.FileName == name);
             if (tab == null || tab.TabSelected)

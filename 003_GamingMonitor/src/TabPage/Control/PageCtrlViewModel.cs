@@ -1,4 +1,5 @@
 using GamingMonitor.Helper;
+using GamingMonitor.Interface;
 using GamingMonitor.Monitor;
 using GamingMonitor.Monitor.DeviceDetector;
 using GamingMonitor.Monitor.IconOnScreen;
@@ -22,9 +23,10 @@ namespace GamingMonitor.TabPage.Control
 {
     /// <summary>
     /// View model for the control page. It mirrors the current profile, queues and sends monitor
-    /// commands, and relays control-unit events to the view.
+    /// commands, and relays control-unit events to the view. The open page's view model is the
+    /// micro key's handler for the OSD functions.
     /// </summary>
-    public class PageCtrlViewModel : INotifyPropertyChanged
+    public class PageCtrlViewModel : INotifyPropertyChanged, IMicroKey
     {
         #region page init 
         /// <summary>
@@ -1039,6 +1041,8 @@ namespace GamingMonitor.TabPage.Control
 
             monitorDetector.OnDetected += new MonitorDetector.dlg_Detected(MonitorDetector_OnDetected);
 
+            MicroKeyUnit.GetInstance().AddKeyFunction(this);
+
             pageUnit = PageUnit.GetInstance();
             osdCoordinator = OSDCoordinator.GetInstance();
 
@@ -1086,6 +1090,8 @@ namespace GamingMonitor.TabPage.Control
             pConvert.OnConvertDone -= new System.EventHandler(pConvert_OnConvertDone);
 
             monitorDetector.OnDetected -= new MonitorDetector.dlg_Detected(MonitorDetector_OnDetected);
+
+            MicroKeyUnit.GetInstance().RemoveKeyFunction(this);
         }
 
         private void MonitorCtrlUnit_OnECOModeChangeSetting(object sender, EventArgs e)
@@ -4312,6 +4318,96 @@ namespace GamingMonitor.TabPage.Control
             }
             return false;
         }
+
+        #region micro key
+        public MicroKeyUnit.FunctionType GetMicroKeyType()
+        {
+            return MicroKeyUnit.FunctionType.OSDFunction;
+        }
+
+        /// <summary>
+        /// A press acts as the page's own controls do, and OnMarcokeyUpdateUI has the page keep the
+        /// profile. value is the position of the chosen choice in GetKeySubValues, -1 when it is
+        /// gone; for Crosshair it is the crosshair number, 0 keeping the profile's own.
+        /// </summary>
+        public void onMicroKeyPressed(MicroKeyUnit.FuncActive act, int value)
+        {
+            ObservableCollection<TabInfo> profiles = monitorCtrlUnit.GetCurProfiles();
+            switch (act)
+            {
+                case MicroKeyUnit.FuncActive.Profile:
+                    if (value >= 0 && value < profiles.Count)
+                    {
+                        monitorCtrlUnit.SwitchProfile(profiles[value].Info.FileName);
+                    }
+                    return;
+                case MicroKeyUnit.FuncActive.ProfileSwitch:
+                    // The next profile; after the last one, the first.
+                    int next = (profiles.IndexOf(profiles.FirstOrDefault(x => x.TabSelected)) + 1) % profiles.Count;
+                    monitorCtrlUnit.SwitchProfile(profiles[next].Info.FileName);
+                    return;
+                case MicroKeyUnit.FuncActive.Crosshair:
+                    if (CurProfile.Gaming.CrosshairEnable.CmdValue == 0 && value > 0)
+                    {
+                        CurProfile.Gaming.Crosshair.CmdValue = value;
+                    }
+                    ChangeCrosshair();
+                    UpdateUI_Crosshair();
+                    break;
+                case MicroKeyUnit.FuncActive.PIP:
+                    // Mode 0 is off, 1 PIP, 2 and above PBP. The mode read back after it is set
+                    // raises OnMarcokeyUpdateUI.
+                    SetPIPPBP(CurProfile.PIPPBP.PIPPBPOff.CmdValue == 1 ? 0 : 1);
+                    OnSetPBPMode(CurProfile.PIPPBP.PIPPBPOff.CmdValue);
+                    return;
+                case MicroKeyUnit.FuncActive.PBP:
+                    SetPIPPBP(CurProfile.PIPPBP.PIPPBPOff.CmdValue > 1 ? 0 : 2);
+                    OnSetPBPMode(CurProfile.PIPPBP.PIPPBPOff.CmdValue);
+                    return;
+                case MicroKeyUnit.FuncActive.InputSource:
+                    if (value < 0)
+                    {
+                        return;
+                    }
+                    SendCMD(CommandType.InputSource, value);
+                    monitorCtrlUnit.SetInputSourceStatus(value);
+                    break;
+                default:
+                    return;
+            }
+
+            if (OnMarcokeyUpdateUI != null)
+            {
+                OnMarcokeyUpdateUI(act, null);
+            }
+        }
+
+        /// <summary>
+        /// The choices the settings view offers: the profiles, the model's input sources in the
+        /// order of their values, and for Crosshair the icons by crosshair number as
+        /// UpdateUI_Crosshair maps them (1 and 2 the first icon, 3 and 4 the second, from 5 the icon
+        /// at number - 3; 0 names none). The other functions have none.
+        /// </summary>
+        public List<string> GetKeySubValues(MicroKeyUnit.FuncActive act)
+        {
+            switch (act)
+            {
+                case MicroKeyUnit.FuncActive.Profile:
+                    return monitorCtrlUnit.GetCurProfiles().Select(x => x.Info.FileName).ToList();
+                case MicroKeyUnit.FuncActive.InputSource:
+                    return MonitorFunctionsUtil.GetModelFunctions(GetCurentModel()).Common_MicroKey_InputSourceList;
+                case MicroKeyUnit.FuncActive.Crosshair:
+                    List<string> names = new List<string>() { string.Empty };
+                    for (int number = 1; number - 3 < CrosshairList.Count; number++)
+                    {
+                        names.Add(CrosshairList[number < 3 ? 0 : number < 5 ? 1 : number - 3].ToolTipString);
+                    }
+                    return names;
+                default:
+                    return null;
+            }
+        }
+        #endregion
 
         #region Events
 
