@@ -25,10 +25,7 @@ namespace Tests.GamingMonitor
 
         public ProfileEditorTests()
         {
-            turn = new FileStream(Path.Combine(Path.GetTempPath(), "profile-tests.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-            while (true)
-                try { turn.Lock(0, 1); break; }
-                catch (IOException) { Thread.Sleep(200); }
+            turn = MachineTurn.Take("profile-tests");
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
             ProfileEditor.GetInstance().CurrentModel = (int)SupportModels.PS341WU;

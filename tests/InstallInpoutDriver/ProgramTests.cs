@@ -16,10 +16,7 @@ namespace Tests.InstallInpoutDriver
 
         public ProgramTests()
         {
-            turn = new FileStream(Path.Combine(Path.GetTempPath(), "inpout-tests.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-            while (true)
-                try { turn.Lock(0, 1); break; }
-                catch (IOException) { Thread.Sleep(200); }
+            turn = MachineTurn.Take("inpout-tests");
             Directory.CreateDirectory(dir);
         }
 
