@@ -29,19 +29,20 @@ namespace GamingMonitor
         private static extern bool WTSRegisterSessionNotification(IntPtr hWnd, int dwFlags);
 
         private WindowViewModel viewModel;
-        private MicroKeyUnit microKeyUnit = MicroKeyUnit.GetInstance();
+        private MicroKeyUnit microKeyUnit;
         private SettingControl settingControl;
         private PopupWindow pinWindow;
         private object monitorData;
         private bool statusLoaded;
 
         /// <summary>
-        /// The view model comes after InitializeComponent: building the model table looks up this
-        /// window's background brushes.
+        /// The micro key unit and the view model come after InitializeComponent: building the model
+        /// table looks up this window's background brushes.
         /// </summary>
         public MainWindow_PS341WU()
         {
             InitializeComponent();
+            microKeyUnit = MicroKeyUnit.GetInstance();
             viewModel = new WindowViewModel();
             DataContext = viewModel;
             viewModel.OnInitGetMonitorStatusDone += viewModel_OnInitGetMonitorStatusDone;
@@ -164,14 +165,15 @@ namespace GamingMonitor
                     viewModel.SetPreProfile(selected.Info.FileName);
                 }
                 statusLoaded = true;
-                ShowTab(selected);
-                // The monitor selection shows only with two monitors or more.
-                PreviousMonitorButton.Visibility = NextMonitorButton.Visibility = viewModel.SupportMonitors() ? Visibility.Visible : Visibility.Collapsed;
-                viewModel.OptimizeVisibe = viewModel.IsSupportedMonitor() && viewModel.CheckCurrentModelHasDPPort() ? Visibility.Visible : Visibility.Collapsed;
+                // The settings view takes its values from the OnConvertDone that opening the tab raises.
                 if (settingControl == null)
                 {
                     settingControl = new SettingControl();
                 }
+                ShowTab(selected);
+                // The monitor selection shows only with two monitors or more.
+                PreviousMonitorButton.Visibility = NextMonitorButton.Visibility = viewModel.SupportMonitors() ? Visibility.Visible : Visibility.Collapsed;
+                viewModel.OptimizeVisibe = viewModel.IsSupportedMonitor() && viewModel.CheckCurrentModelHasDPPort() ? Visibility.Visible : Visibility.Collapsed;
                 microKeyUnit.LoadMicrokeySetting();
                 if (AppSetting.OnStart)
                 {

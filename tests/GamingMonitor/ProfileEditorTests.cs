@@ -54,8 +54,8 @@ namespace Tests.GamingMonitor
             Assert.Equal(new[] { "AddBtn", @"C:\Games\a.exe", @"C:\Games\b.exe" }, loaded[0].LinkAppList.Select(x => x.Path));
             Assert.Equal(new string[] { null, "Game", "Game" }, loaded[0].LinkAppList.Select(x => x.FileName));
             Assert.Equal(new[] { "AddBtn" }, loaded[1].LinkAppList.Select(x => x.Path));
-            // The standard tab is no custom profile, and none is kept for it.
-            Assert.Null(ProfileEditor.GetInstance().LoadStandardProfile());
+            // The standard tab is no custom profile; it is kept in its own file.
+            Assert.Equal("Standard", ProfileEditor.GetInstance().LoadStandardProfile().FileName);
         }
 
         [Fact]

@@ -86,6 +86,11 @@ namespace GamingMonitor.TabPage.Profile
             profiles = infos;
         }
 
+        public void UpdateStandardProfile(ProfileInfo info)
+        {
+            standardProfile = info;
+        }
+
         public void Save()
         {
             Directory.CreateDirectory(folder);

@@ -45,14 +45,16 @@ namespace GamingMonitor.TabPage.Profile
         }
 
         /// <summary>
-        /// Only Custom pages reach the profile file. An empty collection, or one with no custom
-        /// pages, is passed on as an empty list.
+        /// Only Custom pages reach the profile file, and the Standard page is kept as the standard
+        /// profile. An empty collection, or one with no custom pages, is passed on as an empty list.
         /// </summary>
         public void SetProfiles(ObservableCollection<TabInfo> profiles) {
             List<ProfileInfo> profilesInfo = new List<ProfileInfo>();
             foreach (TabInfo prof in profiles) {
                 if(prof.Type == PageFactory.PageType.Custom) {
                     profilesInfo.Add(prof.Info);
+                } else if (prof.Type == PageFactory.PageType.Standard) {
+                    editor.UpdateStandardProfile(prof.Info);
                 }
             }
             //Update ProfileFile
