@@ -60,7 +60,7 @@ namespace GamingMonitor
             viewModel.OnOneKeyProfileSwitch += viewModel_OnOneKeyProfileSwitch;
             viewModel.OnEditFunction += viewModel_OnEditFunction;
             microKeyUnit.OnChangeControlMonitor += microKeyUnit_OnChangeControlMonitor;
-            NamedPipeClient.GetInstance().OnReceiveMessage += (sender, e) => viewModel.CheckAppLinkStatus();
+            NamedPipeClient.GetInstance().OnReceiveMessage += (sender, e) => viewModel.CheckAppLinkStatus(sender as string);
             viewModel.Init();
             viewModel.ChangeLayoutByCulture();
             microKeyUnit.Start();
@@ -286,7 +286,7 @@ namespace GamingMonitor
         }
 
         /// <summary>
-        /// The tab the user picks is the profile to go back to when no linked app runs.
+        /// The tab the user picks is the profile to go back to when the app in front is not linked.
         /// </summary>
         private void TabList_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {

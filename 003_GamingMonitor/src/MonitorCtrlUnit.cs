@@ -9,7 +9,6 @@ using MonitorControlLibrary;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using static MonitorControlLibrary.MonitorDevice;
@@ -963,8 +962,8 @@ namespace GamingMonitor
 
         /// <summary>
         /// For a profile being added: an app is linked to one profile only, so entries already
-        /// linked elsewhere are dropped; the rest get the profile's name and are numbered from 1.
-        /// The first entry is the add button and stays.
+        /// linked elsewhere are dropped; the rest get the profile's name, are linked to it and are
+        /// numbered from 1. The first entry is the add button and stays.
         /// </summary>
         public ObservableCollection<LinkAppInfo> ModifyAppList(ObservableCollection<LinkAppInfo> list, string fileName)
         {
@@ -978,6 +977,7 @@ namespace GamingMonitor
                         continue;
                     }
                     list[i].FileName = fileName;
+                    AddAppLink(list[i].Path, fileName);
                 }
                 list[i].Index = result.Count + 1;
                 result.Add(list[i]);
@@ -986,7 +986,7 @@ namespace GamingMonitor
         }
 
         /// <summary>
-        /// The profile to go back to when no linked app runs.
+        /// The profile to go back to when the app in front is not linked.
         /// </summary>
         public void SetPreProfile(string name)
         {
@@ -994,25 +994,15 @@ namespace GamingMonitor
         }
 
         /// <summary>
-        /// Selects the profile linked to a running app, else the one set by SetPreProfile.
+        /// The window detector names the app whose window came to the front: selects the profile
+        /// linked to it, else the one set by SetPreProfile.
         /// </summary>
-        public void CheckAppLinkQueue()
+        public void CheckAppLinkQueue(string path)
         {
-            string target = preProfile;
-            foreach (Process process in Process.GetProcesses())
+            string target;
+            if (!appLinks.TryGetValue(path, out target))
             {
-                try
-                {
-                    string linked;
-                    if (appLinks.TryGetValue(process.MainModule.FileName, out linked))
-                    {
-                        target = linked;
-                        break;
-                    }
-                }
-                catch
-                {
-                }
+                target = preProfile;
             }
 
             if (!string.IsNullOrEmpty(target))

@@ -361,9 +361,9 @@ namespace GamingMonitor
             monitorDetector.DeviceChanged();
         }
 
-        public void CheckAppLinkStatus()
+        public void CheckAppLinkStatus(string path)
         {
-            monitorCtrlUnit.CheckAppLinkQueue();
+            monitorCtrlUnit.CheckAppLinkQueue(path);
         }
 
         public void SendMessageToClient(ConnectType connectType, CommandType commandType, string commandValue)

@@ -148,7 +148,8 @@ namespace Tests.GamingMonitor
         {
             ProfileInfo mine = new ProfileInfo(PageFactory.CreatorModeType.User, MonitorDevice.SupportModels.PS341WU) { FileName = "Mine" };
             ProfileInfo other = new ProfileInfo(PageFactory.CreatorModeType.User, MonitorDevice.SupportModels.PS341WU) { FileName = "Mine" };
-            unit.InitProfileCollection(new ObservableCollection<TabInfo> { new TabInfo(true, PageFactory.PageType.Custom, mine, "0") });
+            TabInfo linked = new TabInfo(false, PageFactory.PageType.Custom, new ProfileInfo(PageFactory.CreatorModeType.User, MonitorDevice.SupportModels.PS341WU) { FileName = "Imported" }, "1");
+            unit.InitProfileCollection(new ObservableCollection<TabInfo> { new TabInfo(true, PageFactory.PageType.Custom, mine, "0"), linked });
             Assert.False(unit.CheckProfileNameExist(mine));
             Assert.True(unit.CheckProfileNameExist(other));
             Assert.True(unit.CheckDefaultProfileNameExist("srgb"));
@@ -161,6 +162,13 @@ namespace Tests.GamingMonitor
             Assert.Equal(new[] { "AddBtn", @"C:\Games\b.exe" }, imported.Select(x => x.Path));
             Assert.Equal("Imported", imported[1].FileName);
             Assert.Equal(2, imported[1].Index);
+
+            // The app that comes to the front selects its profile; any other app, the previous one.
+            unit.SetPreProfile("Mine");
+            unit.CheckAppLinkQueue(@"C:\Games\b.exe");
+            Assert.True(linked.TabSelected);
+            unit.CheckAppLinkQueue(@"C:\Games\c.exe");
+            Assert.False(linked.TabSelected);
             unit.RemoveAppLink(@"C:\Games\a.exe");
             Assert.False(unit.CheckAppExist(@"C:\Games\a.exe"));
 
