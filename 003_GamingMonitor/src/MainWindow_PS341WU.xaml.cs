@@ -415,9 +415,9 @@ namespace GamingMonitor
         private void OpenFWFile_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
-            if (dialog.ShowDialog() == true && viewModel.OpenFWFile(dialog.FileName))
+            if (dialog.ShowDialog() == true)
             {
-                viewModel.FWFileText = dialog.FileName;
+                viewModel.FWFileText = viewModel.OpenFWFile(dialog.FileName) ? dialog.FileName : string.Empty;
             }
             viewModel.CheckReadyToUpdate();
         }
@@ -428,9 +428,10 @@ namespace GamingMonitor
         private void OpenEDIDFiles_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
-            if (dialog.ShowDialog() == true && viewModel.OpenEDIDFiles(System.IO.Path.GetDirectoryName(dialog.FileName)))
+            if (dialog.ShowDialog() == true)
             {
-                viewModel.EDIDFilesText = System.IO.Path.GetDirectoryName(dialog.FileName);
+                string folder = System.IO.Path.GetDirectoryName(dialog.FileName);
+                viewModel.EDIDFilesText = viewModel.OpenEDIDFiles(folder) ? folder : string.Empty;
             }
             viewModel.CheckReadyToUpdate();
         }

@@ -242,17 +242,14 @@ namespace FWUpdaterDll
             // table.
             byte UpdtaeSetting = CheckUpdateSetting(model);
             ret = deviceControl.UpdateFW(hwnd, FWFilePtr, index, type, portEDIDInfoList, UpdtaeSetting);
-            // Fail raises OnUpdateFWFailed and FailCanReUpdate raises OnReUpdateFW. Any other
-            // status that is not Success returns false without raising an event.
+            // Only the two failure statuses raise OnUpdateFWFailed. Any other status that is not
+            // Success returns false without raising the event.
             switch (ret)
             {
                 case UpdatedStatus.Fail:
+                case UpdatedStatus.FailCanReUpdate:
                     if (OnUpdateFWFailed != null)
                         OnUpdateFWFailed();
-                    return false;
-                case UpdatedStatus.FailCanReUpdate:
-                    if (OnReUpdateFW != null)
-                        OnReUpdateFW();
                     return false;
                 case UpdatedStatus.Success:
                     return true;

@@ -21,7 +21,6 @@ namespace FWUpdaterExample
             var unit = new FWDeviceUnit();
             unit.OnUpdatingStatus += status => Console.WriteLine("  step: " + status);
             unit.OnUpdateFWFailed += () => Console.WriteLine("  failed");
-            unit.OnReUpdateFW += () => Console.WriteLine("  failed, can update again");
 
             Console.WriteLine("IsSupport(" + model + "): " + unit.IsSupport(model));
             Console.WriteLine("Initialize: " + unit.Initialize(model));

@@ -120,11 +120,11 @@ namespace Tests.FWUpdater
             Assert.Equal(1, failed);
             Assert.Equal(0, reUpdate);
 
-            // Before the erase, a scaler that does not answer ISP can be updated again.
+            // Before the erase, a scaler that does not answer ISP is a failure too.
             Assert.False(unit.UpdateFW(IntPtr.Zero, 1, UpdateType.UpdateFWWithBackupEDIDAndColor, Model));
             Assert.Equal(UpdatingStatus.EnableISP, steps[steps.Count - 1]);
-            Assert.Equal(1, failed);
-            Assert.Equal(1, reUpdate);
+            Assert.Equal(2, failed);
+            Assert.Equal(0, reUpdate);
         }
     }
 }

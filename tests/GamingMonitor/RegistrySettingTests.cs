@@ -84,9 +84,9 @@ namespace Tests.GamingMonitor
                 {
                     key.SetValue("DeviceCount", "2");
                     key.SetValue("IndexOfDevice", "1");
-                    key.SetValue("LEDMode", ((int)MysticLightLibrary.LEDMsg.CmdMode.Rainblow).ToString());
+                    key.SetValue("LEDMode", ((int)MysticLightLibrary.LEDMsg.CmdMode.Meteor).ToString());
                 }
-                Assert.Equal("020105", unit.ConvertLEDDeviceNumber());
+                Assert.Equal("02010B", unit.ConvertLEDDeviceNumber());
             }
             finally
             {

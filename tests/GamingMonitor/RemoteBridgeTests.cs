@@ -149,7 +149,10 @@ namespace Tests.GamingMonitor
             client.Connect(IPAddress.Loopback, TcpServerPort);
             Thread.Sleep(500);
 
-            ReceiveCheckCommand(remote, CommandType.Brightness, 55);
+            // A check command shorter than the connect message that the session read before it.
+            Send("15\n16\nPhone\n123456\n" + (int)Package.ConnectType.ClientConnect + "\n@FF\n@FF", () => Package.GetInstance().CurConnectType == "3");
+            Send("15\n16\nPhone\n123456\n" + (int)Package.ConnectType.ClientSendCheckCommand + "\n" + (int)CommandType.Brightness + "\n55", () => Package.GetInstance().CurCommandValue.StartsWith("55"));
+            ReceiveCheckCommand(remote);
             ReadUntil(client.GetStream(), new StringBuilder(), "\n" + (int)Package.ConnectType.ServerAckStatus + "\n");
 
             int monitorValue;
@@ -158,16 +161,31 @@ namespace Tests.GamingMonitor
         }
 
         /// <summary>
-        /// The TCP reader (Unit.Run_Receive) names WPF's Application and cannot run under Mono, so
-        /// the test raises the remote unit's OnRemote as its ClientSendCheckCommand branch does,
-        /// after setting the check status the same way.
+        /// Sends a message on the session and waits until the remote unit has read it in.
         /// </summary>
-        private static void ReceiveCheckCommand(Unit remote, CommandType type, int value)
+        private static void Send(string message, Func<bool> read)
+        {
+            byte[] data = Encoding.UTF8.GetBytes(message);
+            client.GetStream().Write(data, 0, data.Length);
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!read() && DateTime.Now < end)
+            {
+                Thread.Sleep(50);
+            }
+            Assert.True(read());
+        }
+
+        /// <summary>
+        /// The TCP reader (Unit.Run_Receive) names WPF's Application and cannot run under Mono, so
+        /// the test raises the remote unit's OnRemote with the command read in, as its
+        /// ClientSendCheckCommand branch does, after setting the check status the same way.
+        /// </summary>
+        private static void ReceiveCheckCommand(Unit remote)
         {
             remote.ChangeCheckStatus(Unit.RemoteStatus.Check);
             Unit.Remote_OnRemote onRemote = (Unit.Remote_OnRemote)typeof(Unit)
                 .GetField("OnRemote", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(remote);
-            onRemote((int)type, value);
+            onRemote(Convert.ToInt32(Package.GetInstance().CurCommandType), Convert.ToInt32(Package.GetInstance().CurCommandValue));
         }
     }
 }

@@ -101,7 +101,8 @@ namespace GamingMonitor.Monitor.MysticLight
             Breathing = 7,
             Flashing = 8,
             Random = 9,
-            Synchronize = 10
+            Synchronize = 10,
+            Meteor = 11
         }
 
         /// <summary>
@@ -120,7 +121,8 @@ namespace GamingMonitor.Monitor.MysticLight
             { LEDMode.Breathing , MysticLightLibrary.LEDMsg.CmdMode.Breathing },                  //  7
             { LEDMode.Flashing , MysticLightLibrary.LEDMsg.CmdMode.Flashing },                    //  8
             { LEDMode.Random , MysticLightLibrary.LEDMsg.CmdMode.Random },                        //  9 
-            { LEDMode.Synchronize , MysticLightLibrary.LEDMsg.CmdMode.Synchronize }               // 10                       
+            { LEDMode.Synchronize , MysticLightLibrary.LEDMsg.CmdMode.Synchronize },              // 10                       
+            { LEDMode.Meteor , MysticLightLibrary.LEDMsg.CmdMode.Meteor }                         // 11
         };
 
         private Dictionary<MysticLightLibrary.LEDMsg.CmdMode, LEDMode> CmdDictionary = new Dictionary<MysticLightLibrary.LEDMsg.CmdMode, LEDMode>()
@@ -135,15 +137,16 @@ namespace GamingMonitor.Monitor.MysticLight
             { MysticLightLibrary.LEDMsg.CmdMode.Breathing , LEDMode.Breathing },            //  7
             { MysticLightLibrary.LEDMsg.CmdMode.Flashing , LEDMode.Flashing },              //  8
             { MysticLightLibrary.LEDMsg.CmdMode.Random , LEDMode.Random },                  //  9 
-            { MysticLightLibrary.LEDMsg.CmdMode.Synchronize , LEDMode.Synchronize }         // 10                       
+            { MysticLightLibrary.LEDMsg.CmdMode.Synchronize , LEDMode.Synchronize },        // 10                       
+            { MysticLightLibrary.LEDMsg.CmdMode.Meteor , LEDMode.Meteor }                   // 11
         };
 
         public int ConvertLEDMsgCmd(int cmd)
         {
             int value;
 
-            // A code with no CmdDictionary entry throws KeyNotFoundException. Neither this method
-            // nor ConvertLEDDeviceNumber catches it.
+            // Every mode of 002 (0-11) has an entry; any other code throws KeyNotFoundException.
+            // Neither this method nor ConvertLEDDeviceNumber catches it.
             value = (int)CmdDictionary[(MysticLightLibrary.LEDMsg.CmdMode)cmd];
 
             return value;
@@ -151,7 +154,7 @@ namespace GamingMonitor.Monitor.MysticLight
 
         public void Send(int mode)
         {
-            // No range check. A mode outside 0-10 throws KeyNotFoundException.
+            // No range check. A mode outside 0-11 throws KeyNotFoundException.
             MysticLightLibrary.MsgSender.Send(LEDClientMessage, (int)ModeDictionary[(LEDMode)mode]);
         }
 

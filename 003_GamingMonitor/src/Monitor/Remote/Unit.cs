@@ -509,6 +509,7 @@ namespace GamingMonitor.Monitor.Remote
 
 		private void tcpSession_OnDataReceived(byte[] data, int datasize)
 		{
+			Array.Resize(ref data, datasize);
 			if (isCanBeRemoted)
 			{
 				if (sysStatus == SystemStatus.OnStartUp)
