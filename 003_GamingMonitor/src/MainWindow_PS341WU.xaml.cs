@@ -417,9 +417,9 @@ namespace GamingMonitor
         private void OpenFWFile_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
-            if (dialog.ShowDialog() == true && viewModel.OpenFWFile(dialog.FileName))
+            if (dialog.ShowDialog() == true)
             {
-                viewModel.FWFileText = dialog.FileName;
+                viewModel.FWFileText = viewModel.OpenFWFile(dialog.FileName) ? dialog.FileName : string.Empty;
             }
             viewModel.CheckReadyToUpdate();
         }
@@ -430,9 +430,10 @@ namespace GamingMonitor
         private void OpenEDIDFiles_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
-            if (dialog.ShowDialog() == true && viewModel.OpenEDIDFiles(System.IO.Path.GetDirectoryName(dialog.FileName)))
+            if (dialog.ShowDialog() == true)
             {
-                viewModel.EDIDFilesText = System.IO.Path.GetDirectoryName(dialog.FileName);
+                string folder = System.IO.Path.GetDirectoryName(dialog.FileName);
+                viewModel.EDIDFilesText = viewModel.OpenEDIDFiles(folder) ? folder : string.Empty;
             }
             viewModel.CheckReadyToUpdate();
         }
