@@ -94,15 +94,14 @@ namespace GamingMonitor.SettingPage
         }
 
         /// <summary>
-        /// Clears the entry's combination and saves the list.
+        /// Takes the entry's combination as it now stands: registers it when it has both a
+        /// modifier and a key, and saves the list.
         /// </summary>
         public void ChangeSetting(int index, List<BaseHotkeySetting> list)
         {
             BaseHotkeySetting setting = list[index];
-            setting.AltSelected = setting.CtrlSelected = setting.ShiftSelected = false;
-            setting.ModifierKey.KeyValue = setting.VirtualKey.KeyValue = 0;
-            setting.ModifierKey.KeyName = setting.VirtualKey.KeyName = string.Empty;
-            setting.Combination = MutilLanguage.LanguageProvider.FindString(MutilLanguage.LanguageProvider.ResourceType.None);
+            if (setting.ModifierKey.KeyValue != 0 && setting.VirtualKey.KeyValue != 0)
+                AddHotkey(setting.HotkeyID, setting.ModifierKey.KeyValue, setting.VirtualKey.KeyValue);
             SaveHotkey(list);
         }
 
@@ -130,8 +129,7 @@ namespace GamingMonitor.SettingPage
             if (modifiers == 0)
                 return;
             SetKeys(list[index], modifiers, pressed);
-            AddHotkey(list[index].HotkeyID, modifiers, list[index].VirtualKey.KeyValue);
-            SaveHotkey(list);
+            ChangeSetting(index, list);
         }
 
         /// <summary>

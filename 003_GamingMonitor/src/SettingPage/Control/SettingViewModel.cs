@@ -390,6 +390,7 @@ namespace GamingMonitor.SettingPage.Control
             {
                 if (HotkeyList[index].VirtualKey.KeyValue != 0)
                     hotkeyUnit.RemoveHotkey(HotkeyList[index].HotkeyID);
+                ClearHotkeySetting(index);
                 hotkeyUnit.ChangeSetting(index, HotkeyList);
             }
         }
