@@ -724,6 +724,9 @@ private void Init()
                     viewmodel.LedNumColor.Add(stcolor);
                 }
             }
+            // The stored LED is the selected one from the start, as Select_led expects.
+            viewmodel.SelectedColor = viewmodel.LedNumColor.FirstOrDefault(s => s.Lednumber == Ledselcetion);
+            viewmodel.SetSelectGradientColor(Convert.ToInt32(Ledselcetion));
         }
 
         private void UpdateGradientColor()
