@@ -139,14 +139,14 @@ namespace GamingMonitor.SettingPage
         {
             e.Handled = true;
             viewModel.SetHotkey(HotkeyItems.Items.IndexOf(((FrameworkElement)sender).DataContext), Keyboard.Modifiers, e.Key, e.SystemKey);
-            viewModel.SaveHotkeyList();
+            // A modifier pressed alone unregisters the entry's keys and sets nothing, so the list's
+            // combinations are registered again.
             viewModel.AddHotkey();
         }
 
         private void ClearHotkey_Click(object sender, RoutedEventArgs e)
         {
             viewModel.SetHotkey(HotkeyItems.Items.IndexOf(((FrameworkElement)sender).DataContext));
-            viewModel.SaveHotkeyList();
         }
 
         private void RestoreHotkey_Click(object sender, RoutedEventArgs e)
