@@ -394,7 +394,6 @@ namespace GamingMonitor
             monitorDetector = MonitorDetector.GetInstance();
             monitorDetector.OnStartupDetected += new MonitorDetector.dlg_StartupDetected(monitorDetector_OnStartupDetected);
             monitorDetector.OnDetected += new MonitorDetector.dlg_Detected(monitorDetector_OnDetected);
-            monitorDetector.Start();
 
             displayController = DisplayController.GetInstance();
             displayController.OnSet += new EventHandler(displayController_OnSet);
@@ -432,6 +431,8 @@ namespace GamingMonitor
             fwUpdater.OnUpdatingStatus += new GamingMonitor.Monitor.FWUpdater.dlg_OnUpdatingStatus(FwUpdater_OnUpdatingStatus);
             fwUpdater.OnUpdateFailed += new GamingMonitor.Monitor.FWUpdater.dlg_OnUpdateFailed(FwUpdater_OnUpdateFailed);
             fwUpdater.Start();
+
+            monitorDetector.Start();
         }
 
         /// <summary>
