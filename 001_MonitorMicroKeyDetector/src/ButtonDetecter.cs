@@ -27,6 +27,8 @@ namespace MonitorMicroKeyDetector {
         public void Init() 
         {
             this.MonitorIndex = 0;
+            // A chip from an earlier Init is released before the new one replaces it.
+            Close();
             this.ChipSDK = ChipUtiilty.CreateChipInstance();
             // If the chip cannot be created or initialized, no polling thread is started.
             if (this.ChipSDK == null || !this.ChipSDK.InitStatus)
@@ -86,7 +88,8 @@ namespace MonitorMicroKeyDetector {
         public void Close()
         {
             StopDetecter();
-            ChipSDK.Release();
+            ChipSDK?.Release();
+            ChipSDK = null;
         }        
 
         private void ChangeState(State state)

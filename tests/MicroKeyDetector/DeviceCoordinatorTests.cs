@@ -96,6 +96,22 @@ namespace Tests.MicroKeyDetector
             Assert.Equal(new[] { "1" }, File.ReadAllLines(keys));
         }
 
+        // An Initial whose chip can't be opened (the chip SDK throws on a monitor line it can't read) and a Release with
+        // no chip leave the next Initial carried out.
+        [Fact]
+        public void FailedRequestsLeaveLaterOnesCarriedOut()
+        {
+            Thread.Sleep(500);
+            File.WriteAllLines(settings, new[] { "PS341WU 16 00FF", "NoSuchModel 16 00FF" });
+            coordinator.InitialSDK();
+            Thread.Sleep(500);
+            coordinator.ReleaseSDK();
+            Thread.Sleep(500);
+            File.WriteAllLines(settings, new[] { "PS341WU 16 00FF", "3 16 00FF" });
+            coordinator.InitialSDK();
+            Assert.Equal(new[] { Message(MsgSender.GamingMonitorName, 1) }, Press(1, 1));
+        }
+
         [Fact]
         public void MonitorDetectorTellsWhetherAMonitorIsAttached()
         {

@@ -283,11 +283,11 @@ namespace MonitorMicroKeyDetector.Device
 
         private void RunInit()
         {
-            // Any exception, including the ThreadAbortException from CloseThread, ends the worker
-            // for good. After that, requests are stored but never carried out.
-            try
+            // An exception ends only the request it came from; the ThreadAbortException from
+            // CloseThread is raised again at the end of the catch and ends the worker.
+            while (this.IsTrdRunning)
             {
-                while (this.IsTrdRunning)
+                try
                 {
                     // Several Set calls made before this wait collapse into a single wake.
                     this.dllResetEvent.WaitOne();
@@ -296,9 +296,14 @@ namespace MonitorMicroKeyDetector.Device
                         // Marked Release before acting. Nothing in this loop sets it back to
                         // Initial.
                         this.dllStatus = DeviceStatus.Release;
-                        DeviceStatus currentDevStatus = this.CurrentDevStatus;
-                        // Clearing the request means a later wake does not repeat it.
-                        this.ClearCurrentSetting();
+                        DeviceStatus currentDevStatus;
+                        // Read and cleared under one lock, so a request posted in between is not
+                        // lost, and a later wake does not repeat this one.
+                        lock (this.lockObj)
+                        {
+                            currentDevStatus = this.CurrentDevStatus;
+                            this.ClearCurrentSetting();
+                        }
                         if (currentDevStatus == DeviceStatus.Initial)
                         {
                             this.btnDetector.Init();
@@ -311,9 +316,9 @@ namespace MonitorMicroKeyDetector.Device
                         }
                     }
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception)
+                {
+                }
             }
         }
     }
