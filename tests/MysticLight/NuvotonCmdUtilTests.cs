@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using MysticLightLibrary;
 using MysticLightLibrary.Command;
 using Xunit;
@@ -29,6 +30,23 @@ namespace Tests.MysticLight
                 Assert.Equal(ledCount, builder.LEDCount);
                 Assert.Equal(DefaultPacket((byte)firstFanColour), builder.GetLEDCommands());
             }
+        }
+
+        // The table is built at first use from every loaded assembly; the lighting window's cannot list all its types
+        // under Mono (they need WPF). So the first use is made in a fresh domain, after that assembly is loaded.
+        [Fact]
+        public void TableIsBuiltWhenALoadedAssemblyCannotListAllItsTypes()
+        {
+            AppDomain domain = AppDomain.CreateDomain("MysticLight", null, AppDomain.CurrentDomain.SetupInformation);
+            try { domain.DoCallBack(FirstUseAfterWindowAssembly); }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        static void FirstUseAfterWindowAssembly()
+        {
+            Assembly.Load("CreatorMysticLight");
+            if (NuvotonCmdUtil.GetNuvCommand(3)?.GetVersion() != NuvotonVer.V3)
+                throw new Exception("no builder for V3");
         }
 
         [Fact]

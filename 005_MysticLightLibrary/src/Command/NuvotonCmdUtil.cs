@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace MysticLightLibrary.Command
 {
@@ -54,8 +55,13 @@ namespace MysticLightLibrary.Command
         private static void Init()
         {
             // Only assemblies already loaded at first use are scanned. The abstract base is not
-            // its own subclass, so it is excluded.
-            var types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(assembly => assembly.GetTypes())
+            // its own subclass, so it is excluded. Of an assembly whose types cannot all be loaded,
+            // the ones that can are scanned.
+            var types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(assembly =>
+                 {
+                     try { return assembly.GetTypes(); }
+                     catch (ReflectionTypeLoadException e) { return e.Types.Where(type => type != null).ToArray(); }
+                 })
                  .Where(type => type.IsSubclassOf(typeof(NuvotonCmdBase)));
             foreach (var type in types)
             {
