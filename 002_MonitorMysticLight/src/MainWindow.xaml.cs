@@ -1046,9 +1046,9 @@ private void Init()
 
         private void RemoteUpdateColorSet()
         {
-            LEDStateSetting.GetLedNum();
+            Ledselcetion = LEDStateSetting.GetLedNum().ToString();
 
-            LEDStateSetting.SyncLEDNumberListData();
+            LoadLedNumber();
 
         }
 
