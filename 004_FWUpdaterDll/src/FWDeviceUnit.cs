@@ -35,10 +35,9 @@ namespace FWUpdaterDll
         {
             lock (insLock)
             {
-                // The previous controller is released before the new one is created, so two
-                // controllers are never both holding the native library.
-                if (deviceControl != null)
-                    deviceControl.Release();
+                // The previous controller is detached and released before the new one is created,
+                // so two controllers are never both holding the native library.
+                Release();
                 deviceControl = DeviceFactory.NewInstance(model);
                 if (deviceControl == null)
                     return false;
@@ -115,7 +114,7 @@ namespace FWUpdaterDll
 
         /// <summary>
         /// Every port file must be found and must open, or false is returned. The list is cleared
-        /// first and not rolled back, so a failure partway through can leave some ports in it.
+        /// first and again on a failure partway through, so it holds either every port or none.
         /// </summary>
         public bool OpenEDIDFile(string path)
         {
@@ -169,6 +168,11 @@ namespace FWUpdaterDll
             {
                 return false;
             }
+            finally
+            {
+                if (portEDIDInfoList.Count < 4)
+                    portEDIDInfoList.Clear();
+            }
             return true;
         }
 
@@ -183,8 +187,7 @@ namespace FWUpdaterDll
         }
 
         /// <summary>
-        /// True once at least one port has been added to the list. A partly failed OpenEDIDFile can
-        /// therefore still report true.
+        /// True only after a successful OpenEDIDFile since the last Initialize.
         /// </summary>
         public bool EDIDFilesSelected()
         {

@@ -109,6 +109,20 @@ namespace Tests.FWUpdater
         }
 
         [Fact]
+        public void EDIDFileThatFailsToOpenLeavesNoPortToWrite()
+        {
+            // The empty TYPEC file is found, but fails to open after the other three ports have opened.
+            File.WriteAllBytes(Path.Combine(EDIDFolder, "TYPEC.bin"), new byte[0]);
+            Directory.CreateDirectory(Path.Combine(dir, "scaler"));
+            Assert.True(unit.Initialize(Model));
+            Assert.False(unit.OpenEDIDFile(EDIDFolder));
+            Assert.False(unit.EDIDFilesSelected());
+
+            unit.UpdateFW(IntPtr.Zero, 0, UpdateType.UpdateEDID, Model);
+            Assert.False(File.Exists(Scaler("EDID_HDMI0.bin")));
+        }
+
+        [Fact]
         public void FailingStepRaisesItsFailureEvent()
         {
             Assert.True(unit.Initialize(Model));

@@ -90,7 +90,7 @@ namespace FWUpdaterDll.Device
 
         /// <summary>
         /// Tries up to 3 times. A failed LoadLibrary or a missing export returns false at once, and
-        /// only an exception moves on to the next attempt.
+        /// only an exception frees the library and moves on to the next attempt.
         /// </summary>
         private bool InitDll()
         {
@@ -219,12 +219,15 @@ namespace FWUpdaterDll.Device
                     }
                     catch (Exception ex)
                     {
+                        // A partial load is freed, so the next attempt loads the library again.
+                        ReleaseDll();
                         continue;
                     }
 
                 }
-                // Reached only when every attempt threw. The module handle may still be set from a
-                // partial load, so the result depends on the last export looked up.
+                // Reached only when every attempt threw. The module handle is still set only when
+                // freeing a partial load failed, and the result then depends on the last export
+                // looked up.
                 if (hModule == IntPtr.Zero || hwnd == IntPtr.Zero)
                     return false;
                 return true;
