@@ -122,9 +122,9 @@ namespace GamingMonitor.Monitor
         public void Start()
         {
             // The event must exist before the thread starts, because Run waits on it immediately.
-            // A second thread is created only after Stop has cleared fwThread.
+            // A second thread is created only after Stop has cleared fwThread or the thread ended.
             isRunning = true;
-            if (fwThread == null)
+            if (fwThread == null || !fwThread.IsAlive)
             {
                 Console.WriteLine("start FW unit thread--------------------");
                 fwResetEvent = new AutoResetEvent(false);
@@ -188,7 +188,8 @@ namespace GamingMonitor.Monitor
         public bool StartUpdateFW(int index, UpdateType type, MonitorDevice.SupportModels model)
         {
             // The request fields are stored even when false is returned, so the next signal uses
-            // these values. False means the updater is Idle or an update is already in progress.
+            // these values. False means the updater is Idle, an update is already in progress or
+            // the thread could not be signalled.
             lock (updatelock)
             {
                 curDevIndex = index;
@@ -198,8 +199,7 @@ namespace GamingMonitor.Monitor
                 if (curWorkingStatus == WorkingStatus.Running && !isUpdating)
                 {
                     Console.WriteLine("FW thread running:" + isRunning.ToString());
-                    NotifyThread();
-                    return true;
+                    return NotifyThread();
                 }
                 return false;
             }
@@ -216,8 +216,7 @@ namespace GamingMonitor.Monitor
                 if (curWorkingStatus == WorkingStatus.Running && !isUpdating)
                 {
                     Console.WriteLine("FW thread running:" + isRunning.ToString());
-                    NotifyThread();
-                    return true;
+                    return NotifyThread();
                 }
                 return false;
             }
@@ -252,14 +251,14 @@ namespace GamingMonitor.Monitor
             }
         }
 
-        private void NotifyThread()
+        private bool NotifyThread()
         {
             try
             {
                 // After Stop, the event is disposed and Set throws ObjectDisposedException. Before
-                // Start, the event is null. Both cases are swallowed, so the request is silently
-                // not delivered.
-                fwResetEvent.Set();
+                // Start, the event is null. Both cases return false, as the request is not
+                // delivered.
+                return fwResetEvent.Set();
             }
             catch (ObjectDisposedException)
             {
@@ -267,6 +266,7 @@ namespace GamingMonitor.Monitor
             catch (Exception)
             {
             }
+            return false;
         }
         private void Run()
         {
@@ -298,6 +298,7 @@ namespace GamingMonitor.Monitor
                 }
                 catch (Exception e)
                 {
+                    isUpdating = false;
                     Console.WriteLine("FW Thread crush:" + e.Message);
                 }
             }

@@ -101,8 +101,8 @@ namespace GamingMonitor.Monitor.Display
                 foreach (string setDeviceName in SetDeviceNameList)
                 {
                     // Item1 is the target frequency and Item2 the display flags. A device with no
-                    // entry throws KeyNotFoundException; the catch then ends the call without
-                    // raising OnSet.
+                    // entry throws KeyNotFoundException; the catch then ends the call with
+                    // OnSet(false).
                     if (!DisplayManager.SetDisplayRefreshrate(setDeviceName, (uint)MonitorRefreshRate[setDeviceName.ToUpperInvariant()].Item1, (uint)MonitorRefreshRate[setDeviceName.ToUpperInvariant()].Item2))
                     {
                         if (OnSet != null)
@@ -123,6 +123,10 @@ namespace GamingMonitor.Monitor.Display
             }
             catch (Exception)
             {
+                if (OnSet != null)
+                {
+                    OnSet.Invoke(false, null);
+                }
             }
         }
 
@@ -171,22 +175,28 @@ namespace GamingMonitor.Monitor.Display
             }
             catch (Exception)
             {
+                if (OnSet != null)
+                {
+                    OnSet.Invoke(false, null);
+                }
             }
         }
 
         /// <summary>
         /// A device that fails raises OnSet(false), and the loop goes on to the rest. The saved
-        /// settings are cleared and OnSet(true) raised only when OnSet has a subscriber; the catch
-        /// clears the saved settings either way.
+        /// settings are cleared only when OnSet has a subscriber, and OnSet(true) raised then only
+        /// when every device was restored; the catch clears the saved settings either way.
         /// </summary>
         public void RestoreRefreshRate()
         {
             try
             {
+                bool restored = true;
                 foreach (string setDeviceName in SetDeviceNameList)
                 {
                     if (!DisplayManager.RestoreDisplayRefreshRate(setDeviceName))
                     {
+                        restored = false;
                         if (OnSet != null)
                         {
                             OnSet.Invoke(false, null);
@@ -196,7 +206,8 @@ namespace GamingMonitor.Monitor.Display
                 if (OnSet != null)
                 {
                     DisplayManager.ClearPreDisplaySetting();
-                    OnSet.Invoke(true, null);
+                    if (restored)
+                        OnSet.Invoke(true, null);
                 }
             }
             catch (Exception)
@@ -222,10 +233,10 @@ namespace GamingMonitor.Monitor.Display
                     {
                         DisplaySettings dispalysetting;
                         DisplayManager.GetDisplaySettings(screen.DeviceName, out dispalysetting);
-                        // Returns true as soon as a matching screen runs at any frequency other
-                        // than the highest one recorded. A screen with no recorded entry throws,
-                        // and this method does not catch it.
-                        if (dispalysetting.Frequency != MonitorRefreshRate[screen.DeviceName.ToUpperInvariant()].Item1)
+                        // Returns true as soon as a matching screen runs at the highest frequency
+                        // recorded. A screen with no recorded entry throws, and this method does
+                        // not catch it.
+                        if (dispalysetting.Frequency == MonitorRefreshRate[screen.DeviceName.ToUpperInvariant()].Item1)
                         {
                             return true;
                         }
@@ -283,7 +294,7 @@ namespace GamingMonitor.Monitor.Display
                     }
                 }
             }
-            return true;
+            return MonitorRefreshRate.Count > 0;
         }
 
         /// <summary>
@@ -561,10 +572,7 @@ namespace GamingMonitor.Monitor.Display
                     return true;
                 }
                 mode.dmDisplayFrequency = refreshrate;
-                ChangeDisplaySetting(devName, ref mode);
-
-
-                return true;
+                return ChangeDisplaySetting(devName, ref mode) == null;
             }
             catch
             {
@@ -582,8 +590,7 @@ namespace GamingMonitor.Monitor.Display
                 if (DevModeDictionary.ContainsKey(devName))
                 {
                     SafeNativeMethods.DEVMODE mode = DevModeDictionary[devName];
-                    ChangeDisplaySetting(devName, ref mode);
-                    return true;
+                    return ChangeDisplaySetting(devName, ref mode) == null;
                 }
                 return false;
             }
