@@ -150,8 +150,15 @@ namespace Tests.GamingMonitor
             Thread.Sleep(500);
 
             // A check command shorter than the connect message that the session read before it.
-            Send("15\n16\nPhone\n123456\n" + (int)Package.ConnectType.ClientConnect + "\n@FF\n@FF", () => Package.GetInstance().CurConnectType == "3");
-            Send("15\n16\nPhone\n123456\n" + (int)Package.ConnectType.ClientSendCheckCommand + "\n" + (int)CommandType.Brightness + "\n55", () => Package.GetInstance().CurCommandValue.StartsWith("55"));
+            // Until the connect message is handled, the check command waits instead of being read
+            // in over it.
+            Send("15\n16\nPhone\n123456\n" + (int)Package.ConnectType.ClientConnect + "\n@FF\n@FF");
+            WaitUntil(() => Package.GetInstance().CurConnectType == "3");
+            Send("15\n16\nPhone\n123456\n" + (int)Package.ConnectType.ClientSendCheckCommand + "\n" + (int)CommandType.Brightness + "\n55");
+            Thread.Sleep(500);
+            Assert.Equal("3", Package.GetInstance().CurConnectType);
+            Handled(remote);
+            WaitUntil(() => Package.GetInstance().CurCommandValue.StartsWith("55"));
             ReceiveCheckCommand(remote);
             ReadUntil(client.GetStream(), new StringBuilder(), "\n" + (int)Package.ConnectType.ServerAckStatus + "\n");
 
@@ -160,19 +167,32 @@ namespace Tests.GamingMonitor
             Assert.Equal(55, monitorValue);
         }
 
-        /// <summary>
-        /// Sends a message on the session and waits until the remote unit has read it in.
-        /// </summary>
-        private static void Send(string message, Func<bool> read)
+        private static void Send(string message)
         {
             byte[] data = Encoding.UTF8.GetBytes(message);
             client.GetStream().Write(data, 0, data.Length);
+        }
+
+        /// <summary>
+        /// Waits until the remote unit has read a message in.
+        /// </summary>
+        private static void WaitUntil(Func<bool> read)
+        {
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!read() && DateTime.Now < end)
             {
                 Thread.Sleep(50);
             }
             Assert.True(read());
+        }
+
+        /// <summary>
+        /// Tells the remote unit that the message read in is handled, as Unit.Run_Receive does
+        /// (see ReceiveCheckCommand), so it reads in the next one.
+        /// </summary>
+        private static void Handled(Unit remote)
+        {
+            ((AutoResetEvent)typeof(Unit).GetField("receiveDoneEvent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(remote)).Set();
         }
 
         /// <summary>

@@ -83,9 +83,10 @@ namespace GamingMonitor.Monitor.Remote
             catch
             {
                 // Resets the partial result, fetches the default template, and then rebuilds the
-                // same string. An exception thrown here is not caught and reaches the caller.
+                // string with the template's mode for a selected Standard tab. An exception thrown
+                // here is not caught and reaches the caller.
                 result = string.Empty;
-                GamingMonitor.TabPage.PageFactory.GetDefaultModeTemplate(TabPage.PageFactory.CreatorModeType.User,
+                ProfileInfo template = GamingMonitor.TabPage.PageFactory.GetDefaultModeTemplate(TabPage.PageFactory.CreatorModeType.User,
                     LanguageProvider.FindString(LanguageProvider.ResourceType.Standard), model);
 
 
@@ -96,7 +97,7 @@ namespace GamingMonitor.Monitor.Remote
                     {
                         if (t.Type == GamingMonitor.TabPage.PageFactory.PageType.Standard)
                         {
-                            result += t.Info.CurMode.CmdValue.ToString("X2");
+                            result += template.CurMode.CmdValue.ToString("X2");
                             break;
                         }
                         else if (t.Type == GamingMonitor.TabPage.PageFactory.PageType.Custom)

@@ -67,6 +67,8 @@ namespace GamingMonitor.Monitor.Remote
 
 		private AutoResetEvent receiveResetEvent = new AutoResetEvent(initialState: false);
 
+		private AutoResetEvent receiveDoneEvent = new AutoResetEvent(initialState: false);
+
 		private Thread TCPWriteThread;
 
 		private Package.ConnectType curConnectType;
@@ -673,9 +675,9 @@ namespace GamingMonitor.Monitor.Remote
 
 		private void Run_Receive()
 		{
-			try
+			while (isReceiveRunning)
 			{
-				while (isReceiveRunning)
+				try
 				{
 					receiveResetEvent.WaitOne();
 					if (isCanBeRemoted)
@@ -716,6 +718,7 @@ namespace GamingMonitor.Monitor.Remote
 										ShowPinCodeEvent(package.CurPinCode, null);
 									}
 									pincodeResetEvent.WaitOne();
+									checkPaire = false;
 									if (pincodeAccepted)
 									{
 										if (package.PairedList.ContainsKey(package.CurDeviceName))
@@ -851,9 +854,10 @@ namespace GamingMonitor.Monitor.Remote
 						}
 					}
 				}
-			}
-			catch
-			{
+				catch
+				{
+				}
+				receiveDoneEvent.Set();
 			}
 		}
 
@@ -880,6 +884,7 @@ namespace GamingMonitor.Monitor.Remote
 					package.AnalysisMessage_TCP(receiveQueue.Dequeue());
 					receiveResetEvent.Set();
 				}
+				receiveDoneEvent.WaitOne();
 			}
 			catch
 			{

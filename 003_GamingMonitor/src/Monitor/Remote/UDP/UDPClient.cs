@@ -52,8 +52,12 @@ namespace GamingMonitor.Monitor.Remote.UDP
         public void Stop()
         {
             // Closing the socket first unblocks a pending ReceiveFrom. The listener thread then
-            // ends when StopListening clears IsListening or aborts it.
-            mSocket.Close();
+            // ends when StopListening clears IsListening or aborts it, and StopListening waits
+            // for that, so the old thread cannot clear IsListening for a restart's new one.
+            if (mSocket != null)
+            {
+                mSocket.Close();
+            }
             StopListening();
         }
         /// <summary>
@@ -104,7 +108,16 @@ namespace GamingMonitor.Monitor.Remote.UDP
             mSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, true);
             // Lets the port be bound again after a restart while the old socket is still closing.
             mSocket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-            mSocket.Bind(localIPAddrPort);                     //bind IPEndPoint to win32 socket
+            try
+            {
+                mSocket.Bind(localIPAddrPort);                     //bind IPEndPoint to win32 socket
+            }
+            catch (SocketException)
+            {
+                //port taken: nothing to listen on
+                mSocket.Close();
+                return;
+            }
             EndPoint remoteIPEndPoint = new IPEndPoint(IPAddress.Any, 0);
             while (IsListening)                               //thread flag
             {
@@ -140,10 +153,11 @@ namespace GamingMonitor.Monitor.Remote.UDP
 
         private void StartListening()
         {
-            // A restart stops the old thread first, and the new thread binds a new socket.
+            // A restart closes the old socket and stops the old thread first, and the new thread
+            // binds a new socket.
             if (mListenThread != null)
             {
-                StopListening();
+                Stop();
             }
             IsListening = true;
             mListenThread = new Thread(TrdRecieveDataFunc);
@@ -158,6 +172,7 @@ namespace GamingMonitor.Monitor.Remote.UDP
                 if ((mListenThread != null && mListenThread.IsAlive))
                 {
                     mListenThread.Abort();
+                    mListenThread.Join();
                 }
             }
             catch (Exception)
