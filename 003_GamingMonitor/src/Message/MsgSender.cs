@@ -27,7 +27,7 @@ namespace GamingMonitor.Message
 
         private const string WinDetectorTitle = "CreatorOSDWinDetector";
 
-        private const int WM_NCDESTROY = 0x0082;
+        private const int WM_CLOSE = 0x0010;
     
         private static string WinDetectorName = AppSetting.APPFolder + @"CreatorOSDWindowDetector.exe";
 
@@ -204,7 +204,7 @@ namespace GamingMonitor.Message
             IntPtr Creatorhandle = FindWindow(null, windowName);
             if (!Creatorhandle.Equals(IntPtr.Zero))
             {
-                PostMessage(Creatorhandle, WM_NCDESTROY, 0, 0);
+                PostMessage(Creatorhandle, WM_CLOSE, 0, 0);
                 return true;
             }
             return false;

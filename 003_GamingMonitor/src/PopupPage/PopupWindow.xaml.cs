@@ -62,7 +62,8 @@ namespace GamingMonitor.PopupPage
         /// </summary>
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.ChangedButton == MouseButton.Left)
+                DragMove();
         }
     }
 }

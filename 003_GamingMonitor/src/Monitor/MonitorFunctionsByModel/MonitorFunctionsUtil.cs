@@ -72,7 +72,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel
                 // Only assemblies already loaded at this point are scanned. Each subclass needs a
                 // public parameterless constructor for CreateInstance.
                 var baseFunctionAssemblies = AppDomain.CurrentDomain.GetAssemblies()
-               .SelectMany(assembly => assembly.GetTypes())
+               .SelectMany(assembly => { try { return assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(type => type != null).ToArray(); } })
                .Where(type => type.IsSubclassOf(typeof(BaseMonitorFunctions)));
 
                 CheckSupportListDefine(baseFunctionAssemblies);

@@ -9,7 +9,7 @@ namespace GamingMonitor.Monitor.TrueColor
 {
     class ProcessUtility
     {
-        private string truecolorInstallPath = @"C:\Program Files\Portrait Displays\True Color Calibration";
+        private string truecolorInstallPath = @"C:\Program Files\Portrait Displays\True Color Calibration\TrueColorCalibration.exe";
 
         public bool CheckAppInstalled()
         {

@@ -31,7 +31,7 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior
             [CommandType.Blue] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Blue, Enabled = false, CmdValue =0}, false),
             [CommandType.Gamma] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Gamma, Enabled = false, CmdValue =0}, false),
             [CommandType.Saturation] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Saturation, Enabled = false, CmdValue =0}, false),
-            [CommandType.FreeSync] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Saturation, Enabled = false, CmdValue =0}, false),
+            [CommandType.FreeSync] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.FreeSync, Enabled = false, CmdValue =0}, false),
         };   
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior
             [CommandType.Blue] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Blue, Enabled = true, CmdValue =0}, false),
             [CommandType.Gamma] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Gamma, Enabled = true, CmdValue =0}, false),
             [CommandType.Saturation] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Saturation, Enabled = true, CmdValue =0}, false),
-            [CommandType.FreeSync] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.Saturation, Enabled = true, CmdValue =0}, false),
+            [CommandType.FreeSync] = new BaseCmdRule(new BaseCmd() { CmdType = CommandType.FreeSync, Enabled = true, CmdValue =0}, false),
         };
 
         /// <summary>

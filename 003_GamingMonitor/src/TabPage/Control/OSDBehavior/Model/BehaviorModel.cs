@@ -236,7 +236,7 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior.Model
         };
         List<BehaviorInfo> ResponseTimebehavior = new List<BehaviorInfo>
         {
-            new BehaviorInfo( CommandType.HDCR,  CommandType.Dynamic_contrast, false),
+            new BehaviorInfo( CommandType.ResponseTime,  CommandType.Dynamic_contrast, false),
             new BehaviorInfo( CommandType.ResponseTime,  CommandType.AntiMotionBlur, false),
             new BehaviorInfo( CommandType.ResponseTime,  CommandType.ZeroLatency, false),
             new BehaviorInfo( CommandType.ResponseTime,  CommandType.HDCR, true),

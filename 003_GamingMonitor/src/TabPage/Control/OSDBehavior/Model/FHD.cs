@@ -38,7 +38,7 @@ namespace GamingMonitor.TabPage.Control.OSDBehavior.Model
             };
         List<BehaviorInfo> ResponseTimebehavior = new List<BehaviorInfo>
             {
-                new BehaviorInfo(CommandType.HDCR, CommandType.CROSSHAIR, false),
+                new BehaviorInfo(CommandType.RESPONSE_TIME, CommandType.CROSSHAIR, false),
                 new BehaviorInfo(CommandType.RESPONSE_TIME, CommandType.CLEAR_MOTION, false),
                 new BehaviorInfo(CommandType.RESPONSE_TIME, CommandType.HDCR, true),
             };

@@ -106,9 +106,9 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                 {
                     if (item.CmdType == relatedCmd)
                     {
-                        if (EnableBehaviorDictionary.ContainsKey(relatedCmd))
+                        if (DisableBehaviorDictionary.ContainsKey(relatedCmd))
                         {
-                            return EnableBehaviorDictionary[relatedCmd];
+                            return DisableBehaviorDictionary[relatedCmd];
                         }
                         return null;
                     }
@@ -117,9 +117,9 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                 {
                     if (item.CmdType == relatedCmd)
                     {
-                        if (EnableBehaviorDictionary.ContainsKey(relatedCmd))
+                        if (DisableBehaviorDictionary.ContainsKey(relatedCmd))
                         {
-                            return EnableBehaviorDictionary[relatedCmd];
+                            return DisableBehaviorDictionary[relatedCmd];
                         }
                         return null;
                     }

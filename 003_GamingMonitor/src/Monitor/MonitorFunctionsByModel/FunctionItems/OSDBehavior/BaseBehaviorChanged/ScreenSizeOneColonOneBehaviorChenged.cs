@@ -17,7 +17,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
         private Dictionary<CommandType, BaseCmdRule> _enablebehaviordictionary = new Dictionary<CommandType, BaseCmdRule>()
         {
             {CommandType.HDR,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.HDR,Enabled=true,CmdValue=0},true ) },
-            {CommandType.GameTimer,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.CounterClock,Enabled=true,CmdValue=0},true ) },
+            {CommandType.GameTimer,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.GameTimer,Enabled=true,CmdValue=0},true ) },
             {CommandType.HDRStatus,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.HDRStatus,Enabled=true,CmdValue=0},true ) },
         };
         public virtual Dictionary<CommandType, BaseCmdRule> EnableBehaviorDictionary
@@ -30,7 +30,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
         private Dictionary<CommandType, BaseCmdRule> _disablebehaviordictionary = new Dictionary<CommandType, BaseCmdRule>()
         {
             {CommandType.HDR,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.HDR,Enabled=true,CmdValue=0},false ) },
-            {CommandType.GameTimer,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.CounterClock,Enabled=true,CmdValue=0},false ) },
+            {CommandType.GameTimer,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.GameTimer,Enabled=true,CmdValue=0},false ) },
             {CommandType.HDRStatus,new BaseCmdRule(new BaseCmd(){CmdType=CommandType.HDRStatus,Enabled=true,CmdValue=0},false ) },
         };
 
