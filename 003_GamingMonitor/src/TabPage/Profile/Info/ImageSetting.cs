@@ -321,7 +321,7 @@ namespace GamingMonitor.TabPage.Profile.Info
             set
             {
                 _uniformity = value;
-                OnPropertyChanged("ColorUniformity");
+                OnPropertyChanged("Uniformity");
             }
             get
             {
@@ -416,7 +416,7 @@ namespace GamingMonitor.TabPage.Profile.Info
             set
             {
                 _saturationcmy = value;
-                OnPropertyChanged("Saturation_RGB");
+                OnPropertyChanged("Saturation_CMY");
             }
             get
             {
