@@ -355,16 +355,16 @@ namespace GamingMonitor.SettingPage.Control
 
         /// <summary>
         /// A command value outside its list throws, and the exception is swallowed. Lines after the
-        /// failing one are skipped: a bad input source value also leaves transparency and audio
-        /// unchecked.
+        /// failing one are skipped, so the input source, whose list changes with the model, is
+        /// checked last and a value outside it leaves transparency and audio checked.
         /// </summary>
         private void UpdateUI()
         {
             try
             {
-                InputSourceList[SystemSetting.InputSource.CmdValue].IsChecked = true;
                 TransparencyList[TransparencyList.Count - SystemSetting.Transparency.CmdValue - 1].IsChecked = true;
                 AudioSourceList[systemSetting.AudioSelect.CmdValue].IsChecked = true;
+                InputSourceList[SystemSetting.InputSource.CmdValue].IsChecked = true;
             }
             catch
             {

@@ -657,7 +657,7 @@ namespace GamingMonitor.TabPage.Control
             set
             {
                 _huecolor = value;
-                OnPropertyChanged("SaturationColor");
+                OnPropertyChanged("HueColor");
             }
         }
 
@@ -1079,6 +1079,7 @@ namespace GamingMonitor.TabPage.Control
             monitorCtrlUnit.OnCheckAudioDipslayStatus -= new System.EventHandler(monitorCtrlUnit_OnCheckAudioDipslayStatus);
             monitorCtrlUnit.OnMacroKeySetPIPPBPMode -= new EventHandler(MonitorCtrlUnit_OnMacroKeySetPIPPBPMode);
             monitorCtrlUnit.OnOneKeyChecking -= new MonitorCtrlUnit.dlg_OneKeyChecking(MonitorCtrlUnit_OnOneKeyChecking);
+            monitorCtrlUnit.OnECOModeChangeSetting -= new EventHandler(MonitorCtrlUnit_OnECOModeChangeSetting);
             // The same name test as in Init must hold here, or the hotkey handler stays attached.
             if (CurProfile.FileName.Equals(LanguageProvider.FindString(LanguageProvider.ResourceType.Standard)))
             {
@@ -2473,14 +2474,19 @@ namespace GamingMonitor.TabPage.Control
                     button.IsChecked = false;
                 }
 
-                // Maps the profile value onto a button position. Values 1..2 check button 0 and
-                // 3..4 check button 1. Values of 5 and above check button value - 3, so 5 gives
-                // index 2 and 12 gives index 9, the last design icon. Any index past the end of
-                // the list throws, and the catch below swallows it, leaving every button
-                // unchecked.
+                // Maps the profile value onto a button position. Below UART 7 each value has its
+                // own icon, so value checks button value - 1. From UART 7 values 1..2 check
+                // button 0 and 3..4 check button 1. Values of 5 and above check button value - 3,
+                // so 5 gives index 2 and 12 gives index 9, the last design icon. Any index past
+                // the end of the list throws, and the catch below swallows it, leaving every
+                // button unchecked.
                 if (CurProfile.Gaming.Crosshair.CmdValue != 0)
                 {
-                    if (CurProfile.Gaming.Crosshair.CmdValue > 0 && CurProfile.Gaming.Crosshair.CmdValue < 3)
+                    if (deviceCoordinator.GetUARTVersion() < 7)
+                    {
+                        CrosshairList[CurProfile.Gaming.Crosshair.CmdValue - 1].IsChecked = true;
+                    }
+                    else if (CurProfile.Gaming.Crosshair.CmdValue > 0 && CurProfile.Gaming.Crosshair.CmdValue < 3)
                     {
                         CrosshairList[0].IsChecked = true;
                     }
@@ -3463,7 +3469,7 @@ namespace GamingMonitor.TabPage.Control
                     }
 
                     basecmds.AddRange(CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion()));
-
+                    cmds.SetCMDs(basecmds);
                     ChangeRemoteCMD(cmds, ChangeCmdType.Profile);
                 }
                 monitorCtrlUnit.RemoteAfterCheckingSendCMD(RemoteCmds, monitorCtrlUnit.GetMonitorIndex());
@@ -3991,7 +3997,7 @@ namespace GamingMonitor.TabPage.Control
                 case CommandType.CrosshairLocation:
                     if (value == 4)
                     {
-                        cmds.AddRange(BuildPositionCMD(CommandType.FPSCounterLocation));
+                        cmds.AddRange(BuildPositionCMD(CommandType.ScreenAssistanceSetting));
                     }
                     break;
                 case CommandType.GameTimerCounterLoc:
@@ -4385,8 +4391,9 @@ namespace GamingMonitor.TabPage.Control
         /// <summary>
         /// The choices the settings view offers: the profiles, the model's input sources in the
         /// order of their values, and for Crosshair the icons by crosshair number as
-        /// UpdateUI_Crosshair maps them (1 and 2 the first icon, 3 and 4 the second, from 5 the icon
-        /// at number - 3; 0 names none). The other functions have none.
+        /// UpdateUI_Crosshair maps them (below UART 7 the icon at number - 1; from UART 7, 1 and 2 the
+        /// first icon, 3 and 4 the second, from 5 the icon at number - 3; 0 names none). The other
+        /// functions have none.
         /// </summary>
         public List<string> GetKeySubValues(MicroKeyUnit.FuncActive act)
         {
@@ -4398,9 +4405,10 @@ namespace GamingMonitor.TabPage.Control
                     return MonitorFunctionsUtil.GetModelFunctions(GetCurentModel()).Common_MicroKey_InputSourceList;
                 case MicroKeyUnit.FuncActive.Crosshair:
                     List<string> names = new List<string>() { string.Empty };
-                    for (int number = 1; number - 3 < CrosshairList.Count; number++)
+                    bool byNumber = deviceCoordinator.GetUARTVersion() < 7;
+                    for (int number = 1; number - (byNumber ? 1 : 3) < CrosshairList.Count; number++)
                     {
-                        names.Add(CrosshairList[number < 3 ? 0 : number < 5 ? 1 : number - 3].ToolTipString);
+                        names.Add(CrosshairList[byNumber ? number - 1 : number < 3 ? 0 : number < 5 ? 1 : number - 3].ToolTipString);
                     }
                     return names;
                 default:
