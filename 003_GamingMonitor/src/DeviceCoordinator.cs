@@ -260,6 +260,12 @@ namespace GamingMonitor
             deviceModelList = monitorUnit.GetMonitorModelList();
             monitordeviceList = monitorUnit.GetMonitorDeviceList();
 
+            // A selection past a shorter list goes back to the first monitor, as the library's does.
+            if (curSelecedMonitor >= monitordeviceList.Count)
+            {
+                curSelecedMonitor = 0;
+            }
+
             var list = GetMonitorDeviceList();
 
             if (list.Count > 0)

@@ -219,11 +219,17 @@ namespace GamingMonitor
                         // callback sets Initial again.
                         dllStatus = DeviceStatus.Release;
 
-                        var tmpDevStatus = CurrentDevStatus;
-                        var tmpMonitorIndex = monitorIndex;
+                        DeviceStatus tmpDevStatus;
+                        int tmpMonitorIndex;
 
                         // Clearing the slot makes a later wake without a new request do nothing.
-                        ClearCurrentSetting();
+                        // It is read and cleared under one lock, so a request stored between is kept.
+                        lock (lockObj)
+                        {
+                            tmpDevStatus = CurrentDevStatus;
+                            tmpMonitorIndex = monitorIndex;
+                            ClearCurrentSetting();
+                        }
 
                         if (tmpDevStatus == DeviceStatus.Initial)
                         {

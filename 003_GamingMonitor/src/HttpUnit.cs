@@ -312,8 +312,12 @@ namespace GamingMonitor
                 while (IsTrdRunning)
                 {
                     autoResetEvent.WaitOne();
-                    HttpStatus status = CurStatus;
-                    ClearCurrentSetting();
+                    HttpStatus status;
+                    lock (lockObj)
+                    {
+                        status = CurStatus;
+                        ClearCurrentSetting();
+                    }
                     if (status == HttpStatus.Check)
                     {
                         checkBarCode();

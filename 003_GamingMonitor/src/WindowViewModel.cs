@@ -979,10 +979,6 @@ namespace GamingMonitor
 
             string monitorText = LanguageProvider.FindString(LanguageProvider.ResourceType.Monitor);
 
-            // Runs against the just-cleared list, so the button state here is computed for an
-            // empty monitorList.
-            UpdateUI_SelectMonitor(CurSelectedMonitor);
-
             List<MonitorDevice> monitors = devCoordinator.GetMonitorDeviceList();
             if (devCoordinator.GetMonitors() > 0)
             {
@@ -990,6 +986,9 @@ namespace GamingMonitor
                 {
                     monitorList.Add(new MonitorInfo(monitors[i].id, monitorText + "-" + (i + 1).ToString()));
                 }
+                // The selection follows the coordinator's, which goes back to the first monitor
+                // when the list became shorter.
+                curSelecedMonitor = devCoordinator.GetSelectMonitorIndex();
                 CurMonitorTitle = monitorList[devCoordinator.GetSelectMonitorIndex()].ID;
             }
             else
@@ -999,6 +998,9 @@ namespace GamingMonitor
                     OnGetModelFail(null, null);
                 }
             }
+
+            // The buttons are set against the filled list.
+            UpdateUI_SelectMonitor(CurSelectedMonitor);
         }
 
         /// <summary>
@@ -1444,7 +1446,7 @@ namespace GamingMonitor
         }
 
         /// <summary>
-        /// Turns firmware-transfer messages into one-step moves of the progress bar. Only a wParam
+        /// Turns firmware-transfer messages into moves of the progress bar. Only a wParam
         /// equal to MSG_UPDATING_STATUS is handled. lParam goes to GetFWSize, and pValue holds the
         /// whole-number progress recorded the last time the bar moved.
         /// </summary>
@@ -1454,21 +1456,21 @@ namespace GamingMonitor
             {
                 double progress = fwUpdater.GetFWSize(lParam);
                 System.Console.WriteLine(progress);
-                // The bar advances only when the whole part of progress is exactly one above
-                // pValue. Example: pValue 41 and progress 42.7 give 42 - 41 = 1, so ProgressValue
-                // goes up by one and pValue becomes 42. A progress of 41.9 changes nothing.
-                if ((int)progress - pValue == 1)
+                // The bar advances by as much as the whole part of progress is above pValue.
+                // Example: pValue 41 and progress 43.7 give 43 - 41 = 2, so ProgressValue goes
+                // up by two and pValue becomes 43. A progress of 41.9 changes nothing.
+                if ((int)progress > pValue)
                 {
-                    // ProgressValue is capped at 100, the default ProgressMaxValue. From 99 or
-                    // above, the next step pins it to 100.
-                    if (ProgressValue + 1 >= 100)
+                    // ProgressValue is capped at 100, the default ProgressMaxValue. A step that
+                    // reaches 100 or more pins it to 100.
+                    if (ProgressValue + (int)progress - pValue >= 100)
                     {
                         ProgressValue = 100;
                         pValue = 0;
                     }
                     else
                     {
-                        ProgressValue++;
+                        ProgressValue += (int)progress - pValue;
                     }
                     pValue = (int)progress;
 
