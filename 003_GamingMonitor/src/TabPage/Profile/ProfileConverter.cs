@@ -151,6 +151,12 @@ namespace GamingMonitor.TabPage.Profile
                 source.Image.ColorY = 0;
             }
 
+            // A reply that carries the game timer counters also updates their minutes and seconds.
+            if (CmdDict.ContainsKey(source.Gaming.GameTimerCounter1.CmdType))
+            {
+                GetGameTimer(source);
+            }
+
             curSource = source;
 
             // Sender and args are null, so subscribers should read GetSourceProfile.
