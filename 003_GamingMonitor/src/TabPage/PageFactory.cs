@@ -53,12 +53,12 @@ namespace GamingMonitor.TabPage
         /// Uses the function set registered for the given model. Returns null when the model has
         /// none.
         /// </summary>
-        public static UserControl newInstance(PageType page, MonitorDevice.SupportModels mode)
+        public static UserControl newInstance(PageType page, MonitorDevice.SupportModels model)
         {
-            var modeFunctions = MonitorFunctionsUtil.GetModelFunctions(mode);
-            if (modeFunctions != null)
+            var modelFunctions = MonitorFunctionsUtil.GetModelFunctions(model);
+            if (modelFunctions != null)
             {
-                return modeFunctions.CreatePageInstance(page);
+                return modelFunctions.CreatePageInstance(page);
             }
             return null;
         }
@@ -73,10 +73,10 @@ namespace GamingMonitor.TabPage
         /// </summary>
         public static ProfileInfo GetDefaultModeTemplate(CreatorModeType type, string name, MonitorDevice.SupportModels model)
         {
-            var modeFunctions = MonitorFunctionsUtil.GetModelFunctions(model);
-            if (modeFunctions != null)
+            var modelFunctions = MonitorFunctionsUtil.GetModelFunctions(model);
+            if (modelFunctions != null)
             {
-                return modeFunctions.CreateDefaultModeTemplate(type, name);
+                return modelFunctions.CreateDefaultModeTemplate(type, name);
             }
 
             return null;

@@ -114,10 +114,10 @@ namespace GamingMonitor.TabPage.Profile
         /// Gaming, Professional, Image, PIP/PBP, only when its model list is non-null and
         /// non-empty.
         /// </summary>
-        public virtual List<BaseCmd> BuildGetCommand(MonitorDevice.SupportModels mode, int version)
+        public virtual List<BaseCmd> BuildGetCommand(MonitorDevice.SupportModels model, int version)
         {
             List<BaseCmd> CommandList = new List<BaseCmd> ();
-            BaseMonitorFunctions Functions = MonitorFunctionsUtil.GetModelFunctions(mode);
+            BaseMonitorFunctions Functions = MonitorFunctionsUtil.GetModelFunctions(model);
 
             if (Functions == null)
                 return CommandList;
@@ -152,19 +152,19 @@ namespace GamingMonitor.TabPage.Profile
 
             if (Functions.GamingItemCommands.GetCommandsList != null &&
                 Functions.GamingItemCommands.GetCommandsList.Count > 0)
-                CommandList.AddRange (Gaming.GetCmds (mode));
+                CommandList.AddRange (Gaming.GetCmds (model));
 
             if (Functions.ProfessionalItemCommands.GetCommandsList != null &&
                 Functions.ProfessionalItemCommands.GetCommandsList.Count > 0)
-                CommandList.AddRange (Perfessional.GetCmds (mode));
+                CommandList.AddRange (Perfessional.GetCmds (model));
 
             if (Functions.ImageItemCommands.GetCommandsList != null &&
                 Functions.ImageItemCommands.GetCommandsList.Count > 0)
-                CommandList.AddRange (Image.GetCmds (mode, version));
+                CommandList.AddRange (Image.GetCmds (model, version));
 
             if (Functions.PIPPBPItemCommands.GetCommandsList != null &&
                 Functions.PIPPBPItemCommands.GetCommandsList.Count > 0)
-                CommandList.AddRange (PIPPBP.GetCmds (mode));
+                CommandList.AddRange (PIPPBP.GetCmds (model));
 
             #endregion
 
@@ -175,11 +175,11 @@ namespace GamingMonitor.TabPage.Profile
         /// Works like BuildGetCommand, but filters by AllCommandsList and uses each section's
         /// AllGetCommandsList to decide whether to add it.
         /// </summary>
-        public virtual List<BaseCmd> BuildAllCMD(MonitorDevice.SupportModels mode, int version)
+        public virtual List<BaseCmd> BuildAllCMD(MonitorDevice.SupportModels model, int version)
         {
             List<BaseCmd> CommandList = new List<BaseCmd> ();
 
-            BaseMonitorFunctions Functions = MonitorFunctionsUtil.GetModelFunctions(mode);
+            BaseMonitorFunctions Functions = MonitorFunctionsUtil.GetModelFunctions(model);
 
             if(Functions == null)
                 return CommandList;
@@ -212,19 +212,19 @@ namespace GamingMonitor.TabPage.Profile
 
             if (Functions.GamingItemCommands.AllGetCommandsList != null &&
                 Functions.GamingItemCommands.AllGetCommandsList.Count > 0)
-                CommandList.AddRange (Gaming.AllCmds (mode));
+                CommandList.AddRange (Gaming.AllCmds (model));
 
             if (Functions.ProfessionalItemCommands.AllGetCommandsList != null &&
                 Functions.ProfessionalItemCommands.AllGetCommandsList.Count > 0)
-                CommandList.AddRange (Perfessional.AllCmds (mode));
+                CommandList.AddRange (Perfessional.AllCmds (model));
 
             if (Functions.ImageItemCommands.AllGetCommandsList != null &&
                 Functions.ImageItemCommands.AllGetCommandsList.Count > 0)
-                CommandList.AddRange (Image.AllCmds (mode));
+                CommandList.AddRange (Image.AllCmds (model));
 
             if (Functions.PIPPBPItemCommands.GetCommandsList != null &&
                 Functions.PIPPBPItemCommands.GetCommandsList.Count > 0)
-                CommandList.AddRange (PIPPBP.GetCmds (mode));
+                CommandList.AddRange (PIPPBP.GetCmds (model));
 
             #endregion
 
@@ -270,7 +270,7 @@ namespace GamingMonitor.TabPage.Profile
         /// <summary>
         /// Special CMD Settings
         /// </summary>
-        public virtual List<BaseCmd> BuildSpecialCMDs(MonitorDevice.SupportModels type, int version)
+        public virtual List<BaseCmd> BuildSpecialCMDs(MonitorDevice.SupportModels model, int version)
         {
             // The output order is: at most one Mode command, then a 20-entry Other_Function frame
             // closed by 13, then the four saturation and hue items when they apply, then

@@ -479,10 +479,10 @@ namespace GamingMonitor.TabPage.Profile.Info
         /// property must be non-null, since GetValue(this).GetType() throws on null. Order follows
         /// GetProperties, which the runtime does not guarantee.
         /// </summary>
-        public virtual List<BaseCmd> GetCmds(MonitorDevice.SupportModels mode)
+        public virtual List<BaseCmd> GetCmds(MonitorDevice.SupportModels model)
         {
             List<BaseCmd> lstCmds = new List<BaseCmd>();
-            BaseMonitorFunctions monitorFunction = MonitorFunctionsUtil.GetModelFunctions(mode);
+            BaseMonitorFunctions monitorFunction = MonitorFunctionsUtil.GetModelFunctions(model);
             PropertyInfo[] _propertyInfos = this.GetType().GetProperties();
             foreach (PropertyInfo _Pinfo in _propertyInfos)
             {
@@ -519,10 +519,10 @@ namespace GamingMonitor.TabPage.Profile.Info
         /// Same selection as GetCmds, but it checks the model's AllGetCommandsList and leaves out
         /// GameTimerSettingSelection.
         /// </summary>
-        public virtual List<BaseCmd> AllCmds(MonitorDevice.SupportModels mode)
+        public virtual List<BaseCmd> AllCmds(MonitorDevice.SupportModels model)
         {
             List<BaseCmd> lstCmds = new List<BaseCmd>();
-            BaseMonitorFunctions monitorFunction = MonitorFunctionsUtil.GetModelFunctions(mode);
+            BaseMonitorFunctions monitorFunction = MonitorFunctionsUtil.GetModelFunctions(model);
             PropertyInfo[] _propertyInfos = this.GetType().GetProperties();
             foreach (PropertyInfo _Pinfo in _propertyInfos)
             {

@@ -520,11 +520,11 @@ namespace GamingMonitor.TabPage.Profile.Info
         /// Collects every BaseCmd property whose command type, or that type as converted for the
         /// model, is in the model's GetCommandsList.
         /// </summary>
-        public virtual List<BaseCmd> GetCmds(MonitorDevice.SupportModels mode, int version)
+        public virtual List<BaseCmd> GetCmds(MonitorDevice.SupportModels model, int version)
         {
             List<BaseCmd> list = new List<BaseCmd>();
 
-            BaseMonitorFunctions func = MonitorFunctionsUtil.GetModelFunctions(mode);
+            BaseMonitorFunctions func = MonitorFunctionsUtil.GetModelFunctions(model);
 
             // Reflection gives properties in no fixed order, so callers should not depend on the
             // order of the returned list.
@@ -566,11 +566,11 @@ namespace GamingMonitor.TabPage.Profile.Info
         /// Same selection and conversion as GetCmds, but checked against AllGetCommandsList instead
         /// of GetCommandsList.
         /// </summary>
-        public virtual List<BaseCmd> AllCmds(MonitorDevice.SupportModels mode)
+        public virtual List<BaseCmd> AllCmds(MonitorDevice.SupportModels model)
         {
             List<BaseCmd> list = new List<BaseCmd>();
 
-            BaseMonitorFunctions func = MonitorFunctionsUtil.GetModelFunctions(mode);
+            BaseMonitorFunctions func = MonitorFunctionsUtil.GetModelFunctions(model);
 
             foreach (System.Reflection.PropertyInfo prop in this.GetType().GetProperties())
             {
