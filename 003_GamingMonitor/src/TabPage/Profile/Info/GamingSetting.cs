@@ -483,14 +483,13 @@ namespace GamingMonitor.TabPage.Profile.Info
         {
             List<BaseCmd> lstCmds = new List<BaseCmd>();
             BaseMonitorFunctions monitorFunction = MonitorFunctionsUtil.GetModelFunctions(model);
-            PropertyInfo[] _propertyInfos = this.GetType().GetProperties();
-            foreach (PropertyInfo _Pinfo in _propertyInfos)
+            foreach (PropertyInfo prop in this.GetType().GetProperties())
             {
                 // The test is on the runtime value, so a property holding a subclass of BaseCmd is
                 // skipped as well.
-                if (_Pinfo.GetValue(this).GetType() != typeof(BaseCmd))
+                if (prop.GetValue(this).GetType() != typeof(BaseCmd))
                     continue;
-                BaseCmd cmd = (BaseCmd)(_Pinfo.GetValue(this));
+                BaseCmd cmd = (BaseCmd)(prop.GetValue(this));
                 // A type the model lists directly is kept unchanged. Otherwise the model's
                 // converter gets one try, and a result of Nothing drops the command.
                 if(monitorFunction.GamingItemCommands.GetCommandsList.Exists(x=> x == cmd.CmdType))
@@ -523,16 +522,15 @@ namespace GamingMonitor.TabPage.Profile.Info
         {
             List<BaseCmd> lstCmds = new List<BaseCmd>();
             BaseMonitorFunctions monitorFunction = MonitorFunctionsUtil.GetModelFunctions(model);
-            PropertyInfo[] _propertyInfos = this.GetType().GetProperties();
-            foreach (PropertyInfo _Pinfo in _propertyInfos)
+            foreach (PropertyInfo prop in this.GetType().GetProperties())
             {
-                if (_Pinfo.GetValue(this).GetType() != typeof(BaseCmd))
+                if (prop.GetValue(this).GetType() != typeof(BaseCmd))
                     continue;
                 // Only the base selection with value 0 is left out. GameTimerSettingSelection1 to
                 // 4 share its CmdType and stay in the list. The name test ignores case.
-                if (_Pinfo.Name.ToUpperInvariant() == "GAMETIMERSETTINGSELECTION")
+                if (prop.Name.ToUpperInvariant() == "GAMETIMERSETTINGSELECTION")
                     continue;
-                BaseCmd cmd = (BaseCmd)(_Pinfo.GetValue(this));
+                BaseCmd cmd = (BaseCmd)(prop.GetValue(this));
                 if (monitorFunction.GamingItemCommands.AllGetCommandsList.Exists(x => x == cmd.CmdType))
                 {
                     lstCmds.Add(cmd);

@@ -233,14 +233,13 @@ namespace GamingMonitor.TabPage.Profile.Info
         {
             System.Collections.Generic.List<BaseCmd> lstCmds = new System.Collections.Generic.List<BaseCmd>();
             BaseMonitorFunctions monitorFunction = MonitorFunctionsUtil.GetModelFunctions(model);
-            System.Reflection.PropertyInfo[] _propertyInfos = this.GetType().GetProperties();
-            foreach (System.Reflection.PropertyInfo _Pinfo in _propertyInfos)
+            foreach (System.Reflection.PropertyInfo prop in this.GetType().GetProperties())
             {
                 // Compares the runtime type exactly, so a subclass of BaseCmd stored in a property
                 // is skipped.
-                if (_Pinfo.GetValue(this).GetType() != typeof(BaseCmd))
+                if (prop.GetValue(this).GetType() != typeof(BaseCmd))
                     continue;
-                BaseCmd cmd = (BaseCmd)(_Pinfo.GetValue(this));
+                BaseCmd cmd = (BaseCmd)(prop.GetValue(this));
                 if (monitorFunction.GlobalSettingComands.GetCommandsList.Exists(x => x == cmd.CmdType))
                 {
                     lstCmds.Add(cmd);
