@@ -943,7 +943,7 @@ namespace GamingMonitor.TabPage.Profile
         /// <summary>
         /// The constructor always overwrites this initial value.
         /// </summary>
-        private MonitorDevice.SupportModels _currentmodel = (MonitorDevice.SupportModels) 15;
+        private MonitorDevice.SupportModels _currentmodel = MonitorDevice.SupportModels.PS341WU;
 
         public MonitorDevice.SupportModels CurrentModel
         {
