@@ -109,40 +109,40 @@ namespace GamingMonitor.TabPage.Profile
 
             // ColorAll packs R, G and B as base-1000 groups: 255128064 gives R=255, G=128, B=64.
             // Missing high groups read 0, so 5 gives R=0, G=0, B=5.
-            int[] nums1 = HundredNumberIn(source.Image.ColorAll.CmdValue).ToArray();
-            if (nums1.Count() <= 2)
+            int[] rgb = HundredNumberIn(source.Image.ColorAll.CmdValue).ToArray();
+            if (rgb.Count() <= 2)
             {
                 source.Image.ColorR.CmdValue = 0;
             }
             else
             {
-                source.Image.ColorR.CmdValue = nums1[2];
+                source.Image.ColorR.CmdValue = rgb[2];
             }
-            if (nums1.Count() <= 1)
+            if (rgb.Count() <= 1)
             {
                 source.Image.ColorG.CmdValue = 0;
             }
             else
             {
-                source.Image.ColorG.CmdValue = nums1[1];
+                source.Image.ColorG.CmdValue = rgb[1];
             }
-            if (nums1.Count() <= 0)
+            if (rgb.Count() <= 0)
             {
                 source.Image.ColorB.CmdValue = 0;
             }
             else
             {
-                source.Image.ColorB.CmdValue = nums1[0];
+                source.Image.ColorB.CmdValue = rgb[0];
             }
 
             // CMY requires all three groups. 10020030 gives C=10, M=20, Y=30, while 20030 has only
             // two groups and zeroes all three.
-            int[] nums = HundredNumberIn(source.Image.ColorCMY.CmdValue).ToArray();
-            if (nums.Count() >= 3)
+            int[] cmy = HundredNumberIn(source.Image.ColorCMY.CmdValue).ToArray();
+            if (cmy.Count() >= 3)
             {                
-                source.Image.ColorC = nums[2];
-                source.Image.ColorM = nums[1];
-                source.Image.ColorY = nums[0];
+                source.Image.ColorC = cmy[2];
+                source.Image.ColorM = cmy[1];
+                source.Image.ColorY = cmy[0];
             }
             else
             {
