@@ -1912,7 +1912,6 @@ namespace GamingMonitor.TabPage.Control
             CurProfile.Image.ColorTemperauter.CmdValue = index;
             if (index == 3)
             {
-                SupportModels model = (SupportModels)deviceCoordinator.GetCurrentModel();
                 cmds.Add(CurProfile.Image.ColorAll);
             }
             else
@@ -2142,25 +2141,21 @@ namespace GamingMonitor.TabPage.Control
                 // must stay below 100 so they never overflow into the minutes.
                 timervalue = CurProfile.Gaming.GameMinTime1 * BaseTimerValue + CurProfile.Gaming.GameSecTime1;
                 CurProfile.Gaming.GameTimerCounter1.CmdValue = timervalue;
-                var type = CurProfile.Gaming.GameTimerCounter1.CmdType;
             }
             else if (index == 2)
             {
                 timervalue = CurProfile.Gaming.GameMinTime2 * BaseTimerValue + CurProfile.Gaming.GameSecTime2;
                 CurProfile.Gaming.GameTimerCounter2.CmdValue = timervalue;
-                var type2 = CurProfile.Gaming.GameTimerCounter2.CmdType;
             }
             else if (index == 3)
             {
                 timervalue = CurProfile.Gaming.GameMinTime3 * BaseTimerValue + CurProfile.Gaming.GameSecTime3;
                 CurProfile.Gaming.GameTimerCounter3.CmdValue = timervalue;
-                var type3 = CurProfile.Gaming.GameTimerCounter3.CmdType;
             }
             else if (index == 4)
             {
                 timervalue = CurProfile.Gaming.GameMinTime4 * BaseTimerValue + CurProfile.Gaming.GameSecTime4;
                 CurProfile.Gaming.GameTimerCounter4.CmdValue = timervalue;
-                var type4 = CurProfile.Gaming.GameTimerCounter4.CmdType;
             }
             // Stored in the profile only. Nothing is sent here.
             CurProfile.Gaming.GameTimerSettingSelection.CmdValue = index;
@@ -2215,7 +2210,6 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void SetCrosshair(string id)
         {
-            int currentValue = Convert.ToInt32(id);
             CurProfile.Gaming.Crosshair.CmdValue = Convert.ToInt32(id);
             StopCrosshair();
         }
@@ -3947,7 +3941,6 @@ namespace GamingMonitor.TabPage.Control
         private int[] SeparateDigits(int value)
         {
             List<int> seperatevalues = new List<int>();
-            int[] result = new int[0];
 
             while (value > 0)
             {
