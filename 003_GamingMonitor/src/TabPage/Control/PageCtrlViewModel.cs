@@ -1476,8 +1476,7 @@ namespace GamingMonitor.TabPage.Control
             // travels as the event sender.
             if (!IsApplying)
             {
-                int index = 0;
-                index = CurProfile.CurMode.CmdValue;
+                int index = CurProfile.CurMode.CmdValue;
 
                 // The mode index wraps at ModeCount itself, not ModeCount - 1. From 12 it returns
                 // to 0, so 13 values (0..12) take part in the cycle.
@@ -1550,8 +1549,7 @@ namespace GamingMonitor.TabPage.Control
 
         private void UpdateUI_OSDLocation()
         {
-            SupportModels model = (SupportModels)deviceCoordinator.GetCurrentModel();
-            ChangeDifferentLocList(model);
+            ChangeDifferentLocList((SupportModels)deviceCoordinator.GetCurrentModel());
         }
 
         private void ChangeDifferentLocList(SupportModels model)
@@ -1590,14 +1588,13 @@ namespace GamingMonitor.TabPage.Control
 
         private void UpdateUI_PIPPBPSource()
         {
-            List<string> list = new List<string>()
+            InputSourceList = new List<string>()
             {
                LanguageProvider.FindString(LanguageProvider.ResourceType.HDMI1),
                LanguageProvider.FindString(LanguageProvider.ResourceType.HDMI2),
                LanguageProvider.FindString(LanguageProvider.ResourceType.DisplayPort),
                "Type-C",
             };
-            InputSourceList = list;
         }
 
         public MonitorCtrlUnit.ControlSource GetCurrentControlSource()
@@ -1790,8 +1787,7 @@ namespace GamingMonitor.TabPage.Control
         public CMDs GetModeSetting()
         {
             IsApplying = true;
-            List<BaseCmd> cmds = new List<BaseCmd>();
-            cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
+            List<BaseCmd> cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
             CMDs modeCmds = new CMDs();
             modeCmds.SetCMDs(cmds);
             monitorCtrlUnit.StopShowRefreshRate();
@@ -1805,8 +1801,7 @@ namespace GamingMonitor.TabPage.Control
         public void ApplyModeSetting()
         {
             IsApplying = true;
-            List<BaseCmd> cmds = new List<BaseCmd>();
-            cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
+            List<BaseCmd> cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
             CMDs modeCmds = new CMDs();
             modeCmds.SetCMDs(cmds);
             monitorCtrlUnit.StopShowRefreshRate();
@@ -2736,17 +2731,17 @@ namespace GamingMonitor.TabPage.Control
         public int CheckPIPPBPEnabled()
         {
             //when checking is pip, change checkbox & radio check event enabled false
-            if ((int)CurProfile.PIPPBP.PIPPBPOff.CmdValue == 1)
+            if (CurProfile.PIPPBP.PIPPBPOff.CmdValue == 1)
             {
                 CurProfile.PIPPBP.PIPEnabled = true;
                 CurProfile.PIPPBP.PBPEnabled = false;
             }
-            else if ((int)CurProfile.PIPPBP.PIPPBPOff.CmdValue == 2)
+            else if (CurProfile.PIPPBP.PIPPBPOff.CmdValue == 2)
             {
                 CurProfile.PIPPBP.PIPEnabled = false;
                 CurProfile.PIPPBP.PBPEnabled = true;
             }
-            return (int)CurProfile.PIPPBP.PIPPBPOff.CmdValue;
+            return CurProfile.PIPPBP.PIPPBPOff.CmdValue;
         }
 
         /// <summary>
@@ -3800,8 +3795,7 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void CheckProfileData(ProfileInfo profile)
         {
-            List<BaseCmd> tempCmds = profile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
-            foreach (BaseCmd cmd in tempCmds)
+            foreach (BaseCmd cmd in profile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion()))
             {
                 if (cmd.CmdValue < 0)
                 {
@@ -3812,8 +3806,7 @@ namespace GamingMonitor.TabPage.Control
 
         public void CheckProfileData()
         {
-            List<BaseCmd> tempCmds = CurProfile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
-            foreach (BaseCmd cmd in tempCmds)
+            foreach (BaseCmd cmd in CurProfile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion()))
             {
                 if (cmd.CmdValue < 0)
                 {
@@ -3931,9 +3924,7 @@ namespace GamingMonitor.TabPage.Control
         {
             if (curProfile != null)
             {
-                int tempvalue = setting.Saturation_RGB.CmdValue;
-
-                return SeparateDigits(tempvalue);
+                return SeparateDigits(setting.Saturation_RGB.CmdValue);
             }
             return null;
         }
