@@ -1124,13 +1124,13 @@ namespace GamingMonitor.TabPage.Control
 
             // The sender is the list of commands the macro key changed. The cast throws if any
             // other type is passed.
-            List<BaseCmd> temp = (List<BaseCmd>)sender;
+            List<BaseCmd> changedCmds = (List<BaseCmd>)sender;
             try
             {
                 // Single throws when Source2 is missing or appears more than once. The empty catch
                 // then falls through to the full loop below. A positive Source2 value takes the
                 // short path and returns without syncing.
-                BaseCmd changedcommand = temp.Single(s => s.CmdType == CommandType.Source2);
+                BaseCmd changedcommand = changedCmds.Single(s => s.CmdType == CommandType.Source2);
                 if (changedcommand.CmdValue > 0)
                 {
                     UpdateBehavior(changedcommand.CmdType, changedcommand.CmdValue);
@@ -1138,7 +1138,7 @@ namespace GamingMonitor.TabPage.Control
                 }
             }
             catch { }
-            foreach (BaseCmd cmd in temp)
+            foreach (BaseCmd cmd in changedCmds)
             {
                 if (cmd.CmdType == CommandType.InputSource)
                 {
@@ -3666,18 +3666,18 @@ namespace GamingMonitor.TabPage.Control
         /// Searches only the direct BaseCmd properties of one group and returns the first command
         /// of that type, or null when none matches.
         /// </summary>
-        private BaseCmd FindCmdTypeInProfileProperites(object objectType, CommandType findcommand)
+        private BaseCmd FindCmdTypeInProfileProperites(object setting, CommandType cmdType)
         {
 
-            foreach (PropertyInfo infos in objectType.GetType().GetProperties())
+            foreach (PropertyInfo infos in setting.GetType().GetProperties())
             {
-                if (infos.GetValue(objectType).GetType() != typeof(BaseCmd))
+                if (infos.GetValue(setting).GetType() != typeof(BaseCmd))
                 {
                     continue;
                 }
 
-                BaseCmd cmd = (BaseCmd)infos.GetValue(objectType);
-                if (cmd.CmdType == findcommand)
+                BaseCmd cmd = (BaseCmd)infos.GetValue(setting);
+                if (cmd.CmdType == cmdType)
                 {
                     return cmd;
                 }
