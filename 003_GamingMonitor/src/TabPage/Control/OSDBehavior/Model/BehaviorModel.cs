@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
 using MonitorControlLibrary;
 using GamingMonitor.Interface;
 
