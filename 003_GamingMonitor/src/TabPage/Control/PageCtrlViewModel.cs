@@ -1124,13 +1124,13 @@ namespace GamingMonitor.TabPage.Control
 
             // The sender is the list of commands the macro key changed. The cast throws if any
             // other type is passed.
-            List<BaseCmd> temp = (List<BaseCmd>)sender;
+            List<BaseCmd> changedCmds = (List<BaseCmd>)sender;
             try
             {
                 // Single throws when Source2 is missing or appears more than once. The empty catch
                 // then falls through to the full loop below. A positive Source2 value takes the
                 // short path and returns without syncing.
-                BaseCmd changedcommand = temp.Single(s => s.CmdType == CommandType.Source2);
+                BaseCmd changedcommand = changedCmds.Single(s => s.CmdType == CommandType.Source2);
                 if (changedcommand.CmdValue > 0)
                 {
                     UpdateBehavior(changedcommand.CmdType, changedcommand.CmdValue);
@@ -1138,7 +1138,7 @@ namespace GamingMonitor.TabPage.Control
                 }
             }
             catch { }
-            foreach (BaseCmd cmd in temp)
+            foreach (BaseCmd cmd in changedCmds)
             {
                 if (cmd.CmdType == CommandType.InputSource)
                 {
@@ -1476,8 +1476,7 @@ namespace GamingMonitor.TabPage.Control
             // travels as the event sender.
             if (!IsApplying)
             {
-                int index = 0;
-                index = CurProfile.CurMode.CmdValue;
+                int index = CurProfile.CurMode.CmdValue;
 
                 // The mode index wraps at ModeCount itself, not ModeCount - 1. From 12 it returns
                 // to 0, so 13 values (0..12) take part in the cycle.
@@ -1550,8 +1549,7 @@ namespace GamingMonitor.TabPage.Control
 
         private void UpdateUI_OSDLocation()
         {
-            SupportModels model = (SupportModels)deviceCoordinator.GetCurrentModel();
-            ChangeDifferentLocList(model);
+            ChangeDifferentLocList((SupportModels)deviceCoordinator.GetCurrentModel());
         }
 
         private void ChangeDifferentLocList(SupportModels model)
@@ -1590,14 +1588,13 @@ namespace GamingMonitor.TabPage.Control
 
         private void UpdateUI_PIPPBPSource()
         {
-            List<string> list = new List<string>()
+            InputSourceList = new List<string>()
             {
                LanguageProvider.FindString(LanguageProvider.ResourceType.HDMI1),
                LanguageProvider.FindString(LanguageProvider.ResourceType.HDMI2),
                LanguageProvider.FindString(LanguageProvider.ResourceType.DisplayPort),
                "Type-C",
             };
-            InputSourceList = list;
         }
 
         public MonitorCtrlUnit.ControlSource GetCurrentControlSource()
@@ -1790,8 +1787,7 @@ namespace GamingMonitor.TabPage.Control
         public CMDs GetModeSetting()
         {
             IsApplying = true;
-            List<BaseCmd> cmds = new List<BaseCmd>();
-            cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
+            List<BaseCmd> cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
             CMDs modeCmds = new CMDs();
             modeCmds.SetCMDs(cmds);
             monitorCtrlUnit.StopShowRefreshRate();
@@ -1805,8 +1801,7 @@ namespace GamingMonitor.TabPage.Control
         public void ApplyModeSetting()
         {
             IsApplying = true;
-            List<BaseCmd> cmds = new List<BaseCmd>();
-            cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
+            List<BaseCmd> cmds = CurProfile.BuildSpecialCMDs((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
             CMDs modeCmds = new CMDs();
             modeCmds.SetCMDs(cmds);
             monitorCtrlUnit.StopShowRefreshRate();
@@ -1912,7 +1907,6 @@ namespace GamingMonitor.TabPage.Control
             CurProfile.Image.ColorTemperauter.CmdValue = index;
             if (index == 3)
             {
-                SupportModels model = (SupportModels)deviceCoordinator.GetCurrentModel();
                 cmds.Add(CurProfile.Image.ColorAll);
             }
             else
@@ -2142,25 +2136,21 @@ namespace GamingMonitor.TabPage.Control
                 // must stay below 100 so they never overflow into the minutes.
                 timervalue = CurProfile.Gaming.GameMinTime1 * BaseTimerValue + CurProfile.Gaming.GameSecTime1;
                 CurProfile.Gaming.GameTimerCounter1.CmdValue = timervalue;
-                var type = CurProfile.Gaming.GameTimerCounter1.CmdType;
             }
             else if (index == 2)
             {
                 timervalue = CurProfile.Gaming.GameMinTime2 * BaseTimerValue + CurProfile.Gaming.GameSecTime2;
                 CurProfile.Gaming.GameTimerCounter2.CmdValue = timervalue;
-                var type2 = CurProfile.Gaming.GameTimerCounter2.CmdType;
             }
             else if (index == 3)
             {
                 timervalue = CurProfile.Gaming.GameMinTime3 * BaseTimerValue + CurProfile.Gaming.GameSecTime3;
                 CurProfile.Gaming.GameTimerCounter3.CmdValue = timervalue;
-                var type3 = CurProfile.Gaming.GameTimerCounter3.CmdType;
             }
             else if (index == 4)
             {
                 timervalue = CurProfile.Gaming.GameMinTime4 * BaseTimerValue + CurProfile.Gaming.GameSecTime4;
                 CurProfile.Gaming.GameTimerCounter4.CmdValue = timervalue;
-                var type4 = CurProfile.Gaming.GameTimerCounter4.CmdType;
             }
             // Stored in the profile only. Nothing is sent here.
             CurProfile.Gaming.GameTimerSettingSelection.CmdValue = index;
@@ -2215,7 +2205,6 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void SetCrosshair(string id)
         {
-            int currentValue = Convert.ToInt32(id);
             CurProfile.Gaming.Crosshair.CmdValue = Convert.ToInt32(id);
             StopCrosshair();
         }
@@ -2742,17 +2731,17 @@ namespace GamingMonitor.TabPage.Control
         public int CheckPIPPBPEnabled()
         {
             //when checking is pip, change checkbox & radio check event enabled false
-            if ((int)CurProfile.PIPPBP.PIPPBPOff.CmdValue == 1)
+            if (CurProfile.PIPPBP.PIPPBPOff.CmdValue == 1)
             {
                 CurProfile.PIPPBP.PIPEnabled = true;
                 CurProfile.PIPPBP.PBPEnabled = false;
             }
-            else if ((int)CurProfile.PIPPBP.PIPPBPOff.CmdValue == 2)
+            else if (CurProfile.PIPPBP.PIPPBPOff.CmdValue == 2)
             {
                 CurProfile.PIPPBP.PIPEnabled = false;
                 CurProfile.PIPPBP.PBPEnabled = true;
             }
-            return (int)CurProfile.PIPPBP.PIPPBPOff.CmdValue;
+            return CurProfile.PIPPBP.PIPPBPOff.CmdValue;
         }
 
         /// <summary>
@@ -3677,18 +3666,18 @@ namespace GamingMonitor.TabPage.Control
         /// Searches only the direct BaseCmd properties of one group and returns the first command
         /// of that type, or null when none matches.
         /// </summary>
-        private BaseCmd FindCmdTypeInProfileProperites(object objectType, CommandType findcommand)
+        private BaseCmd FindCmdTypeInProfileProperites(object setting, CommandType cmdType)
         {
 
-            foreach (PropertyInfo infos in objectType.GetType().GetProperties())
+            foreach (PropertyInfo infos in setting.GetType().GetProperties())
             {
-                if (infos.GetValue(objectType).GetType() != typeof(BaseCmd))
+                if (infos.GetValue(setting).GetType() != typeof(BaseCmd))
                 {
                     continue;
                 }
 
-                BaseCmd cmd = (BaseCmd)infos.GetValue(objectType);
-                if (cmd.CmdType == findcommand)
+                BaseCmd cmd = (BaseCmd)infos.GetValue(setting);
+                if (cmd.CmdType == cmdType)
                 {
                     return cmd;
                 }
@@ -3806,8 +3795,7 @@ namespace GamingMonitor.TabPage.Control
         /// </summary>
         public void CheckProfileData(ProfileInfo profile)
         {
-            List<BaseCmd> tempCmds = profile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
-            foreach (BaseCmd cmd in tempCmds)
+            foreach (BaseCmd cmd in profile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion()))
             {
                 if (cmd.CmdValue < 0)
                 {
@@ -3818,8 +3806,7 @@ namespace GamingMonitor.TabPage.Control
 
         public void CheckProfileData()
         {
-            List<BaseCmd> tempCmds = CurProfile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion());
-            foreach (BaseCmd cmd in tempCmds)
+            foreach (BaseCmd cmd in CurProfile.BuildGetCommand((SupportModels)deviceCoordinator.GetCurrentModel(), deviceCoordinator.GetUARTVersion()))
             {
                 if (cmd.CmdValue < 0)
                 {
@@ -3937,9 +3924,7 @@ namespace GamingMonitor.TabPage.Control
         {
             if (curProfile != null)
             {
-                int tempvalue = setting.Saturation_RGB.CmdValue;
-
-                return SeparateDigits(tempvalue);
+                return SeparateDigits(setting.Saturation_RGB.CmdValue);
             }
             return null;
         }
@@ -3947,7 +3932,6 @@ namespace GamingMonitor.TabPage.Control
         private int[] SeparateDigits(int value)
         {
             List<int> seperatevalues = new List<int>();
-            int[] result = new int[0];
 
             while (value > 0)
             {
