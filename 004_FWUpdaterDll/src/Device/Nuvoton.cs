@@ -47,10 +47,9 @@ namespace FWUpdaterDll.Device
         /// </summary>
         private IntPtr hModule = IntPtr.Zero;
         /// <summary>
-        /// Reused as scratch space for each looked-up export address while binding, not as a window
-        /// handle.
+        /// Reused as scratch space for each looked-up export address while binding.
         /// </summary>
-        IntPtr hwnd = IntPtr.Zero;
+        IntPtr procAddress = IntPtr.Zero;
         private _Initial initial;
         private _Release release;
         private _SetID setID;
@@ -59,7 +58,7 @@ namespace FWUpdaterDll.Device
         private _EnableISP enableISP;
         private _DisableISP disableISP;
         private _EEPROM_WP eeprom_WP;
-        private _ScalerErase scalerEease;
+        private _ScalerErase scalerErase;
         private _ScalerProgram scalerProgram;
         private _EDIDUpdate edidUpdate;
         private _EDIDBackup edidBackup;
@@ -114,103 +113,103 @@ namespace FWUpdaterDll.Device
                             return false;
 
 
-                        hwnd = GetProcAddress(hModule, "_Initial");
+                        procAddress = GetProcAddress(hModule, "_Initial");
 
                         // The delegate is created before the null check. A missing export usually
                         // makes GetDelegateForFunctionPointer throw, which sends the loop to the
                         // next attempt rather than to the return false below.
-                        initial = (_Initial)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_Initial));
+                        initial = (_Initial)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_Initial));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_Release");
+                        procAddress = GetProcAddress(hModule, "_Release");
 
-                        release = (_Release)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_Release));
+                        release = (_Release)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_Release));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_GetICNumber");
+                        procAddress = GetProcAddress(hModule, "_GetICNumber");
 
-                        getICNumber = (_GetICNumber)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_GetICNumber));
+                        getICNumber = (_GetICNumber)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_GetICNumber));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_EnableISP");
+                        procAddress = GetProcAddress(hModule, "_EnableISP");
 
-                        enableISP = (_EnableISP)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_EnableISP));
+                        enableISP = (_EnableISP)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_EnableISP));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_DisableISP");
+                        procAddress = GetProcAddress(hModule, "_DisableISP");
 
-                        disableISP = (_DisableISP)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_DisableISP));
+                        disableISP = (_DisableISP)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_DisableISP));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_EEPROM_WP");
+                        procAddress = GetProcAddress(hModule, "_EEPROM_WP");
 
-                        eeprom_WP = (_EEPROM_WP)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_EEPROM_WP));
+                        eeprom_WP = (_EEPROM_WP)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_EEPROM_WP));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
 
-                        hwnd = GetProcAddress(hModule, "_ScalerErase");
+                        procAddress = GetProcAddress(hModule, "_ScalerErase");
 
-                        scalerEease = (_ScalerErase)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_ScalerErase));
+                        scalerErase = (_ScalerErase)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_ScalerErase));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_ScalerProgram");
+                        procAddress = GetProcAddress(hModule, "_ScalerProgram");
 
-                        scalerProgram = (_ScalerProgram)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_ScalerProgram));
+                        scalerProgram = (_ScalerProgram)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_ScalerProgram));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_EDIDUpdate");
+                        procAddress = GetProcAddress(hModule, "_EDIDUpdate");
 
-                        edidUpdate = (_EDIDUpdate)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_EDIDUpdate));
+                        edidUpdate = (_EDIDUpdate)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_EDIDUpdate));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "_EDIDBackup");
+                        procAddress = GetProcAddress(hModule, "_EDIDBackup");
 
-                        edidBackup = (_EDIDBackup)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(_EDIDBackup));
+                        edidBackup = (_EDIDBackup)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(_EDIDBackup));
 
-                        if (hwnd == IntPtr.Zero)
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "OpenEDIDFile_HDMI0");
-                        openEDIDFile_HDMI0 = (OpenEDIDFile_HDMI0)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(OpenEDIDFile_HDMI0));
-                        if (hwnd == IntPtr.Zero)
+                        procAddress = GetProcAddress(hModule, "OpenEDIDFile_HDMI0");
+                        openEDIDFile_HDMI0 = (OpenEDIDFile_HDMI0)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(OpenEDIDFile_HDMI0));
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "OpenEDIDFile_HDMI1");
-                        openEDIDFile_HDMI1 = (OpenEDIDFile_HDMI1)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(OpenEDIDFile_HDMI1));
-                        if (hwnd == IntPtr.Zero)
+                        procAddress = GetProcAddress(hModule, "OpenEDIDFile_HDMI1");
+                        openEDIDFile_HDMI1 = (OpenEDIDFile_HDMI1)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(OpenEDIDFile_HDMI1));
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "OpenEDIDFile_DP");
-                        openEDIDFile_DP = (OpenEDIDFile_DP)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(OpenEDIDFile_DP));
-                        if (hwnd == IntPtr.Zero)
+                        procAddress = GetProcAddress(hModule, "OpenEDIDFile_DP");
+                        openEDIDFile_DP = (OpenEDIDFile_DP)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(OpenEDIDFile_DP));
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "OpenEDIDFile_TYPEC");
-                        openEDIDFile_TYPEC = (OpenEDIDFile_TYPEC)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(OpenEDIDFile_TYPEC));
-                        if (hwnd == IntPtr.Zero)
+                        procAddress = GetProcAddress(hModule, "OpenEDIDFile_TYPEC");
+                        openEDIDFile_TYPEC = (OpenEDIDFile_TYPEC)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(OpenEDIDFile_TYPEC));
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
-                        hwnd = GetProcAddress(hModule, "OpenFWFile");
-                        openFWFile = (OpenFWFile)Marshal.GetDelegateForFunctionPointer(hwnd, typeof(OpenFWFile));
-                        if (hwnd == IntPtr.Zero)
+                        procAddress = GetProcAddress(hModule, "OpenFWFile");
+                        openFWFile = (OpenFWFile)Marshal.GetDelegateForFunctionPointer(procAddress, typeof(OpenFWFile));
+                        if (procAddress == IntPtr.Zero)
                             return false;
 
                         System.Console.WriteLine("Initial Dll Done");
@@ -228,7 +227,7 @@ namespace FWUpdaterDll.Device
                 // Reached only when every attempt threw. The module handle is still set only when
                 // freeing a partial load failed, and the result then depends on the last export
                 // looked up.
-                if (hModule == IntPtr.Zero || hwnd == IntPtr.Zero)
+                if (hModule == IntPtr.Zero || procAddress == IntPtr.Zero)
                     return false;
                 return true;
             }
@@ -292,7 +291,7 @@ namespace FWUpdaterDll.Device
             try
             {
                 // The dual-firmware flag is always false, both here and in the program call.
-                ret = scalerEease(index, ref TargetID, ref TargetFlashInfo, false);
+                ret = scalerErase(index, ref TargetID, ref TargetFlashInfo, false);
             }
             catch
             {
