@@ -243,8 +243,8 @@ namespace FWUpdaterDll
             UpdatedStatus ret;
             // Takes the per-model setting byte from the factory table, or 0 for a model not in the
             // table.
-            byte UpdtaeSetting = CheckUpdateSetting(model);
-            ret = deviceControl.UpdateFW(hwnd, FWFilePtr, index, type, portEDIDInfoList, UpdtaeSetting);
+            byte updateSetting = CheckUpdateSetting(model);
+            ret = deviceControl.UpdateFW(hwnd, FWFilePtr, index, type, portEDIDInfoList, updateSetting);
             // Only the two failure statuses raise OnUpdateFWFailed. Any other status that is not
             // Success returns false without raising the event.
             switch (ret)

@@ -150,7 +150,7 @@ namespace FWUpdaterDll.Device
                 // steps are not. An exception between Acquire and Release skips the Release, since
                 // there is no finally here.
                 FirmwareUpdatorMutex.Acquire();
-                int r = nuvoton.Enable_ISP(hwnd, index, true, (byte)15, 0);
+                int r = nuvoton.Enable_ISP(hwnd, index, true, 15, 0);
                 FirmwareUpdatorMutex.Release();
 
                 if (r==0) {
@@ -179,7 +179,7 @@ namespace FWUpdaterDll.Device
 
                 FirmwareUpdatorMutex.Acquire();
                 // Waits up to 30000 here, compared with 10000 on the path without backup.
-                int e = nuvoton.Disable_ISP(hwnd, index, true, (byte)15, 30000);
+                int e = nuvoton.Disable_ISP(hwnd, index, true, 15, 30000);
                 FirmwareUpdatorMutex.Release();
                 if (e == 0)
                 {
@@ -207,7 +207,7 @@ namespace FWUpdaterDll.Device
                 FirmwareUpdatorMutex.Acquire();
                 // Unlike the backup-EDID path, the mode byte is 0 and setting is passed as the
                 // last argument.
-                int r = nuvoton.Enable_ISP(hwnd, index, true, (byte)0,setting);
+                int r = nuvoton.Enable_ISP(hwnd, index, true, 0,setting);
                 FirmwareUpdatorMutex.Release();
 
                 if (r == 0)
@@ -236,7 +236,7 @@ namespace FWUpdaterDll.Device
                 RaiseStatusEvent(UpdatingStatus.DisableISP);
 
                 FirmwareUpdatorMutex.Acquire();
-                int e = nuvoton.Disable_ISP(hwnd, index, true, (byte)0,30000);
+                int e = nuvoton.Disable_ISP(hwnd, index, true, 0,30000);
                 FirmwareUpdatorMutex.Release();
                 if (e == 0)
                 {
@@ -267,7 +267,7 @@ namespace FWUpdaterDll.Device
         {
             try {
                 RaiseStatusEvent(UpdatingStatus.EnableISP);
-                if (nuvoton.Enable_ISP(hwnd, index, false, (byte)0,setting) == 0)
+                if (nuvoton.Enable_ISP(hwnd, index, false, 0,setting) == 0)
                 {
                     return UpdatedStatus.FailCanReUpdate;
                 }
@@ -291,7 +291,7 @@ namespace FWUpdaterDll.Device
                 }
 
                 RaiseStatusEvent(UpdatingStatus.DisableISP);
-                if (nuvoton.Disable_ISP(hwnd, index, false, (byte)0,10000) == 0)
+                if (nuvoton.Disable_ISP(hwnd, index, false, 0,10000) == 0)
                 {
                     return UpdatedStatus.FailCanReUpdate;
                 }
