@@ -23,8 +23,8 @@ namespace MysticLightLibrary
             }
 
             // A null input or malformed hex after '#' throws here instead of returning false.
-            var defaultColor = System.Drawing.ColorTranslator.FromHtml(hexStr);
-            _color = Color.FromRgb(defaultColor.R, defaultColor.G, defaultColor.B);
+            var parsedColor = System.Drawing.ColorTranslator.FromHtml(hexStr);
+            _color = Color.FromRgb(parsedColor.R, parsedColor.G, parsedColor.B);
             return true;
         }
     }

@@ -68,10 +68,10 @@ namespace MysticLightLibrary.Command
                 try
                 {
                     // Types that cannot be created are skipped silently.
-                    var temp = (NuvotonCmdBase)Activator.CreateInstance(type);
-                    NuvotonVer version = temp.GetVersion();
+                    var builder = (NuvotonCmdBase)Activator.CreateInstance(type);
+                    NuvotonVer version = builder.GetVersion();
                     // If two builders report the same version, the first one found wins.
-                    if (!NuvCmdDictionary.ContainsKey(version)) NuvCmdDictionary.Add(version, temp);
+                    if (!NuvCmdDictionary.ContainsKey(version)) NuvCmdDictionary.Add(version, builder);
                 }
                 catch { }
             }
