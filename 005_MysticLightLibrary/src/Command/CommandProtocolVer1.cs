@@ -32,10 +32,10 @@ namespace MysticLightLibrary.Command
         {
             // A new array is returned on every call, so it reflects the fields as they are at that
             // moment.
-            return BuildCommandDates();
+            return BuildCommandData();
         }
 
-        byte[] BuildCommandDates()
+        byte[] BuildCommandData()
         {
             // Each entry's position is its protocol offset. Keep the order unchanged.
             return new byte[]

@@ -30,10 +30,10 @@ namespace MysticLightLibrary.Command
         public override byte[] GetLEDCommands()
         {
             // A fresh array is built per call from the current field values.
-            return BuildCommandDates();
+            return BuildCommandData();
         }
 
-        byte[] BuildCommandDates()
+        byte[] BuildCommandData()
         {
             // Positions here are fixed protocol offsets, so reordering breaks the packet.
             return new byte[]

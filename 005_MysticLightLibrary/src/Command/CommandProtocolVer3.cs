@@ -32,10 +32,10 @@ namespace MysticLightLibrary.Command
         {
             // Each call builds a new array, so later changes to the fields never alter a packet
             // already returned.
-            return BuildCommandDates();
+            return BuildCommandData();
         }
 
-        byte[] BuildCommandDates()
+        byte[] BuildCommandData()
         {
             // The order of the bytes is the wire layout, so inserting or removing an entry shifts
             // every later offset.

@@ -29,10 +29,10 @@ namespace MysticLightLibrary.Command
         public override byte[] GetLEDCommands()
         {
             // A new array is made on each call from the current fields.
-            return BuildCommandDates();
+            return BuildCommandData();
         }
 
-        byte[] BuildCommandDates()
+        byte[] BuildCommandData()
         {
             // The sequence is the wire layout, so every entry's index is its offset.
             return new byte[]
