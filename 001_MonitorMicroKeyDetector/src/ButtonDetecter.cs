@@ -70,8 +70,7 @@ namespace MonitorMicroKeyDetector {
                 
                 // The byte's decimal text is parsed back to the same byte, and subtracting 48
                 // turns an ASCII digit into its value, e.g. 51 gives 3.
-                int monitortype = (byte)(Convert.ToByte(modelNumber.ToString())-48);                
-                return monitortype; 
+                return (byte)(Convert.ToByte(modelNumber)-48);
             }
             return 0;  
         }

@@ -123,9 +123,7 @@ namespace MonitorMicroKeyDetector
                 case WM_WTSSESSION_CHANGE:
                     try
                     {
-                        int wParm;
-                        IntPtr i = m.WParam;
-                        wParm = i.ToInt32();
+                        int wParm = m.WParam.ToInt32();
                         if (wParm == WTS_CONSOLE_CONNECT)
                         {
                             // Console connect resumes both components and disconnect pauses them;

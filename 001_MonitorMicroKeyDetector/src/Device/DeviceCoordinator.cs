@@ -80,7 +80,7 @@ namespace MonitorMicroKeyDetector.Device
         {
             // Re-raises the event with a null sender and null args, so handlers learn only that a
             // failure happened.
-            this.OnGetModelFail?.Invoke(null, (EventArgs)null);
+            this.OnGetModelFail?.Invoke(null, null);
         }
 
         public void Dispose()
@@ -144,7 +144,7 @@ namespace MonitorMicroKeyDetector.Device
 
         private void devUnit_OnInitialDone(object sender, EventArgs e)
         {
-            this.OnInitialDone?.Invoke(null, (EventArgs)null);
+            this.OnInitialDone?.Invoke(null, null);
         }
 
         /// <summary>

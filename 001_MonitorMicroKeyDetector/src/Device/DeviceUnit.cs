@@ -62,12 +62,12 @@ namespace MonitorMicroKeyDetector.Device
 
         public void InitFail()
         {
-            this.OnGetModelFail?.Invoke(null, (EventArgs)null);
+            this.OnGetModelFail?.Invoke(null, null);
         }
 
         public void InitSuccess()
         {
-            this.OnInitialDone?.Invoke(null, (EventArgs)null);
+            this.OnInitialDone?.Invoke(null, null);
         }
 
         public void Start()
@@ -139,13 +139,13 @@ namespace MonitorMicroKeyDetector.Device
         private void monitorUnit_OnGetModelFail(object sender, EventArgs e)
         {
             this.dllStatus = DeviceStatus.Release;
-            this.OnGetModelFail?.Invoke(null, (EventArgs)null);
+            this.OnGetModelFail?.Invoke(null, null);
         }
 
         private void monitorUnit_OnInitialDone(object sender, EventArgs e)
         {
             this.dllStatus = DeviceStatus.Initial;
-            this.OnInitialDone?.Invoke(null, (EventArgs)null);
+            this.OnInitialDone?.Invoke(null, null);
         }
 
         public void ChangeIndex(int index)
