@@ -97,7 +97,7 @@ namespace MonitorMicroKeyDetector.Device
                 {
                     // An existing window with this title means the app is already running. The key
                     // index is sent to that window instead of starting a second copy.
-                    if (MsgSender.FindWindow(null, "Creator OSD") == IntPtr.Zero)
+                    if (MsgSender.FindWindow(null, MsgSender.CreatorMonitorName) == IntPtr.Zero)
                     {
                         using (Process process = new Process())
                         {
@@ -114,10 +114,10 @@ namespace MonitorMicroKeyDetector.Device
                     }
                     else
                     {
-                        MsgSender.Send("Creator OSD", index, 0);
+                        MsgSender.Send(MsgSender.CreatorMonitorName, index, 0);
                     }
                 }
-                else if (MsgSender.FindWindow(null, "Gaming OSD") == IntPtr.Zero)
+                else if (MsgSender.FindWindow(null, MsgSender.GamingMonitorName) == IntPtr.Zero)
                 {
                     using (Process process2 = new Process())
                     {
@@ -131,7 +131,7 @@ namespace MonitorMicroKeyDetector.Device
                 }
                 else
                 {
-                    MsgSender.Send("Gaming OSD", index, 0);
+                    MsgSender.Send(MsgSender.GamingMonitorName, index, 0);
                 }
             }
         }
