@@ -101,9 +101,9 @@ namespace MonitorMicroKeyDetector.Device
             this.devUnit.ChangeBtnStatus(status);
         }
 
-        public void ChangeStatus(bool isChanged)
+        public void ChangeStatus(bool isRunning)
         {
-            this.devUnit.ChangeStatus(isChanged);
+            this.devUnit.ChangeStatus(isRunning);
         }
 
         public void ChangeMonitor(int index)

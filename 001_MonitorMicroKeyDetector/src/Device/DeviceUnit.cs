@@ -119,13 +119,13 @@ namespace MonitorMicroKeyDetector.Device
                 }
                 else if (MsgSender.FindWindow(null, MsgSender.GamingMonitorName) == IntPtr.Zero)
                 {
-                    using (Process process2 = new Process())
+                    using (Process process = new Process())
                     {
                         if (File.Exists("C:\\Program Files\\GamingOSD\\GamingOSD.exe"))
                         {
-                            process2.StartInfo.FileName = "C:\\Program Files\\GamingOSD\\GamingOSD.exe";
-                            process2.StartInfo.Arguments = "-key " + index;
-                            process2.Start();
+                            process.StartInfo.FileName = "C:\\Program Files\\GamingOSD\\GamingOSD.exe";
+                            process.StartInfo.Arguments = "-key " + index;
+                            process.Start();
                         }
                     }
                 }
