@@ -50,14 +50,14 @@ namespace PostInstallAction
                 }
                 if (!string.IsNullOrEmpty(deviceID))
                 {
-                    string[] cons = deviceID.Split('&');
-                    foreach (string con in cons)
+                    string[] segments = deviceID.Split('&');
+                    foreach (string segment in segments)
                     {
-                        if (con.IndexOf(ssidKeyWord) >= 0)
+                        if (segment.IndexOf(ssidKeyWord) >= 0)
                         {
                             // Example: for a segment subsys_79981462 this yields 79981462; if no
                             // segment matches, the full device ID is returned.
-                            deviceID = con.Substring(ssidKeyWord.Length, con.Length - ssidKeyWord.Length);
+                            deviceID = segment.Substring(ssidKeyWord.Length, segment.Length - ssidKeyWord.Length);
                             break;
                         }
                     }
