@@ -80,7 +80,7 @@ namespace MonitorMicroKeyDetector.Device
         {
             // Re-raises the event with a null sender and null args, so handlers learn only that a
             // failure happened.
-            this.OnGetModelFail?.Invoke(null, (EventArgs)null);
+            this.OnGetModelFail?.Invoke(null, null);
         }
 
         public void Dispose()
@@ -101,9 +101,9 @@ namespace MonitorMicroKeyDetector.Device
             this.devUnit.ChangeBtnStatus(status);
         }
 
-        public void ChangeStatus(bool isChanged)
+        public void ChangeStatus(bool isRunning)
         {
-            this.devUnit.ChangeStatus(isChanged);
+            this.devUnit.ChangeStatus(isRunning);
         }
 
         public void ChangeMonitor(int index)
@@ -144,7 +144,7 @@ namespace MonitorMicroKeyDetector.Device
 
         private void devUnit_OnInitialDone(object sender, EventArgs e)
         {
-            this.OnInitialDone?.Invoke(null, (EventArgs)null);
+            this.OnInitialDone?.Invoke(null, null);
         }
 
         /// <summary>

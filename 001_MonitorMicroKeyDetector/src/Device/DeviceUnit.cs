@@ -62,12 +62,12 @@ namespace MonitorMicroKeyDetector.Device
 
         public void InitFail()
         {
-            this.OnGetModelFail?.Invoke(null, (EventArgs)null);
+            this.OnGetModelFail?.Invoke(null, null);
         }
 
         public void InitSuccess()
         {
-            this.OnInitialDone?.Invoke(null, (EventArgs)null);
+            this.OnInitialDone?.Invoke(null, null);
         }
 
         public void Start()
@@ -97,7 +97,7 @@ namespace MonitorMicroKeyDetector.Device
                 {
                     // An existing window with this title means the app is already running. The key
                     // index is sent to that window instead of starting a second copy.
-                    if (MsgSender.FindWindow(null, "Creator OSD") == IntPtr.Zero)
+                    if (MsgSender.FindWindow(null, MsgSender.CreatorMonitorName) == IntPtr.Zero)
                     {
                         using (Process process = new Process())
                         {
@@ -114,24 +114,24 @@ namespace MonitorMicroKeyDetector.Device
                     }
                     else
                     {
-                        MsgSender.Send("Creator OSD", index, 0);
+                        MsgSender.Send(MsgSender.CreatorMonitorName, index, 0);
                     }
                 }
-                else if (MsgSender.FindWindow(null, "Gaming OSD") == IntPtr.Zero)
+                else if (MsgSender.FindWindow(null, MsgSender.GamingMonitorName) == IntPtr.Zero)
                 {
-                    using (Process process2 = new Process())
+                    using (Process process = new Process())
                     {
                         if (File.Exists("C:\\Program Files\\GamingOSD\\GamingOSD.exe"))
                         {
-                            process2.StartInfo.FileName = "C:\\Program Files\\GamingOSD\\GamingOSD.exe";
-                            process2.StartInfo.Arguments = "-key " + index;
-                            process2.Start();
+                            process.StartInfo.FileName = "C:\\Program Files\\GamingOSD\\GamingOSD.exe";
+                            process.StartInfo.Arguments = "-key " + index;
+                            process.Start();
                         }
                     }
                 }
                 else
                 {
-                    MsgSender.Send("Gaming OSD", index, 0);
+                    MsgSender.Send(MsgSender.GamingMonitorName, index, 0);
                 }
             }
         }
@@ -139,13 +139,13 @@ namespace MonitorMicroKeyDetector.Device
         private void monitorUnit_OnGetModelFail(object sender, EventArgs e)
         {
             this.dllStatus = DeviceStatus.Release;
-            this.OnGetModelFail?.Invoke(null, (EventArgs)null);
+            this.OnGetModelFail?.Invoke(null, null);
         }
 
         private void monitorUnit_OnInitialDone(object sender, EventArgs e)
         {
             this.dllStatus = DeviceStatus.Initial;
-            this.OnInitialDone?.Invoke(null, (EventArgs)null);
+            this.OnInitialDone?.Invoke(null, null);
         }
 
         public void ChangeIndex(int index)
