@@ -9,6 +9,7 @@ using System.Windows.Shapes;
 using MonitorMysticLight.StaticPanels;
 using MysticLightLibrary;
 using MysticLightLibrary.Command;
+using MysticLightLibrary.Interface;
 using GamingMonitor.MutilLanguage;
 using System.Windows.Interop;
 using MonitorMysticLight.Helper;
@@ -167,14 +168,14 @@ namespace MonitorMysticLight
             // re-enables it. An argument of 1 means next and 0 means previous.
             MainPanel.IsEnabled = false;
             ColorPickerCtrl.CloseColorPicker();
-            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, 1);
+            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, (int)SwitchState.Next);
         }
 
         private void BtnPreviousMonitor_Click(object sender, RoutedEventArgs e)
         {
             MainPanel.IsEnabled = false;
             ColorPickerCtrl.CloseColorPicker();
-            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, 0);
+            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, (int)SwitchState.Previous);
         }
 
         private void Select_led(object sender, RoutedEventArgs e)
