@@ -335,7 +335,7 @@ namespace MonitorMysticLight
                     foreach (StaticColorModel item in viewmodel.LedNumColor)
                     {
 #pragma warning disable CS0618 // 類型或成員已經淘汰
-                        LEDStateSetting.LEDNumList[item.Lednumber.ToString()] = item.Ledcolor.ToString();
+                        LEDStateSetting.LEDNumList[item.Lednumber] = item.Ledcolor.ToString();
 #pragma warning restore CS0618 // 類型或成員已經淘汰
                     }
                     LEDStateSetting.SaveLEDNumList(viewmodel.CurrentDeviceVer.ToString());
@@ -374,7 +374,7 @@ namespace MonitorMysticLight
                 foreach (StaticColorModel item in viewmodel.LedNumColor)
                 {
 #pragma warning disable CS0618 // 類型或成員已經淘汰
-                    LEDStateSetting.LEDNumList[item.Lednumber.ToString()] = item.Ledcolor.ToString();
+                    LEDStateSetting.LEDNumList[item.Lednumber] = item.Ledcolor.ToString();
 #pragma warning restore CS0618 // 類型或成員已經淘汰
                 }
                 LEDStateSetting.SaveLEDNumList(viewmodel.CurrentDeviceVer.ToString());
@@ -454,8 +454,7 @@ namespace MonitorMysticLight
                                 MainPanel.IsEnabled = false;
                             }
                             UpdateDeviceVerState();
-                            var mode = (LEDMsg.CmdMode)LEDStateSetting.GetMode();
-                            UpdateUI(mode);
+                            UpdateUI((LEDMsg.CmdMode)LEDStateSetting.GetMode());
                             // Setting MonitorCount resets the buttons to the first monitor, so the
                             // label below is reset to match.
                             MonitorCount = monitorcount;
@@ -543,7 +542,6 @@ private void Init()
         private void InitUI()
         {
             Ledselcetion = LEDStateSetting.GetLedNum().ToString();
-            LEDMsg.CmdMode mode;
             try
             {
                 int deviceindex = Convert.ToInt32(LEDStateSetting.GetCurrentDeviceIndex());
@@ -566,8 +564,7 @@ private void Init()
                 }
             }
             catch { }
-            mode = (LEDMsg.CmdMode)LEDStateSetting.GetMode();
-            UpdateUI(mode);
+            UpdateUI((LEDMsg.CmdMode)LEDStateSetting.GetMode());
         }
 
         private void InitialTray()
@@ -794,8 +791,7 @@ private void Init()
                 BtnPreviousMonitor.IsEnabled = true;
             }
             UpdateDeviceVerState();
-            var mode = (LEDMsg.CmdMode)LEDStateSetting.GetMode();
-            UpdateUI(mode);
+            UpdateUI((LEDMsg.CmdMode)LEDStateSetting.GetMode());
         }
 
 
@@ -1056,7 +1052,7 @@ private void Init()
         private void MonitorResolutionChange_ResizeUI()
         {
 
-            double scalingFactor = MysticLightLibrary.NativeMethod.getScalingFactor();
+            MysticLightLibrary.NativeMethod.getScalingFactor();
             double zoomRatio = 1;
             cSystemWidth = SystemParameters.PrimaryScreenWidth;
             if (SystemParameters.PrimaryScreenWidth <= 1920)
