@@ -668,7 +668,7 @@ private void Init()
                         // order from "1" with no gaps, or the index is out of range.
                         Color startcolor = (Color)ColorConverter.ConvertFromString(viewmodel.LedNumColor[Convert.ToInt32(stcolor.Lednumber) - 2].Ledcolor.ToString());
                         Color endcolor = (Color)ColorConverter.ConvertFromString(stcolor.Ledcolor.ToString());
-                        GradientColorModel leDGradientNumColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
+                        GradientColorModel gradientColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
                         foreach (IStaticPanel control in StaticPanel.Children)
                         {
                             if (viewmodel.CurrentDeviceVer == control.MysticVer)
@@ -679,16 +679,16 @@ private void Init()
                                 switch (control.ColorDirection)
                                 {
                                     case GradientColorDirection.LeftToRight:
-                                        leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                        gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                         break;
                                     case GradientColorDirection.RightToLeft:
-                                        leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                        gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                         break;
                                     case GradientColorDirection.UpToDown:
-                                        leDGradientNumColor.CreateVerticalGradientColor(control.ColorDirection);
+                                        gradientColor.CreateVerticalGradientColor(control.ColorDirection);
                                         break;
                                     case GradientColorDirection.Circle:
-                                        leDGradientNumColor.CreateCircleGradientColor(Convert.ToInt32(stcolor.Lednumber), control.MaxmizeGradientCount);
+                                        gradientColor.CreateCircleGradientColor(Convert.ToInt32(stcolor.Lednumber), control.MaxmizeGradientCount);
                                         break;
 
                                 }
@@ -698,7 +698,7 @@ private void Init()
                             }
                         }
 
-                        viewmodel.LedGradientNumColor.Add(leDGradientNumColor);
+                        viewmodel.LedGradientNumColor.Add(gradientColor);
                         try
                         {
                             // For a circular layout, the LED whose number equals the maximum
@@ -742,7 +742,7 @@ private void Init()
                 {
                     Color startcolor = (Color)ColorConverter.ConvertFromString(viewmodel.LedNumColor[Convert.ToInt32(stcolor.Lednumber) - 2].Ledcolor.ToString());
                     Color endcolor = (Color)ColorConverter.ConvertFromString(stcolor.Ledcolor.ToString());
-                    GradientColorModel leDGradientNumColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
+                    GradientColorModel gradientColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
                     foreach (IStaticPanel control in StaticPanel.Children)
                     {
                         if (viewmodel.CurrentDeviceVer == control.MysticVer)
@@ -750,20 +750,20 @@ private void Init()
                             switch (control.ColorDirection)
                             {
                                 case GradientColorDirection.LeftToRight:
-                                    leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                    gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                     break;
                                 case GradientColorDirection.RightToLeft:
-                                    leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                    gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                     break;
                                 case GradientColorDirection.UpToDown:
-                                    leDGradientNumColor.CreateVerticalGradientColor(control.ColorDirection);
+                                    gradientColor.CreateVerticalGradientColor(control.ColorDirection);
                                     break;
                             }
                             break;
                         }
                     }
 
-                    viewmodel.LedGradientNumColor.Add(leDGradientNumColor);
+                    viewmodel.LedGradientNumColor.Add(gradientColor);
                 }
             }
         }
