@@ -70,7 +70,7 @@ namespace MonitorMysticLight
                 RaisePropertyChanged("NumberOfMonitor");
             }
         }
-        private string Ledselcetion = "";
+        private string selectedLedNumber = "";
         private WindowViewModel viewmodel = new WindowViewModel();
         private bool IsColorMenuClosed = true;
         private double mainwindowHeight = 615;
@@ -186,7 +186,7 @@ namespace MonitorMysticLight
             int tagnum = Convert.ToInt32(radio_led.Tag);
             if (viewmodel.ColorSelectAll)
             {
-                if (Ledselcetion == radio_led.Tag.ToString())
+                if (selectedLedNumber == radio_led.Tag.ToString())
                 {
                     if (viewmodel.LedNumColor.Count > 0)
                     {
@@ -202,11 +202,11 @@ namespace MonitorMysticLight
                     if (item.Lednumber == radio_led.Tag.ToString())
                     {
                         viewmodel.SelectedColor = item;
-                        Ledselcetion = item.Lednumber;
+                        selectedLedNumber = item.Lednumber;
                     }
                 }
                 // If no model matches the tag, the previously selected LED number is stored again.
-                LEDStateSetting.SetLedNumber(Ledselcetion);
+                LEDStateSetting.SetLedNumber(selectedLedNumber);
             }
         }
 
@@ -344,7 +344,7 @@ namespace MonitorMysticLight
                 else
                 {
 #pragma warning disable CS0618 // 類型或成員已經淘汰
-                    LEDStateSetting.LEDNumList[Ledselcetion] = viewmodel.SelectedColor.Ledcolor.ToString();
+                    LEDStateSetting.LEDNumList[selectedLedNumber] = viewmodel.SelectedColor.Ledcolor.ToString();
 #pragma warning restore CS0618 // 類型或成員已經淘汰
 
                     LEDStateSetting.SaveLEDNumList(viewmodel.CurrentDeviceVer.ToString());
@@ -360,7 +360,7 @@ namespace MonitorMysticLight
 #pragma warning disable CS0618 // 類型或成員已經淘汰
                     // Cancel in per-LED mode restores the selected LED to its stored colour. In
                     // select-all mode the preview colours are not reverted here.
-                    PickerChangeColor(ColorConverter.ConvertFromString(LEDStateSetting.LEDNumList[Ledselcetion]), null);
+                    PickerChangeColor(ColorConverter.ConvertFromString(LEDStateSetting.LEDNumList[selectedLedNumber]), null);
 #pragma warning restore CS0618 // 類型或成員已經淘汰
                 }
             }
@@ -541,7 +541,7 @@ private void Init()
 
         private void InitUI()
         {
-            Ledselcetion = LEDStateSetting.GetLedNum().ToString();
+            selectedLedNumber = LEDStateSetting.GetLedNum().ToString();
             try
             {
                 int deviceindex = Convert.ToInt32(LEDStateSetting.GetCurrentDeviceIndex());
@@ -723,8 +723,8 @@ private void Init()
                 }
             }
             // The stored LED is the selected one from the start, as Select_led expects.
-            viewmodel.SelectedColor = viewmodel.LedNumColor.FirstOrDefault(s => s.Lednumber == Ledselcetion);
-            viewmodel.SetSelectGradientColor(Convert.ToInt32(Ledselcetion));
+            viewmodel.SelectedColor = viewmodel.LedNumColor.FirstOrDefault(s => s.Lednumber == selectedLedNumber);
+            viewmodel.SetSelectGradientColor(Convert.ToInt32(selectedLedNumber));
         }
 
         private void UpdateGradientColor()
@@ -1043,7 +1043,7 @@ private void Init()
 
         private void RemoteUpdateColorSet()
         {
-            Ledselcetion = LEDStateSetting.GetLedNum().ToString();
+            selectedLedNumber = LEDStateSetting.GetLedNum().ToString();
 
             LoadLedNumber();
 
