@@ -10,14 +10,14 @@ namespace MonitorMysticLight.Helper
         /// </summary>
         public static void Launch(string filepath)
         {
-            ProcessStartInfo pri = new ProcessStartInfo();
-            pri.UseShellExecute = false;
-            pri.CreateNoWindow = false;
-            pri.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            pri.FileName = filepath;
+            ProcessStartInfo startInfo = new ProcessStartInfo();
+            startInfo.UseShellExecute = false;
+            startInfo.CreateNoWindow = false;
+            startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            startInfo.FileName = filepath;
             try
             {
-                using (Process.Start(pri)) { }
+                using (Process.Start(startInfo)) { }
             }
             catch { }
         }
