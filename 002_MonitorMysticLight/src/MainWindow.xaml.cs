@@ -9,6 +9,7 @@ using System.Windows.Shapes;
 using MonitorMysticLight.StaticPanels;
 using MysticLightLibrary;
 using MysticLightLibrary.Command;
+using MysticLightLibrary.Interface;
 using GamingMonitor.MutilLanguage;
 using System.Windows.Interop;
 using MonitorMysticLight.Helper;
@@ -69,7 +70,7 @@ namespace MonitorMysticLight
                 RaisePropertyChanged("NumberOfMonitor");
             }
         }
-        private string Ledselcetion = "";
+        private string selectedLedNumber = "";
         private WindowViewModel viewmodel = new WindowViewModel();
         private bool IsColorMenuClosed = true;
         private double mainwindowHeight = 615;
@@ -167,14 +168,14 @@ namespace MonitorMysticLight
             // re-enables it. An argument of 1 means next and 0 means previous.
             MainPanel.IsEnabled = false;
             ColorPickerCtrl.CloseColorPicker();
-            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, 1);
+            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, (int)SwitchState.Next);
         }
 
         private void BtnPreviousMonitor_Click(object sender, RoutedEventArgs e)
         {
             MainPanel.IsEnabled = false;
             ColorPickerCtrl.CloseColorPicker();
-            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, 0);
+            MsgSender.Send((int)LEDMsg.WinMsg.SwitchDevice, (int)SwitchState.Previous);
         }
 
         private void Select_led(object sender, RoutedEventArgs e)
@@ -185,7 +186,7 @@ namespace MonitorMysticLight
             int tagnum = Convert.ToInt32(radio_led.Tag);
             if (viewmodel.ColorSelectAll)
             {
-                if (Ledselcetion == radio_led.Tag.ToString())
+                if (selectedLedNumber == radio_led.Tag.ToString())
                 {
                     if (viewmodel.LedNumColor.Count > 0)
                     {
@@ -201,11 +202,11 @@ namespace MonitorMysticLight
                     if (item.Lednumber == radio_led.Tag.ToString())
                     {
                         viewmodel.SelectedColor = item;
-                        Ledselcetion = item.Lednumber;
+                        selectedLedNumber = item.Lednumber;
                     }
                 }
                 // If no model matches the tag, the previously selected LED number is stored again.
-                LEDStateSetting.SetLedNumber(Ledselcetion);
+                LEDStateSetting.SetLedNumber(selectedLedNumber);
             }
         }
 
@@ -334,7 +335,7 @@ namespace MonitorMysticLight
                     foreach (StaticColorModel item in viewmodel.LedNumColor)
                     {
 #pragma warning disable CS0618 // 類型或成員已經淘汰
-                        LEDStateSetting.LEDNumList[item.Lednumber.ToString()] = item.Ledcolor.ToString();
+                        LEDStateSetting.LEDNumList[item.Lednumber] = item.Ledcolor.ToString();
 #pragma warning restore CS0618 // 類型或成員已經淘汰
                     }
                     LEDStateSetting.SaveLEDNumList(viewmodel.CurrentDeviceVer.ToString());
@@ -343,7 +344,7 @@ namespace MonitorMysticLight
                 else
                 {
 #pragma warning disable CS0618 // 類型或成員已經淘汰
-                    LEDStateSetting.LEDNumList[Ledselcetion] = viewmodel.SelectedColor.Ledcolor.ToString();
+                    LEDStateSetting.LEDNumList[selectedLedNumber] = viewmodel.SelectedColor.Ledcolor.ToString();
 #pragma warning restore CS0618 // 類型或成員已經淘汰
 
                     LEDStateSetting.SaveLEDNumList(viewmodel.CurrentDeviceVer.ToString());
@@ -359,7 +360,7 @@ namespace MonitorMysticLight
 #pragma warning disable CS0618 // 類型或成員已經淘汰
                     // Cancel in per-LED mode restores the selected LED to its stored colour. In
                     // select-all mode the preview colours are not reverted here.
-                    PickerChangeColor(ColorConverter.ConvertFromString(LEDStateSetting.LEDNumList[Ledselcetion]), null);
+                    PickerChangeColor(ColorConverter.ConvertFromString(LEDStateSetting.LEDNumList[selectedLedNumber]), null);
 #pragma warning restore CS0618 // 類型或成員已經淘汰
                 }
             }
@@ -373,7 +374,7 @@ namespace MonitorMysticLight
                 foreach (StaticColorModel item in viewmodel.LedNumColor)
                 {
 #pragma warning disable CS0618 // 類型或成員已經淘汰
-                    LEDStateSetting.LEDNumList[item.Lednumber.ToString()] = item.Ledcolor.ToString();
+                    LEDStateSetting.LEDNumList[item.Lednumber] = item.Ledcolor.ToString();
 #pragma warning restore CS0618 // 類型或成員已經淘汰
                 }
                 LEDStateSetting.SaveLEDNumList(viewmodel.CurrentDeviceVer.ToString());
@@ -453,8 +454,7 @@ namespace MonitorMysticLight
                                 MainPanel.IsEnabled = false;
                             }
                             UpdateDeviceVerState();
-                            var mode = (LEDMsg.CmdMode)LEDStateSetting.GetMode();
-                            UpdateUI(mode);
+                            UpdateUI((LEDMsg.CmdMode)LEDStateSetting.GetMode());
                             // Setting MonitorCount resets the buttons to the first monitor, so the
                             // label below is reset to match.
                             MonitorCount = monitorcount;
@@ -541,8 +541,7 @@ private void Init()
 
         private void InitUI()
         {
-            Ledselcetion = LEDStateSetting.GetLedNum().ToString();
-            LEDMsg.CmdMode mode;
+            selectedLedNumber = LEDStateSetting.GetLedNum().ToString();
             try
             {
                 int deviceindex = Convert.ToInt32(LEDStateSetting.GetCurrentDeviceIndex());
@@ -565,8 +564,7 @@ private void Init()
                 }
             }
             catch { }
-            mode = (LEDMsg.CmdMode)LEDStateSetting.GetMode();
-            UpdateUI(mode);
+            UpdateUI((LEDMsg.CmdMode)LEDStateSetting.GetMode());
         }
 
         private void InitialTray()
@@ -670,7 +668,7 @@ private void Init()
                         // order from "1" with no gaps, or the index is out of range.
                         Color startcolor = (Color)ColorConverter.ConvertFromString(viewmodel.LedNumColor[Convert.ToInt32(stcolor.Lednumber) - 2].Ledcolor.ToString());
                         Color endcolor = (Color)ColorConverter.ConvertFromString(stcolor.Ledcolor.ToString());
-                        GradientColorModel leDGradientNumColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
+                        GradientColorModel gradientColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
                         foreach (IStaticPanel control in StaticPanel.Children)
                         {
                             if (viewmodel.CurrentDeviceVer == control.MysticVer)
@@ -681,16 +679,16 @@ private void Init()
                                 switch (control.ColorDirection)
                                 {
                                     case GradientColorDirection.LeftToRight:
-                                        leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                        gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                         break;
                                     case GradientColorDirection.RightToLeft:
-                                        leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                        gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                         break;
                                     case GradientColorDirection.UpToDown:
-                                        leDGradientNumColor.CreateVerticalGradientColor(control.ColorDirection);
+                                        gradientColor.CreateVerticalGradientColor(control.ColorDirection);
                                         break;
                                     case GradientColorDirection.Circle:
-                                        leDGradientNumColor.CreateCircleGradientColor(Convert.ToInt32(stcolor.Lednumber), control.MaxmizeGradientCount);
+                                        gradientColor.CreateCircleGradientColor(Convert.ToInt32(stcolor.Lednumber), control.MaxmizeGradientCount);
                                         break;
 
                                 }
@@ -700,7 +698,7 @@ private void Init()
                             }
                         }
 
-                        viewmodel.LedGradientNumColor.Add(leDGradientNumColor);
+                        viewmodel.LedGradientNumColor.Add(gradientColor);
                         try
                         {
                             // For a circular layout, the LED whose number equals the maximum
@@ -725,8 +723,8 @@ private void Init()
                 }
             }
             // The stored LED is the selected one from the start, as Select_led expects.
-            viewmodel.SelectedColor = viewmodel.LedNumColor.FirstOrDefault(s => s.Lednumber == Ledselcetion);
-            viewmodel.SetSelectGradientColor(Convert.ToInt32(Ledselcetion));
+            viewmodel.SelectedColor = viewmodel.LedNumColor.FirstOrDefault(s => s.Lednumber == selectedLedNumber);
+            viewmodel.SetSelectGradientColor(Convert.ToInt32(selectedLedNumber));
         }
 
         private void UpdateGradientColor()
@@ -744,7 +742,7 @@ private void Init()
                 {
                     Color startcolor = (Color)ColorConverter.ConvertFromString(viewmodel.LedNumColor[Convert.ToInt32(stcolor.Lednumber) - 2].Ledcolor.ToString());
                     Color endcolor = (Color)ColorConverter.ConvertFromString(stcolor.Ledcolor.ToString());
-                    GradientColorModel leDGradientNumColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
+                    GradientColorModel gradientColor = new GradientColorModel { StartColor = startcolor, StopColor = endcolor };
                     foreach (IStaticPanel control in StaticPanel.Children)
                     {
                         if (viewmodel.CurrentDeviceVer == control.MysticVer)
@@ -752,20 +750,20 @@ private void Init()
                             switch (control.ColorDirection)
                             {
                                 case GradientColorDirection.LeftToRight:
-                                    leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                    gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                     break;
                                 case GradientColorDirection.RightToLeft:
-                                    leDGradientNumColor.CreateHorizontalGradientColor(control.ColorDirection);
+                                    gradientColor.CreateHorizontalGradientColor(control.ColorDirection);
                                     break;
                                 case GradientColorDirection.UpToDown:
-                                    leDGradientNumColor.CreateVerticalGradientColor(control.ColorDirection);
+                                    gradientColor.CreateVerticalGradientColor(control.ColorDirection);
                                     break;
                             }
                             break;
                         }
                     }
 
-                    viewmodel.LedGradientNumColor.Add(leDGradientNumColor);
+                    viewmodel.LedGradientNumColor.Add(gradientColor);
                 }
             }
         }
@@ -793,8 +791,7 @@ private void Init()
                 BtnPreviousMonitor.IsEnabled = true;
             }
             UpdateDeviceVerState();
-            var mode = (LEDMsg.CmdMode)LEDStateSetting.GetMode();
-            UpdateUI(mode);
+            UpdateUI((LEDMsg.CmdMode)LEDStateSetting.GetMode());
         }
 
 
@@ -1046,7 +1043,7 @@ private void Init()
 
         private void RemoteUpdateColorSet()
         {
-            Ledselcetion = LEDStateSetting.GetLedNum().ToString();
+            selectedLedNumber = LEDStateSetting.GetLedNum().ToString();
 
             LoadLedNumber();
 
@@ -1055,7 +1052,7 @@ private void Init()
         private void MonitorResolutionChange_ResizeUI()
         {
 
-            double scalingFactor = MysticLightLibrary.NativeMethod.getScalingFactor();
+            MysticLightLibrary.NativeMethod.getScalingFactor();
             double zoomRatio = 1;
             cSystemWidth = SystemParameters.PrimaryScreenWidth;
             if (SystemParameters.PrimaryScreenWidth <= 1920)
