@@ -52,7 +52,7 @@ namespace GamingMonitor
             {
                 // Signals the window of the copy already running so it comes forward. The title
                 // must match that window's title exactly, or FindWindow finds nothing.
-                Win32Api.PostMessage(Win32Api.FindWindow(null, "Creator OSD"), 4752, 0, 0);
+                Win32Api.PostMessage(Win32Api.FindWindow(null, "Creator OSD"), (int)MysticLightLibrary.LEDMsg.WinMsg.ActiveAPP, 0, 0);
                 // Marks this copy as shutting down so OnExit does not save profiles over those of
                 // the running copy.
                 IsShutdown = true;

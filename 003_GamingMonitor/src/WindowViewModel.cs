@@ -1589,7 +1589,7 @@ namespace GamingMonitor
         private bool leftButtonEnable;
         private int curSelecedMonitor;
         private int pValue;
-        private int _currentmodel = 15;
+        private int _currentmodel = (int)MonitorDevice.SupportModels.PS341WU;
 
         private bool isProgressVisible;
         public bool IsProgressVisible

@@ -263,7 +263,7 @@ namespace GamingMonitor.SettingPage.Control
         /// <summary>
         /// Holds this value only until Init overwrites it with the detected model.
         /// </summary>
-        private int _currentmodel = 15;
+        private int _currentmodel = (int)SupportModels.PS341WU;
         public int CurrentModel
         {
             get { return _currentmodel; }
@@ -618,7 +618,7 @@ namespace GamingMonitor.SettingPage.Control
                 case MonitorControlLibrary.CommandType.ECOMode:
                 case MonitorControlLibrary.CommandType.ProMode:
                 case MonitorControlLibrary.CommandType.ECOValue:
-                    if (devCoordinator.GetUARTVersion() == 9)
+                    if (devCoordinator.GetUARTVersion() == (int)DeviceCoordinator.CreatorUARTVersionType.SupportECOSwitch)
                         cmds.SetCMDs(SystemSetting.ECOMode);
                     monitorCtrlUnit.SendSettingCMD(cmds, cmd, monitorCtrlUnit.GetMonitorIndex());
                     break;
