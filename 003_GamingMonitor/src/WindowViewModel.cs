@@ -85,9 +85,9 @@ namespace GamingMonitor
         /// </summary>
         public void AddTabItem(ProfileInfo info, bool isImport)
         {
-            foreach (TabInfo curTap in TabCollection)
+            foreach (TabInfo tab in TabCollection)
             {
-                curTap.TabSelected = false;
+                tab.TabSelected = false;
             }
             info.LinkAppList = monitorCtrlUnit.ModifyAppList(info.LinkAppList, info.FileName);
             TabCollection.Add(PageUnit.CreateTabInfo(PageFactory.PageType.Custom, info, TabCollection.Count));
@@ -561,9 +561,7 @@ namespace GamingMonitor
         /// </summary>
         void monitorCtrlUnit_RemoteDeviceChange(object sender, EventArgs e)
         {
-            int value = (int)sender;
-
-            bool result = RemoteSelectMonitor(value);
+            bool result = RemoteSelectMonitor((int)sender);
 
             if (RemoteDeviceChange != null)
             {
@@ -807,8 +805,7 @@ namespace GamingMonitor
             {
                 OnDeleteProfile(sender, null);
             }
-            string profileName = sender as string;
-            deleteProfileName = profileName;
+            deleteProfileName = sender as string;
         }
 
         /// <summary>
@@ -1150,9 +1147,9 @@ namespace GamingMonitor
             }
 
             CMDs cmds = new CMDs();
-            ProfileInfo curPfofile = monitorCtrlUnit.GetCurrentProfile();
-            curPfofile.Global.RGBLED.CmdValue = 1;
-            cmds.SetCMDs(curPfofile.Global.RGBLED);
+            ProfileInfo curProfile = monitorCtrlUnit.GetCurrentProfile();
+            curProfile.Global.RGBLED.CmdValue = 1;
+            cmds.SetCMDs(curProfile.Global.RGBLED);
             monitorCtrlUnit.SendCMD(cmds, devCoordinator.GetMonitorIndex());
         }
 
@@ -1916,8 +1913,7 @@ namespace GamingMonitor
         /// </summary>
         public void ChangeLayoutByCulture()
         {
-            string TwoLetterCultureString = System.Threading.Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
-            switch (TwoLetterCultureString)
+            switch (System.Threading.Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName)
             {
                 case "es":
                 case "tr":
@@ -1926,7 +1922,7 @@ namespace GamingMonitor
                     break;
                 case "fr":
                 case "ja":
-                    UpdateFileFontSize = 13; ;
+                    UpdateFileFontSize = 13;
                     break;
                 default:
                     UpdateFileFontSize = 14;
