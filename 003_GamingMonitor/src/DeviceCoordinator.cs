@@ -135,9 +135,9 @@ namespace GamingMonitor
             }
         }
 
-        public void ChangeStatus(bool isChanged)
+        public void ChangeStatus(bool isActive)
         {
-            devUnit.ChangeStatus(isChanged);
+            devUnit.ChangeStatus(isActive);
         }
 
         public List<int> GetModeList()

@@ -171,11 +171,11 @@ namespace GamingMonitor
         /// <summary>
         /// false (session locked) holds the queue; true lets it run again.
         /// </summary>
-        public void ChangeStatus(bool isChanged)
+        public void ChangeStatus(bool isActive)
         {
             lock (queueLock)
             {
-                isRunning = isChanged;
+                isRunning = isActive;
             }
             queueResetEvent.Set();
         }

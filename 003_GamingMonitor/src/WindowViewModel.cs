@@ -244,25 +244,25 @@ namespace GamingMonitor
         /// namedPipeClient is used without a null check, so this must only run after initialisation
         /// has completed.
         /// </summary>
-        public void SessionChange(bool isChanged)
+        public void SessionChange(bool isActive)
         {
-            devCoordinator.ChangeStatus(isChanged);
-            monitorCtrlUnit.ChangeStatus(isChanged);
-            monitorDetector.ChangeStatus(isChanged);
-            namedPipeClient.ChangeStatus(isChanged);
-            ChangeRemoteStatus(isChanged);
-            fwUpdater.ChangeStatus(isChanged);
+            devCoordinator.ChangeStatus(isActive);
+            monitorCtrlUnit.ChangeStatus(isActive);
+            monitorDetector.ChangeStatus(isActive);
+            namedPipeClient.ChangeStatus(isActive);
+            ChangeRemoteStatus(isActive);
+            fwUpdater.ChangeStatus(isActive);
         }
 
         /// <summary>
         /// true starts the remote unit and false stops it. CheckRemoteEnabled returns true
         /// unconditionally.
         /// </summary>
-        private void ChangeRemoteStatus(bool isChanged)
+        private void ChangeRemoteStatus(bool isActive)
         {
             if (CheckRemoteEnabled())
             {
-                if (isChanged)
+                if (isActive)
                 {
                     RemoteUnit.Start();
                 }
