@@ -133,19 +133,19 @@ namespace GamingMonitor
 
                 string functionActive = String.Empty;
                 RegistryUnit.TryGetKeyValue(RegistryUnit.MicroKeyPath + "\\" + curSupportModel.ToString(), "SelectedFunction", out functionActive);
-                FuncActive temp = FuncActive.Foreground;
+                FuncActive act = FuncActive.Foreground;
                 // If the stored text does not parse, the action stays Foreground. The cast does
                 // not check the range, so any integer is accepted.
                 try
                 {
-                    temp = (FuncActive)Convert.ToInt32(functionActive);
+                    act = (FuncActive)Convert.ToInt32(functionActive);
                 }
                 catch
                 {
                 }
-                RegistryUnit.TryGetKeyValue(RegistryUnit.MicroKeyPath + "\\" + curSupportModel.ToString(), temp.ToString(),out functionActive);
+                RegistryUnit.TryGetKeyValue(RegistryUnit.MicroKeyPath + "\\" + curSupportModel.ToString(), act.ToString(),out functionActive);
 
-                FunctionDictionary[curSupportModel].KeyAct = temp;
+                FunctionDictionary[curSupportModel].KeyAct = act;
 
                 try
                 {
@@ -180,15 +180,15 @@ namespace GamingMonitor
             SupportModels curSupportModel = (SupportModels)devCoordinator.GetCurrentModel();
             string functionActive = String.Empty;
             RegistryUnit.TryGetKeyValue(RegistryUnit.MicroKeyPath + "\\" + curSupportModel.ToString(), "SelectedFunction", out functionActive);
-            FuncActive temp = FuncActive.Foreground;
+            FuncActive act = FuncActive.Foreground;
             try
             {
-                temp = (FuncActive)Convert.ToInt32(functionActive);
+                act = (FuncActive)Convert.ToInt32(functionActive);
             }
             catch
             {
             }
-            RegistryUnit.TryGetKeyValue(RegistryUnit.MicroKeyPath + "\\" + curSupportModel.ToString(), temp.ToString(), out functionActive);
+            RegistryUnit.TryGetKeyValue(RegistryUnit.MicroKeyPath + "\\" + curSupportModel.ToString(), act.ToString(), out functionActive);
 
             if (FunctionDictionary.ContainsKey(curSupportModel))
             {
@@ -237,11 +237,11 @@ namespace GamingMonitor
         /// Persists only the action number. The previous sub-value stays stored under its own
         /// action name, so switching back brings it back.
         /// </summary>
-        public void ChangeOneKeyFunction(SupportModels model, FuncActive name)
+        public void ChangeOneKeyFunction(SupportModels model, FuncActive act)
         {
             if (FunctionDictionary.ContainsKey(model))
             {
-                FunctionDictionary[model].KeyAct = name;
+                FunctionDictionary[model].KeyAct = act;
 
                 RegistryUnit.SetKeyValue(RegistryUnit.MicroKeyPath + "\\" + model, "SelectedFunction", ((int)FunctionDictionary[model].KeyAct).ToString());
             }
@@ -262,12 +262,12 @@ namespace GamingMonitor
             SupportModels curSupportModel = (SupportModels)devCoordinator.GetCurrentModel();
             if (FunctionDictionary[curSupportModel].KeyAct == FuncActive.Crosshair)
             {
-                int def_rec = Convert.ToInt32(FunctionDictionary[curSupportModel].KeyActValue);
-                if (def_rec > 0 && def_rec < 3)
+                int ruleIndex = Convert.ToInt32(FunctionDictionary[curSupportModel].KeyActValue);
+                if (ruleIndex > 0 && ruleIndex < 3)
                 {
                     FunctionDictionary[curSupportModel].KeyActValue = RulerCenterId.ToString();
                 }
-                if (def_rec > 2 && def_rec < 5)
+                if (ruleIndex > 2 && ruleIndex < 5)
                 {
                     FunctionDictionary[curSupportModel].KeyActValue = RulerEdgeId.ToString();
                 }
