@@ -152,8 +152,8 @@ namespace GamingMonitor.Message
         {
             try
             {
-                IntPtr Creatorhandle = FindWindow(null, WinDetectorTitle);
-                if (Creatorhandle.Equals(IntPtr.Zero))
+                IntPtr handle = FindWindow(null, WinDetectorTitle);
+                if (handle.Equals(IntPtr.Zero))
                 {
                     Process.Start(WinDetectorName);
                 }
@@ -170,8 +170,8 @@ namespace GamingMonitor.Message
             // starting the second.
             try
             {
-                IntPtr SCreatorhandle = FindWindow(null, SWinDetectorTitle);
-                if (SCreatorhandle.Equals(IntPtr.Zero))
+                IntPtr handle = FindWindow(null, SWinDetectorTitle);
+                if (handle.Equals(IntPtr.Zero))
                 {
                     Process.Start(SWinDetectorName);
                 }
@@ -187,8 +187,8 @@ namespace GamingMonitor.Message
 
         public static bool FindDetector()
         {
-            IntPtr Creatorhandle = FindWindow(null, WinDetectorTitle);
-            if (!Creatorhandle.Equals(IntPtr.Zero))
+            IntPtr handle = FindWindow(null, WinDetectorTitle);
+            if (!handle.Equals(IntPtr.Zero))
             {
                 return true;
             }
@@ -201,10 +201,10 @@ namespace GamingMonitor.Message
         /// </summary>
         public static bool CheckWindowExistToClose(string windowName)
         {
-            IntPtr Creatorhandle = FindWindow(null, windowName);
-            if (!Creatorhandle.Equals(IntPtr.Zero))
+            IntPtr handle = FindWindow(null, windowName);
+            if (!handle.Equals(IntPtr.Zero))
             {
-                PostMessage(Creatorhandle, WM_CLOSE, 0, 0);
+                PostMessage(handle, WM_CLOSE, 0, 0);
                 return true;
             }
             return false;
