@@ -130,11 +130,11 @@ namespace GamingMonitor
             ManagementObjectSearcher wmiBios = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM CIM_ComputerSystem", enumer);
             // Returns the manufacturer of the first system entry whose property can be read.
             // Entries that throw are skipped, and null comes back when none succeed.
-            foreach (ManagementObject os in wmiBios.Get())
+            foreach (ManagementObject system in wmiBios.Get())
             {
                 try
                 {
-                    return os.GetPropertyValue("Manufacturer").ToString();
+                    return system.GetPropertyValue("Manufacturer").ToString();
                 }
                 catch
                 {

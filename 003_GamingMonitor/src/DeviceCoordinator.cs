@@ -42,7 +42,7 @@ namespace GamingMonitor
         public event EventHandler OnInitialDone;
         public event EventHandler OnGetModelFail;
 
-        private bool testTriggle = false;
+        private bool testToggle = false;
 
         /// <summary>
         /// Creates the instance on the first call and returns that same instance on every later
@@ -64,15 +64,15 @@ namespace GamingMonitor
         /// </summary>
         public void Test()
         {
-            if (!testTriggle)
+            if (!testToggle)
             {
                 devUnit.InitSuccess();
-                testTriggle = true;
+                testToggle = true;
             }
             else
             {
                 devUnit.InitFail();
-                testTriggle = false;
+                testToggle = false;
             }
         }
 
