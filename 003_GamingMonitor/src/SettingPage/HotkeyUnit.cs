@@ -47,7 +47,7 @@ namespace GamingMonitor.SettingPage
         private List<BaseHotkeySetting> functionList = new List<BaseHotkeySetting>();
         private SupportModels model = SupportModels.None;
 
-        public static HotkeyUnit newInstance()
+        public static HotkeyUnit GetInstance()
         {
             if (instance == null)
                 instance = new HotkeyUnit();

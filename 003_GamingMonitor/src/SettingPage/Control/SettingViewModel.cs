@@ -289,7 +289,7 @@ namespace GamingMonitor.SettingPage.Control
             monitorCtrlUnit.OnOneSettingDone += monitorCtrlUnit_OnOneSettingDone;
             monitorCtrlUnit.OnCommandSent += MonitorCtrlUnit_OnCommandSent;
 
-            hotkeyUnit = HotkeyUnit.newInstance();
+            hotkeyUnit = HotkeyUnit.GetInstance();
             hotkeyUnit.InitTable((SupportModels)devCoordinator.GetCurrentModel());
             pConvert = ProfileConverter.GetInstance();
             pConvert.OnConvertDone += pConvert_OnConvertDone;
