@@ -52,7 +52,7 @@ namespace GamingMonitor
             {
                 // Signals the window of the copy already running so it comes forward. The title
                 // must match that window's title exactly, or FindWindow finds nothing.
-                Win32Api.PostMessage(Win32Api.FindWindow(null, "Creator OSD"), 4752, 0, 0);
+                Win32Api.PostMessage(Win32Api.FindWindow(null, "Creator OSD"), (int)MysticLightLibrary.LEDMsg.WinMsg.ActiveAPP, 0, 0);
                 // Marks this copy as shutting down so OnExit does not save profiles over those of
                 // the running copy.
                 IsShutdown = true;
@@ -130,11 +130,11 @@ namespace GamingMonitor
             ManagementObjectSearcher wmiBios = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM CIM_ComputerSystem", enumer);
             // Returns the manufacturer of the first system entry whose property can be read.
             // Entries that throw are skipped, and null comes back when none succeed.
-            foreach (ManagementObject os in wmiBios.Get())
+            foreach (ManagementObject system in wmiBios.Get())
             {
                 try
                 {
-                    return os.GetPropertyValue("Manufacturer").ToString();
+                    return system.GetPropertyValue("Manufacturer").ToString();
                 }
                 catch
                 {

@@ -85,9 +85,9 @@ namespace GamingMonitor
         /// </summary>
         public void AddTabItem(ProfileInfo info, bool isImport)
         {
-            foreach (TabInfo curTap in TabCollection)
+            foreach (TabInfo tab in TabCollection)
             {
-                curTap.TabSelected = false;
+                tab.TabSelected = false;
             }
             info.LinkAppList = monitorCtrlUnit.ModifyAppList(info.LinkAppList, info.FileName);
             TabCollection.Add(PageUnit.CreateTabInfo(PageFactory.PageType.Custom, info, TabCollection.Count));
@@ -244,25 +244,25 @@ namespace GamingMonitor
         /// namedPipeClient is used without a null check, so this must only run after initialisation
         /// has completed.
         /// </summary>
-        public void SessionChange(bool isChanged)
+        public void SessionChange(bool isActive)
         {
-            devCoordinator.ChangeStatus(isChanged);
-            monitorCtrlUnit.ChangeStatus(isChanged);
-            monitorDetector.ChangeStatus(isChanged);
-            namedPipeClient.ChangeStatus(isChanged);
-            ChangeRemoteStatus(isChanged);
-            fwUpdater.ChangeStatus(isChanged);
+            devCoordinator.ChangeStatus(isActive);
+            monitorCtrlUnit.ChangeStatus(isActive);
+            monitorDetector.ChangeStatus(isActive);
+            namedPipeClient.ChangeStatus(isActive);
+            ChangeRemoteStatus(isActive);
+            fwUpdater.ChangeStatus(isActive);
         }
 
         /// <summary>
         /// true starts the remote unit and false stops it. CheckRemoteEnabled returns true
         /// unconditionally.
         /// </summary>
-        private void ChangeRemoteStatus(bool isChanged)
+        private void ChangeRemoteStatus(bool isActive)
         {
             if (CheckRemoteEnabled())
             {
-                if (isChanged)
+                if (isActive)
                 {
                     RemoteUnit.Start();
                 }
@@ -561,9 +561,7 @@ namespace GamingMonitor
         /// </summary>
         void monitorCtrlUnit_RemoteDeviceChange(object sender, EventArgs e)
         {
-            int value = (int)sender;
-
-            bool result = RemoteSelectMonitor(value);
+            bool result = RemoteSelectMonitor((int)sender);
 
             if (RemoteDeviceChange != null)
             {
@@ -807,8 +805,7 @@ namespace GamingMonitor
             {
                 OnDeleteProfile(sender, null);
             }
-            string profileName = sender as string;
-            deleteProfileName = profileName;
+            deleteProfileName = sender as string;
         }
 
         /// <summary>
@@ -1150,9 +1147,9 @@ namespace GamingMonitor
             }
 
             CMDs cmds = new CMDs();
-            ProfileInfo curPfofile = monitorCtrlUnit.GetCurrentProfile();
-            curPfofile.Global.RGBLED.CmdValue = 1;
-            cmds.SetCMDs(curPfofile.Global.RGBLED);
+            ProfileInfo curProfile = monitorCtrlUnit.GetCurrentProfile();
+            curProfile.Global.RGBLED.CmdValue = 1;
+            cmds.SetCMDs(curProfile.Global.RGBLED);
             monitorCtrlUnit.SendCMD(cmds, devCoordinator.GetMonitorIndex());
         }
 
@@ -1589,7 +1586,7 @@ namespace GamingMonitor
         private bool leftButtonEnable;
         private int curSelecedMonitor;
         private int pValue;
-        private int _currentmodel = 15;
+        private int _currentmodel = (int)MonitorDevice.SupportModels.PS341WU;
 
         private bool isProgressVisible;
         public bool IsProgressVisible
@@ -1916,8 +1913,7 @@ namespace GamingMonitor
         /// </summary>
         public void ChangeLayoutByCulture()
         {
-            string TwoLetterCultureString = System.Threading.Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
-            switch (TwoLetterCultureString)
+            switch (System.Threading.Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName)
             {
                 case "es":
                 case "tr":
@@ -1926,7 +1922,7 @@ namespace GamingMonitor
                     break;
                 case "fr":
                 case "ja":
-                    UpdateFileFontSize = 13; ;
+                    UpdateFileFontSize = 13;
                     break;
                 default:
                     UpdateFileFontSize = 14;
