@@ -174,8 +174,8 @@ namespace GamingMonitor.Monitor.Remote
 		{
 			if (tcpSession != null && package.CheckDevicePaired())
 			{
-				byte[] array = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 28.ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
-				tcpSession.Write(array, 0, array.Length, 28.ToString());
+				byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerLEDModeChangeAck).ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
+				tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerLEDModeChangeAck).ToString());
 			}
 		}
 
@@ -183,8 +183,8 @@ namespace GamingMonitor.Monitor.Remote
 		{
 			if (tcpSession != null && package.CheckDevicePaired())
 			{
-				byte[] array = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 29.ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
-				tcpSession.Write(array, 0, array.Length, 29.ToString());
+				byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerLEDDeviceChangeDone).ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
+				tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerLEDDeviceChangeDone).ToString());
 			}
 		}
 
@@ -192,8 +192,8 @@ namespace GamingMonitor.Monitor.Remote
 		{
 			if (tcpSession != null && package.CheckDevicePaired())
 			{
-				byte[] array = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 30.ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
-				tcpSession.Write(array, 0, array.Length, 30.ToString());
+				byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerLEDDeviceLost).ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
+				tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerLEDDeviceLost).ToString());
 			}
 		}
 
@@ -201,8 +201,8 @@ namespace GamingMonitor.Monitor.Remote
 		{
 			if (tcpSession != null && package.CheckDevicePaired())
 			{
-				byte[] array = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 29.ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
-				tcpSession.Write(array, 0, array.Length, 29.ToString());
+				byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerLEDDeviceChangeDone).ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
+				tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerLEDDeviceChangeDone).ToString());
 			}
 		}
 
@@ -275,21 +275,21 @@ namespace GamingMonitor.Monitor.Remote
 			{
 				try
 				{
-					int num = 0;
-					while (num < 3)
+					int attempt = 0;
+					while (attempt < 3)
 					{
 						GetColorBarIndex();
 						GetColorData();
 						string standardUserData = profileConvert.GetStandardUserData((SupportModels)deviceCoordinator.GetCurrentModel());
-						byte[] array = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 12.ToString(), "@FF", standardUserData);
-						tcpSession.Write(array, 0, array.Length, 12.ToString());
+						byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerAliveCheck).ToString(), "@FF", standardUserData);
+						tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerAliveCheck).ToString());
 						if (checkLEDAlive)
 						{
 							Console.WriteLine("Stop Alive");
 							break;
 						}
 						Thread.Sleep(10000);
-						num++;
+						attempt++;
 					}
 					if (!checkLEDAlive)
 					{
@@ -518,8 +518,8 @@ namespace GamingMonitor.Monitor.Remote
 				{
 					return;
 				}
-				int num = (int)package.AnalysisCommandType_TCP(data);
-				if (num == (int)Package.ConnectType.ClientAliveAck)
+				int connectType = package.AnalysisCommandType_TCP(data);
+				if (connectType == (int)Package.ConnectType.ClientAliveAck)
 				{
 					DetectClientTimer.Stop();
 					DetectClientTimer.Start();
@@ -528,7 +528,7 @@ namespace GamingMonitor.Monitor.Remote
 						checkLEDAlive = true;
 					}
 				}
-				else if (num != 0)
+				else if (connectType != 0)
 				{
 					AddReceiveData(data);
 				}
@@ -543,12 +543,12 @@ namespace GamingMonitor.Monitor.Remote
 				{
 					return;
 				}
-				int num = (int)package.AnalysisMessage_UDP(data);
+				int connectType = package.AnalysisMessage_UDP(data);
 				IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(((IPEndPoint)remoteEndpoint).Address.ToString()), 45210);
-				if (num == (int)Package.ConnectType.ClientSearch && (tcpSession == null || !tcpSession.tcpClient.Connected))
+				if (connectType == (int)Package.ConnectType.ClientSearch && (tcpSession == null || !tcpSession.tcpClient.Connected))
 				{
-					byte[] array = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 2.ToString(), 53.ToString(), "@FF");
-					udpClient.Send(array, remoteEP);
+					byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerACKSearch).ToString(), 53.ToString(), "@FF");
+					udpClient.Send(message, remoteEP);
 				}
 			}
 		}
@@ -559,14 +559,12 @@ namespace GamingMonitor.Monitor.Remote
 
 		private string CheckLEDType()
 		{
-			string result = string.Empty;
-			return result;
+			return string.Empty;
 		}
 
 		private string GetColorData()
 		{
-			string result = string.Empty;
-			return result;
+			return string.Empty;
 		}
 
 		private int GetColorBarIndex()
@@ -652,15 +650,15 @@ namespace GamingMonitor.Monitor.Remote
 		{
 			try
 			{
-				string text = ((int)curConnectType).ToString();
-				string text2 = ((int)curCommandType).ToString();
-				string text3 = curCommandValue;
-				text3 = profileConvert.GetStandardUserData((SupportModels)deviceCoordinator.GetCurrentModel());
+				string connectType = ((int)curConnectType).ToString();
+				string commandType = ((int)curCommandType).ToString();
+				string commandValue = curCommandValue;
+				commandValue = profileConvert.GetStandardUserData((SupportModels)deviceCoordinator.GetCurrentModel());
 				if (status == RemoteStatus.Check)
 				{
-					byte[] array = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, text, text2, text3);
-					tcpSession.Write(array, 0, array.Length, text);
-					Console.WriteLine("Connect Type: " + curConnectType + " " + array.Length);
+					byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, connectType, commandType, commandValue);
+					tcpSession.Write(message, 0, message.Length, connectType);
+					Console.WriteLine("Connect Type: " + curConnectType + " " + message.Length);
 					ClearCheckStatus();
 					writeCount++;
 					Console.WriteLine("Write count " + writeCount);
@@ -684,8 +682,6 @@ namespace GamingMonitor.Monitor.Remote
 					{
 						Package.ConnectType curServerDataConnectType = (Package.ConnectType)Convert.ToInt32(package.CurConnectType);
 						Console.WriteLine(curServerDataConnectType);
-						_ = package.ColorBarIndex;
-						_ = package.LEDNumber;
 						DetectClientTimer.Stop();
 						DetectClientTimer.Start();
 						switch (curServerDataConnectType)
@@ -697,15 +693,15 @@ namespace GamingMonitor.Monitor.Remote
 							if (package.CheckDevicePaired())
 							{
 								isTCPConnected = true;
-								string standardUserData4 = profileConvert.GetStandardUserData((SupportModels)deviceCoordinator.GetCurrentModel());
-								byte[] array4 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 5.ToString(), "@FF", standardUserData4);
-								tcpSession.Write(array4, 0, array4.Length, 5.ToString());
+								string standardUserData = profileConvert.GetStandardUserData((SupportModels)deviceCoordinator.GetCurrentModel());
+								byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerACKConnectPaired).ToString(), "@FF", standardUserData);
+								tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerACKConnectPaired).ToString());
 							}
 							else
 							{
 								package.CurPinCode = package.CreatePinCode();
-								byte[] data4 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 4.ToString(), "@FF", "@FF");
-								tcpSession.Write(data4, 0, data4.Length, 4.ToString());
+								byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerACKConnect).ToString(), "@FF", "@FF");
+								tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerACKConnect).ToString());
 								Task task = new Task(delegate
 								{
 									if (ClosePinCodeEvent != null)
@@ -734,19 +730,19 @@ namespace GamingMonitor.Monitor.Remote
 										}
 										isTCPConnected = true;
 									}
-									int num4 = 0;
-									string standardUserData6 = profileConvert.GetStandardUserData((SupportModels)deviceCoordinator.GetCurrentModel());
+									int replyType = 0;
+									string standardUserData = profileConvert.GetStandardUserData((SupportModels)deviceCoordinator.GetCurrentModel());
 									if (checkPaire)
 									{
-										num4 = 6;
+										replyType = (int)Package.ConnectType.ServerAcceptConnect;
 									}
 									else
 									{
-										num4 = 16;
+										replyType = (int)Package.ConnectType.ServerNotAcceptConnect;
 									}
-									data4 = null;
-									data4 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, num4.ToString(), "@FF", standardUserData6);
-									tcpSession.Write(data4, 0, data4.Length, num4.ToString());
+									message = null;
+									message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, replyType.ToString(), "@FF", standardUserData);
+									tcpSession.Write(message, 0, message.Length, replyType.ToString());
 									ClearPinCodeStatus();
 								});
 								task.Start();
@@ -759,8 +755,8 @@ namespace GamingMonitor.Monitor.Remote
 							GetColorData();
 							if (package.CheckDevicePaired())
 							{
-								byte[] array6 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 8.ToString(), "@FF", "@FF");
-								tcpSession.Write(array6, 0, array6.Length, 8.ToString());
+								byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerRemoteACK).ToString(), "@FF", "@FF");
+								tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerRemoteACK).ToString());
 								Console.WriteLine("Remote receive " + package.CurCommandType + " " + package.CurCommandValue);
 								if (this.OnRemote != null)
 								{
@@ -773,8 +769,8 @@ namespace GamingMonitor.Monitor.Remote
 						{
 							if (package.CheckDevicePaired())
 							{
-								byte[] data3 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 8.ToString(), "@FF", "@FF");
-								tcpSession.Write(data3, 0, data3.Length, 8.ToString());
+								byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerRemoteACK).ToString(), "@FF", "@FF");
+								tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerRemoteACK).ToString());
 								ChangeCheckStatus(RemoteStatus.Check);
 								if (this.OnRemote != null)
 								{
@@ -789,8 +785,8 @@ namespace GamingMonitor.Monitor.Remote
 							if (package.CheckDevicePaired())
 							{
 								checkLEDAlive = true;
-								byte[] array5 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 10.ToString(), "@FF", "@FF");
-								tcpSession.Write(array5, 0, array5.Length, 10.ToString());
+								byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerCheckConnected).ToString(), "@FF", "@FF");
+								tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerCheckConnected).ToString());
 							}
 							break;
 						case Package.ConnectType.ClientAliveAck:
@@ -803,8 +799,8 @@ namespace GamingMonitor.Monitor.Remote
 							GetColorBarIndex();
 							if (package.CheckDevicePaired())
 							{
-								byte[] array3 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 8.ToString(), "@FF", "@FF");
-								tcpSession.Write(array3, 0, array3.Length, 8.ToString());
+								byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerRemoteACK).ToString(), "@FF", "@FF");
+								tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerRemoteACK).ToString());
 								checkLEDAlive = true;
 							}
 							break;
@@ -814,8 +810,8 @@ namespace GamingMonitor.Monitor.Remote
 								if (DCInstalled)
 								{
 									Thread.Sleep(200);
-									byte[] data5 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 28.ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
-									tcpSession.Write(data5, 0, data5.Length, 28.ToString());
+									byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerLEDModeChangeAck).ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
+									tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerLEDModeChangeAck).ToString());
 								}
 								else
 								{
@@ -832,13 +828,13 @@ namespace GamingMonitor.Monitor.Remote
 								if (!DCInstalled)
 								{
 									LEDUnit.CheckMysticLightController();
-									byte[] data6 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 32.ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
-									tcpSession.Write(data6, 0, data6.Length, 32.ToString());
+									byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerAckLEDStatus).ToString(), "@FF", LEDUnit.ConvertLEDDeviceNumber());
+									tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerAckLEDStatus).ToString());
 								}
 								else
 								{
-									byte[] data7 = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, 34.ToString(), "@FF", Convert.ToByte(1).ToString("X2"));
-									tcpSession.Write(data7, 0, data7.Length, 34.ToString());
+									byte[] message = SendFormat(package.GetCurrentAppVersion().ToString(), package.GetCurrentUARTVersion().ToString(), deviceCoordinator.GetCurrentModel().ToString(), currentUserName, package.CurPinCode, ((int)Package.ConnectType.ServerAckDCStatus).ToString(), "@FF", Convert.ToByte(1).ToString("X2"));
+									tcpSession.Write(message, 0, message.Length, ((int)Package.ConnectType.ServerAckDCStatus).ToString());
 								}
 							}
 							break;
