@@ -71,18 +71,18 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel
             {
                 // Only assemblies already loaded at this point are scanned. Each subclass needs a
                 // public parameterless constructor for CreateInstance.
-                var baseFunctionAssemblies = AppDomain.CurrentDomain.GetAssemblies()
+                var baseFunctionTypes = AppDomain.CurrentDomain.GetAssemblies()
                .SelectMany(assembly => { try { return assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(type => type != null).ToArray(); } })
                .Where(type => type.IsSubclassOf(typeof(BaseMonitorFunctions)));
 
-                CheckSupportListDefine(baseFunctionAssemblies);
+                CheckSupportListDefine(baseFunctionTypes);
 
-                CheckDisplaySupportListDefine(baseFunctionAssemblies);
+                CheckDisplaySupportListDefine(baseFunctionTypes);
                 // Every enum value is looked up, None included. A fresh instance is created for
                 // each model and type, and the first type that claims the model wins.
                 foreach (SupportModels model in Enum.GetValues(typeof(SupportModels)))
                 {                         
-                    foreach (var baseFunctionType in baseFunctionAssemblies)
+                    foreach (var baseFunctionType in baseFunctionTypes)
                     {
                         var baseFunction = (BaseMonitorFunctions)Activator.CreateInstance(baseFunctionType);
                         if (baseFunction.SupportModels.Exists(x => x == model))
@@ -103,12 +103,12 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel
         /// Returns MultipleSet or MissDefine at the first model claimed by more than one subclass
         /// or by none.
         /// </summary>
-        private static CheckSupportModelListStatus CheckSupportListDefine(IEnumerable<Type> basefunctionAssemblies)
+        private static CheckSupportModelListStatus CheckSupportListDefine(IEnumerable<Type> baseFunctionTypes)
         {
             foreach (SupportModels model in Enum.GetValues(typeof(SupportModels)))
             {
                 int defineCount = 0;
-                foreach (var baseFunctionType in basefunctionAssemblies)
+                foreach (var baseFunctionType in baseFunctionTypes)
                 {
                    if (((BaseMonitorFunctions)Activator.CreateInstance(baseFunctionType)).SupportModels.Exists(x => x == model))
                    {
@@ -123,24 +123,24 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel
             return CheckSupportModelListStatus.Normal;
         }
 
-        private static bool CheckDisplaySupportListDefine(IEnumerable<Type> basefunctionAssemblies)
+        private static bool CheckDisplaySupportListDefine(IEnumerable<Type> baseFunctionTypes)
         {
-            string definedisplaySupportList = string.Empty;
+            string definedDisplayName = string.Empty;
             foreach (SupportModels model in Enum.GetValues(typeof(SupportModels)))
             {
 
                 // Only the first subclass type is read before the loop breaks. Its list comes from
                 // the base class field initializer.
-                foreach (var baseFunctionType in basefunctionAssemblies)
+                foreach (var baseFunctionType in baseFunctionTypes)
                 {
                     var baseFunction = ((BaseMonitorFunctions)Activator.CreateInstance(baseFunctionType));
                    var modelname = model.ToString("g");
-                   definedisplaySupportList = baseFunction.DisplaySupportList.Find(x => x.Contains(modelname));
+                   definedDisplayName = baseFunction.DisplaySupportList.Find(x => x.Contains(modelname));
                     break;
                 }
 
                 // Find returns null when no entry contains the model name.
-                if (definedisplaySupportList == string.Empty || definedisplaySupportList == null)
+                if (definedDisplayName == string.Empty || definedDisplayName == null)
                 {
                     return false;
                 }
