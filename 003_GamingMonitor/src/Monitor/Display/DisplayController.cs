@@ -602,12 +602,11 @@ namespace GamingMonitor.Monitor.Display
 
         public static SafeNativeMethods.DEVMODE GetDisplaySettings(string devName)
         {
-            string dev = devName;
             SafeNativeMethods.DEVMODE mode = new SafeNativeMethods.DEVMODE();
             mode.Initialize();
             // The result is not checked. If the call fails, the mode comes back initialized but
             // unfilled.
-            SafeNativeMethods.EnumDisplaySettingsEx(dev, NativeConstants.ENUM_CURRENT_SETTINGS, ref mode, 0);
+            SafeNativeMethods.EnumDisplaySettingsEx(devName, NativeConstants.ENUM_CURRENT_SETTINGS, ref mode, 0);
             return mode;
         }
 

@@ -143,13 +143,9 @@ namespace GamingMonitor.Monitor.MysticLight
 
         public int ConvertLEDMsgCmd(int cmd)
         {
-            int value;
-
             // Every mode of 002 (0-11) has an entry; any other code throws KeyNotFoundException.
             // Neither this method nor ConvertLEDDeviceNumber catches it.
-            value = (int)CmdDictionary[(MysticLightLibrary.LEDMsg.CmdMode)cmd];
-
-            return value;
+            return (int)CmdDictionary[(MysticLightLibrary.LEDMsg.CmdMode)cmd];
         }
 
         public void Send(int mode)
