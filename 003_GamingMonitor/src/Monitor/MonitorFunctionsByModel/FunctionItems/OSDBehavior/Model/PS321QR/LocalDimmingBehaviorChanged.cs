@@ -48,8 +48,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
         {
             if (CmdValue == 1)
             {
-                var Cmd = profile.BuildAllCMD(model,version);
-                foreach (var item in Cmd)
+                foreach (var item in profile.BuildAllCMD(model,version))
                 {
                     if (item.CmdType == relatedCmd)
                     {
@@ -92,8 +91,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                         return null;
                     }
                 }
-                var Cmd = profile.BuildAllCMD(model,version);
-                foreach (var item in Cmd)
+                foreach (var item in profile.BuildAllCMD(model,version))
                 {
                     if (item.CmdType == relatedCmd)
                     {

@@ -58,8 +58,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
         {
             if (CmdValue == 1) //PIP
             {
-                var Cmd = profile.BuildAllCMD(model,version);
-                foreach (var item in Cmd)
+                foreach (var item in profile.BuildAllCMD(model,version))
                 {
                     if (item.CmdType == relatedCmd)
                     {
@@ -110,8 +109,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
             }
             else
             {
-                var Cmd = profile.BuildAllCMD(model,version);
-                foreach (var item in Cmd)
+                foreach (var item in profile.BuildAllCMD(model,version))
                 {
                     if (item.CmdType == relatedCmd)
                     {

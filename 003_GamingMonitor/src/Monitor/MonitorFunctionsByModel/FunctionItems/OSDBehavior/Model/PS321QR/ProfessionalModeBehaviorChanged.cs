@@ -71,8 +71,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                     case 2:
                     case 3://Standard, Warm , cool
                         {
-                            var Cmd = profile.BuildAllCMD(model,version);
-                            foreach (var item in Cmd)
+                            foreach (var item in profile.BuildAllCMD(model,version))
                             {
                                 if (item.CmdType == relatedCmd)
                                 {
@@ -104,8 +103,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                     case 11:
                     case 12:
                         {
-                            var Cmd = profile.BuildAllCMD(model,version);
-                            foreach (var item in Cmd)
+                            foreach (var item in profile.BuildAllCMD(model,version))
                             {
                                 if (item.CmdType == relatedCmd)
                                 {
@@ -125,8 +123,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                     case 5://SRGB
                     case 8://User
                         {
-                            var Cmd = profile.BuildAllCMD(model,version);
-                            foreach (var item in Cmd)
+                            foreach (var item in profile.BuildAllCMD(model,version))
                             {
                                 if (item.CmdType == relatedCmd)
                                 {
@@ -138,8 +135,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                         break;
                     case 4://Cinema
                         {
-                            var Cmd = profile.BuildAllCMD(model,version);
-                            foreach (var item in Cmd)
+                            foreach (var item in profile.BuildAllCMD(model,version))
                             {
                                 if (item.CmdType == relatedCmd)
                                 {
@@ -161,8 +157,7 @@ namespace GamingMonitor.Monitor.MonitorFunctionsByModel.FunctionItems.OSDBehavio
                         {
 
 
-                            var Cmd = profile.BuildAllCMD(model,version);
-                            foreach (var item in Cmd)
+                            foreach (var item in profile.BuildAllCMD(model,version))
                             {
                                 if (item.CmdType == relatedCmd)
                                 {
