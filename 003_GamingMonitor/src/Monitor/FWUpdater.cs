@@ -13,7 +13,7 @@ namespace GamingMonitor.Monitor
     /// </summary>
     public class FWUpdater
     {
-        private FWDeviceUnit fwDevUint = null;
+        private FWDeviceUnit fwDevUnit = null;
         private Thread fwThread;
         private AutoResetEvent fwResetEvent;
         private bool isUpdating = false;
@@ -46,40 +46,40 @@ namespace GamingMonitor.Monitor
         }
         public FWUpdater()
         {
-            fwDevUint = new FWDeviceUnit();
+            fwDevUnit = new FWDeviceUnit();
         }
         public void Init(MonitorDevice.SupportModels model, IntPtr hwnd)
         {            
             Console.WriteLine("FW unit init--------------------");
             mainHwnd = hwnd;
-            IsSupport = fwDevUint.Initialize(model);
+            IsSupport = fwDevUnit.Initialize(model);
             
-            fwDevUint.OnReUpdateFW -= new FWDeviceUnit.dlg_OnReUpdateFW(FwDevUint_OnReUpdateFW);
-            fwDevUint.OnUpdateFWFailed -= new FWDeviceUnit.dlg_OnUpdateFWFailed(FwDevUint_OnUpdateFWFailed);
-            fwDevUint.OnUpdatingStatus -= new FWDeviceUnit.dlg_OnUpdatingStatus(FwDevUint_OnUpdatingStatus);
-            fwDevUint.OnReUpdateFW += new FWDeviceUnit.dlg_OnReUpdateFW(FwDevUint_OnReUpdateFW);
-            fwDevUint.OnUpdateFWFailed += new FWDeviceUnit.dlg_OnUpdateFWFailed(FwDevUint_OnUpdateFWFailed);
-            fwDevUint.OnUpdatingStatus += new FWDeviceUnit.dlg_OnUpdatingStatus(FwDevUint_OnUpdatingStatus);
+            fwDevUnit.OnReUpdateFW -= new FWDeviceUnit.dlg_OnReUpdateFW(FwDevUnit_OnReUpdateFW);
+            fwDevUnit.OnUpdateFWFailed -= new FWDeviceUnit.dlg_OnUpdateFWFailed(FwDevUnit_OnUpdateFWFailed);
+            fwDevUnit.OnUpdatingStatus -= new FWDeviceUnit.dlg_OnUpdatingStatus(FwDevUnit_OnUpdatingStatus);
+            fwDevUnit.OnReUpdateFW += new FWDeviceUnit.dlg_OnReUpdateFW(FwDevUnit_OnReUpdateFW);
+            fwDevUnit.OnUpdateFWFailed += new FWDeviceUnit.dlg_OnUpdateFWFailed(FwDevUnit_OnUpdateFWFailed);
+            fwDevUnit.OnUpdatingStatus += new FWDeviceUnit.dlg_OnUpdatingStatus(FwDevUnit_OnUpdatingStatus);
         }
-        private void FwDevUint_OnUpdatingStatus(FWUpdaterDll.Interface.UpdatingStatus status)
+        private void FwDevUnit_OnUpdatingStatus(FWUpdaterDll.Interface.UpdatingStatus status)
         {
             if (OnUpdatingStatus != null)
                 OnUpdatingStatus(status);
         }
 
-        private void FwDevUint_OnUpdateFWFailed()
+        private void FwDevUnit_OnUpdateFWFailed()
         {
             if (OnUpdateFailed != null)
                 OnUpdateFailed();
         }
-        private void FwDevUint_OnReUpdateFW()
+        private void FwDevUnit_OnReUpdateFW()
         {
             
         }
         public bool InitModel(MonitorDevice.SupportModels model)
         {
             Console.WriteLine("FW unit mode--------------------");
-            IsSupport = fwDevUint.Initialize(model);
+            IsSupport = fwDevUnit.Initialize(model);
             return IsSupport;
         }
         public void Release()
@@ -87,24 +87,24 @@ namespace GamingMonitor.Monitor
             Console.WriteLine("FW unit release--------------------");
             // Unsubscribing before releasing the unit keeps events from reaching this object
             // during or after release.
-            fwDevUint.OnReUpdateFW -= new FWDeviceUnit.dlg_OnReUpdateFW(FwDevUint_OnReUpdateFW);
-            fwDevUint.OnUpdateFWFailed -= new FWDeviceUnit.dlg_OnUpdateFWFailed(FwDevUint_OnUpdateFWFailed);
-            fwDevUint.OnUpdatingStatus -= new FWDeviceUnit.dlg_OnUpdatingStatus(FwDevUint_OnUpdatingStatus);
-            fwDevUint.Release();
+            fwDevUnit.OnReUpdateFW -= new FWDeviceUnit.dlg_OnReUpdateFW(FwDevUnit_OnReUpdateFW);
+            fwDevUnit.OnUpdateFWFailed -= new FWDeviceUnit.dlg_OnUpdateFWFailed(FwDevUnit_OnUpdateFWFailed);
+            fwDevUnit.OnUpdatingStatus -= new FWDeviceUnit.dlg_OnUpdatingStatus(FwDevUnit_OnUpdatingStatus);
+            fwDevUnit.Release();
             Stop();
         }
         public bool CheckSupport(MonitorDevice.SupportModels model)
         {
-            return fwDevUint.IsSupport(model);
+            return fwDevUnit.IsSupport(model);
         }
         public bool OpenFile(string path)
         {
-            return fwDevUint.OpenFWFile(path);
+            return fwDevUnit.OpenFWFile(path);
         }
 
         public bool OpenEDIDFile(string path)
         {
-            return fwDevUint.OpenEDIDFile(path);
+            return fwDevUnit.OpenEDIDFile(path);
         }    
                     
         public string ReceiveMessage(int wParam, int lParam)
@@ -112,7 +112,7 @@ namespace GamingMonitor.Monitor
             // wParam 1 yields "size/lParam", for example "1024/512". Any other wParam gives an
             // empty string.
             if (wParam == 1)//fw size
-                return fwDevUint.GetFWSize() + "/" + lParam.ToString();
+                return fwDevUnit.GetFWSize() + "/" + lParam.ToString();
             return string.Empty;
         }
         
@@ -183,7 +183,7 @@ namespace GamingMonitor.Monitor
         /// <summary>
         /// Check function which support by fw unit
         /// </summary>
-        public DeviceUpdateFunction CheckSupportFunction(MonitorDevice.SupportModels model) => fwDevUint.CheckFunction(model);
+        public DeviceUpdateFunction CheckSupportFunction(MonitorDevice.SupportModels model) => fwDevUnit.CheckFunction(model);
 
         public bool StartUpdateFW(int index, UpdateType type, MonitorDevice.SupportModels model)
         {
@@ -231,9 +231,9 @@ namespace GamingMonitor.Monitor
             {
                 case UpdateType.UpdateFWWithBackupEDIDAndColor:
                 case UpdateType.UpdateFWAndEDIDWithoutBackup:
-                    return (double)value / (double)fwDevUint.GetFWSize() * 97;
+                    return (double)value / (double)fwDevUnit.GetFWSize() * 97;
                 default:
-                    return (double)value / (double)fwDevUint.GetFWSize() * 98;
+                    return (double)value / (double)fwDevUnit.GetFWSize() * 98;
             }
         }
         /// <summary>
@@ -292,7 +292,7 @@ namespace GamingMonitor.Monitor
                     // While this is true, StartUpdateFW returns false and Stop leaves the thread
                     // running.
                     isUpdating = true;
-                    fwDevUint.UpdateFW(mainHwnd, tmpDevIndex, tmpUpdateType, tmpModel);
+                    fwDevUnit.UpdateFW(mainHwnd, tmpDevIndex, tmpUpdateType, tmpModel);
                     isUpdating = false;
                     Console.WriteLine("Update Done");
                 }
