@@ -245,9 +245,9 @@ namespace FWUpdaterDll.Device
         /// </summary>
         public int GetDeviceNumber()
         {
-            int num = 0;
-            getICNumber(out num);
-            return num;
+            int count = 0;
+            getICNumber(out count);
+            return count;
         }
 
         /// <summary>
